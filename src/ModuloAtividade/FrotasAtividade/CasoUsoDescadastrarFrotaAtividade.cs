@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloAtividade.FrotasAtividade;
+using Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloAtividade.FrotasAtividade.Eventos;
+using Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloAtividade.AgregadoFrotaAtividade;
+using Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloAtividade;
+using Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloVeiculo;
+using Solribex.Domain.Application;
+using Solribex.Domain.Application.Messaging;
+using Solribex.Dominio.Aplicacao;
+
+namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.FrotasAtividade
+{
+    /// <summary>
+    /// Removes a fleet–activity link. A missing link is reported as FrotaAtividadeNaoEncontrado and
+    /// no transaction is opened.
+    /// </summary>
+    internal sealed class CasoUsoDescadastrarFrotaAtividade : CommandHandler<DescadastrarFrotaAtividade>
+    {
+        private readonly Bus bus;
+        private readonly RepositorioFrotaAtividade repositorioFrotaAtividade;
+        private readonly UnitOfWorkFactory unitOfWorkFactory;
+
+        public CasoUsoDescadastrarFrotaAtividade(
+            Bus bus, 
+            RepositorioFrotaAtividade repositorioFrotaAtividade, 
+            UnitOfWorkFactory unitOfWorkFactory)
+        {
+            this.bus = bus;
+            this.repositorioFrotaAtividade = repositorioFrotaAtividade;
+            this.unitOfWorkFactory = unitOfWorkFactory;
+        }
+
+        public async Task<IEnumerable<EventMessage>> Handle(DescadastrarFrotaAtividade request, CancellationToken cancellationToken)
+        {
+            var identidade = new IdentidadeFrotaAtividade(
+                new IdentidadeFrota(request.Frota), 
+                new IdentidadeAtividade(request.Atividade));
+
+            // Loading first lets a missing link end early, before any unit of work is created.
+            var operacaoFrota = await repositorioFrotaAtividade.Restaurar(identidade, cancellationToken).NoSync();
+            if (operacaoFrota == null)
+                return Resultado.Evento(new FrotaAtividadeNaoEncontrado(request.Frota, request.Atividade));
+
+            using (var unitOfWork = unitOfWorkFactory.Create(cancellationToken))
+            {
+                await unitOfWork.Begin().NoSync();
+                await repositorioFrotaAtividade.Remover(operacaoFrota, unitOfWork.Context).NoSync();
+                // Only the link removal is committed; no sync commands are written for this
+                // change.
+                unitOfWork.Commit();
+            }
+            
+            return Resultado.Evento(new FrotaAtividadeDescadastrado(request.Frota, request.Atividade));
+        }
+    }
+}

@@ -1,0 +1,61 @@
+namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso {
+    /// <summary>
+    ///   A strongly-typed resource class, for looking up localized strings, etc.
+    /// </summary>
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class Strings {
+        private static global::System.Resources.ResourceManager resourceMan;
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        
+        internal Strings() {
+        }
+        
+        /// <summary>
+        ///   Returns the cached ResourceManager instance used by this class.
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.Strings", typeof(Strings).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+        
+        /// <summary>
+        ///   Overrides the current thread's CurrentUICulture property for all
+        ///   resource lookups using this strongly typed resource class.
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+
+        internal static string EmpresaImagemAlturaInvalida {
+            get {
+                return ResourceManager.GetString("EmpresaImagemAlturaInvalida", resourceCulture);
+            }
+        }
+
+        internal static string EmpresaImagemLarguraInvalida {
+            get {
+                return ResourceManager.GetString("EmpresaImagemLarguraInvalida", resourceCulture);
+            }
+        }
+
+        internal static string EmpresaImagemTamanhoInvalido {
+            get {
+                return ResourceManager.GetString("EmpresaImagemTamanhoInvalido", resourceCulture);
+            }
+        }
+    }
+}
