@@ -31,6 +31,12 @@ namespace Hospedeiro
             }
         }
 
+        public bool TemTabela(Type tipo)
+        {
+            lock (trava)
+                return tabelas.ContainsKey(tipo);
+        }
+
         /// <summary>A copy of the stored record, or null.</summary>
         public object Ler(Type tipo, object identidade)
         {

@@ -1,11 +1,11 @@
 // Stand-in for the host's composition: one method registers the whole infrastructure.
-using System;
 using System.Linq;
 using System.Reflection;
 using Microsoft.Extensions.DependencyInjection;
 using Solribex.Capacidade.Dominio.Escritorio.CasosDeUso;
 using Solribex.Domain.Application;
 using Solribex.Domain.Application.Messaging;
+using Solribex.Dominio.Aplicacao.Versionamento;
 
 namespace Hospedeiro
 {
@@ -16,8 +16,8 @@ namespace Hospedeiro
 
         /// <summary>
         /// Registers the store, the unit of work, the Bus, synchronization, the image service
-        /// (pictures under <paramref name="pastaImagens"/>), every repository of this assembly under
-        /// its interfaces, and a reference sum for every ObterSomaReferenciasX message.
+        /// (pictures under <paramref name="pastaImagens"/>), every repository of this assembly (each is a
+        /// RepositorioInicializavel) under its interfaces, and a reference sum for every ObterSomaReferenciasX message.
         /// </summary>
         public static IServiceCollection AdicionarHospedeiro(this IServiceCollection services, string pastaImagens)
         {
@@ -30,7 +30,7 @@ namespace Hospedeiro
             foreach (var provedor in typeof(ServicoImagem).Assembly.GetExportedTypes().Where(t => t.IsInterface && t.Name.StartsWith("ProvedorComandosSincronizacao")))
                 services.AddSingleton(provedor, DispatchProxy.Create(provedor, typeof(ProvedorComandosSincronizacao)));
 
-            foreach (var repositorio in typeof(Registro).Assembly.GetTypes().Where(t => !t.IsAbstract && DerivaDe(t, typeof(RepositorioMemoria<,>))))
+            foreach (var repositorio in typeof(Registro).Assembly.GetTypes().Where(t => !t.IsAbstract && typeof(RepositorioInicializavel).IsAssignableFrom(t)))
             {
                 services.AddSingleton(repositorio);
                 foreach (var contrato in repositorio.GetInterfaces())
@@ -44,14 +44,6 @@ namespace Hospedeiro
             }
 
             return services;
-        }
-
-        private static bool DerivaDe(Type tipo, Type generico)
-        {
-            for (var t = tipo.BaseType; t != null; t = t.BaseType)
-                if (t.IsGenericType && t.GetGenericTypeDefinition() == generico)
-                    return true;
-            return false;
         }
     }
 }
