@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
@@ -17,6 +18,7 @@ namespace Exemplo
 {
     public static class Programa
     {
+        private static readonly Assembly Mensagens = Assembly.Load(new AssemblyName("Solribex.Capacidade.Aplicacao.Mensagens"));
         private static readonly JsonSerializerOptions Json = new JsonSerializerOptions { PropertyNameCaseInsensitive = true };
 
         /// <summary>The program's composition: the use cases, then the host's infrastructure.</summary>
@@ -34,9 +36,7 @@ namespace Exemplo
             var separador = linha.IndexOfAny(new[] { ' ', '{' });
             var nome = separador < 0 ? linha : linha.Substring(0, separador);
             var json = separador < 0 ? "{}" : linha.Substring(separador).Trim();
-            var tipo = typeof(Registro).Assembly.GetReferencedAssemblies().Select(System.Reflection.Assembly.Load)
-                .SelectMany(a => a.GetExportedTypes())
-                .FirstOrDefault(t => t.Name == nome && (typeof(Command).IsAssignableFrom(t) || Consulta(t) != null))
+            var tipo = Mensagens.GetExportedTypes().FirstOrDefault(t => t.Name == nome && (typeof(Command).IsAssignableFrom(t) || Consulta(t) != null))
                 ?? throw new ArgumentException($"No message is named {nome}.");
             var mensagem = JsonSerializer.Deserialize(json, tipo, Json);
             if (mensagem is Command comando)
