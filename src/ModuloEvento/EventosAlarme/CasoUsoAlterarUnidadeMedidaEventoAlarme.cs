@@ -11,6 +11,7 @@ using Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloEvento;
 using Solribex.Domain.Application;
 using Solribex.Domain.Application.Messaging;
 using Solribex.Dominio.Aplicacao;
+using Solribex.Dominio.Modelo;
 
 namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.EventosAlarme
 {
