@@ -52,12 +52,12 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
             // aggregate as raw values.
             DomainEventCollection eventos =
                 secaoControlador.AlterarLargura(new Metre(request.NovaLargura));
-                eventos.Concat(secaoControlador.AlterarDeslocamentoSecao(request.NovoDeslocamentoX,
-                                                                         request.NovoDeslocamentoY));
+            DomainEventCollection deslocamento = secaoControlador.AlterarDeslocamentoSecao(request.NovoDeslocamentoX,
+                                                                         request.NovoDeslocamentoY);
 
             // An unchanged section returns before any synchronisation session or unit of work is
             // opened, so nothing is written.
-            if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>()) return Resultado.NenhumEvento;
+            if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>() && deslocamento.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>()) return Resultado.NenhumEvento;
 
             // Synchronisation commands are created from the request and saved in the same unit of
             // work as the section.

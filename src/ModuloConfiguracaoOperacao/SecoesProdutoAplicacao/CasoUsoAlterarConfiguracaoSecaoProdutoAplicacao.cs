@@ -53,12 +53,12 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
             // metres.
             DomainEventCollection eventos =
                 secaoProdutoAplicacao.AlterarLargura(new Metre(request.NovaLargura));
-                eventos.Concat(secaoProdutoAplicacao.AlterarDeslocamentoSecao(request.NovoDeslocamentoX,
-                                                                              request.NovoDeslocamentoY));
+            DomainEventCollection deslocamento = secaoProdutoAplicacao.AlterarDeslocamentoSecao(request.NovoDeslocamentoX,
+                                                                              request.NovoDeslocamentoY);
 
             // When the aggregate reports nothing changed, the handler returns before any
             // synchronisation session or unit of work is opened, so nothing is written.
-            if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>()) return Resultado.NenhumEvento;
+            if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>() && deslocamento.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>()) return Resultado.NenhumEvento;
 
             // The session is prepared before the unit of work, so its commands can be saved in the
             // same transaction as the section.

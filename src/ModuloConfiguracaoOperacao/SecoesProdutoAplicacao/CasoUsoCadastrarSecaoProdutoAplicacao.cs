@@ -59,7 +59,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
             // Only existence is checked; the parent aggregate is not loaded.
             bool produtoAplicacaoFoiEncontrado = await repositorioProdutoAplicacao.Existe(identidadeProdutoAplicacao, cancellationToken).NoSync();
 
-            if (!produtoAplicacaoFoiEncontrado) return Resultado.Evento(new SecaoProdutoAplicacaoNaoEncontrada(request.Identidade));
+            if (!produtoAplicacaoFoiEncontrado) return Resultado.Evento(new Capacidade.Aplicacao.Escritorio.Mensagens.ModuloConfiguracaoOperacao.ProdutosAplicacao.Eventos.ProdutoAplicacaoNaoEncontrado(request.IdentidadeProdutoAplicacao));
 
             IdentidadeSecaoProdutoAplicacao identidade = await repositorioSecaoProdutoAplicacao.CriarNovaIdentidade(cancellationToken).NoSync();
 

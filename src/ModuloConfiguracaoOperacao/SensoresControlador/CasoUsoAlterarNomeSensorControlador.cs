@@ -45,7 +45,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
             }
 
             NomeEntidade nomeEntidade = new NomeEntidade(request.NovoNome);
-            Domain.Model.DomainEventCollection eventos = sensorControlador.AlterarNome(nomeEntidade);
+            DomainEventCollection eventos = sensorControlador.AlterarNome(nomeEntidade);
             // An unchanged name ends here with no events, so no synchronization commands are
             // created and no transaction is opened.
             if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>())

@@ -46,7 +46,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
             }
 
             NumeroSensor numeroSensor = new NumeroSensor(request.NovoNumeroSensor);
-            Domain.Model.DomainEventCollection eventos = sensorControlador.AlterarNumeroSensor(numeroSensor);
+            DomainEventCollection eventos = sensorControlador.AlterarNumeroSensor(numeroSensor);
             // An unchanged number returns no events and writes nothing, not even synchronization
             // commands.
             if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>())

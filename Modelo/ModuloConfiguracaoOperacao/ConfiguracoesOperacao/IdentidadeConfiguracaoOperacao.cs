@@ -1,0 +1,5 @@
+namespace Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloConfiguracaoOperacao
+{
+    /// <summary>Identifies a ConfiguracaoOperacao.</summary>
+    public sealed record IdentidadeConfiguracaoOperacao(int Valor);
+}

@@ -1,0 +1,45 @@
+using Solribex.Capacidade.Dominio.Estrutura.Modelo;
+using Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloConfiguracaoOperacao;
+using Solribex.Dominio.Modelo;
+
+namespace Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloConfiguracaoOperacao.AgregadoSensorControlador
+{
+    /// <summary>
+    /// A sensor of a Controlador: a sensor event read under a name and a sensor number.
+    /// </summary>
+    public sealed class SensorControlador
+    {
+        public SensorControlador(IdentidadeSensorControlador identidade, NomeEntidade nome, NumeroSensor numeroSensor)
+        {
+            Identidade = identidade;
+            Nome = nome;
+            NumeroSensor = numeroSensor;
+        }
+
+        public IdentidadeSensorControlador Identidade { get; }
+
+        public NomeEntidade Nome { get; private set; }
+
+        public NumeroSensor NumeroSensor { get; private set; }
+
+        /// <summary>Sets the Nome; reports no change when it already holds that value.</summary>
+        public DomainEventCollection AlterarNome(NomeEntidade nome)
+        {
+            if (Equals(Nome, nome))
+                return DomainEventCollection.NenhumaAlteracao;
+
+            Nome = nome;
+            return DomainEventCollection.Vazia;
+        }
+
+        /// <summary>Sets the NumeroSensor; reports no change when it already holds that value.</summary>
+        public DomainEventCollection AlterarNumeroSensor(NumeroSensor numeroSensor)
+        {
+            if (Equals(NumeroSensor, numeroSensor))
+                return DomainEventCollection.NenhumaAlteracao;
+
+            NumeroSensor = numeroSensor;
+            return DomainEventCollection.Vazia;
+        }
+    }
+}
