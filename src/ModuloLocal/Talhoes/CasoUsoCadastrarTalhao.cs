@@ -135,7 +135,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloLocal.Talhoes
 
             // The event reports values read back from the plot after the changes, so nullable area
             // and outline stay null when not set.
-            return Resultado.Evento(new TalhaoCadastrado(talhao.Bloco.Valor, talhao.Identidade.Valor, talhao.Nome.Valor, talhao.Area?.Valor, talhao.Contorno?.Valor.ToArray()));
+            return Resultado.Evento(new TalhaoCadastrado(talhao.Bloco.Valor, talhao.Identidade.Valor, talhao.Nome.Valor, talhao.Area?.Value, talhao.Contorno?.Valor.ToArray()));
         }
 
         /// <summary>

@@ -1,0 +1,17 @@
+using Solribex.Domain.Application.Messaging;
+
+namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empresas.Eventos
+{
+    /// <summary>
+    /// No company has the identity given.
+    /// </summary>
+    public sealed class EmpresaNaoEncontrada : EventMessage
+    {
+        public EmpresaNaoEncontrada(int identidade)
+        {
+            Identidade = identidade;
+        }
+
+        public int Identidade { get; }
+    }
+}

@@ -1,0 +1,17 @@
+using Solribex.Domain.Application.Messaging;
+
+namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoas.Eventos
+{
+    /// <summary>
+    /// No person has the identity given.
+    /// </summary>
+    public sealed class PessoaNaoEncontrada : EventMessage
+    {
+        public PessoaNaoEncontrada(int identidade)
+        {
+            Identidade = identidade;
+        }
+
+        public int Identidade { get; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Threading;
+using System.Threading.Tasks;
+using Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloEmpresa;
+using Solribex.Dominio.Aplicacao.Versionamento;
+
+namespace Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloEmpresa.AgregadoEmpresa
+{
+    /// <summary>The stored companies.</summary>
+    public interface RepositorioEmpresa : RepositorioInicializavel
+    {
+        Task<bool> Existe(IdentidadeEmpresa identidade, CancellationToken cancellationToken);
+    }
+}

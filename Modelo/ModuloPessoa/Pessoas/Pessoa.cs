@@ -1,0 +1,19 @@
+using Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloPessoa;
+using Solribex.Dominio.Modelo;
+
+namespace Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloPessoa.AgregadoPessoa
+{
+    /// <summary>A person.</summary>
+    public sealed class Pessoa
+    {
+        public Pessoa(IdentidadePessoa identidade, NomeEntidade nome)
+        {
+            Identidade = identidade;
+            Nome = nome;
+        }
+
+        public IdentidadePessoa Identidade { get; }
+
+        public NomeEntidade Nome { get; private set; }
+    }
+}
