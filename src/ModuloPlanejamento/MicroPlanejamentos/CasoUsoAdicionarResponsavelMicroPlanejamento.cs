@@ -15,7 +15,7 @@ using Solribex.Domain.Application.Messaging;
 using Solribex.Domain.Model;
 using Solribex.Dominio.Aplicacao;
 using Solribex.Dominio.Modelo;
-using Solribex.Infrastructure.DependencyInversion.Attributes;
+using Solribex.Infrastructure.DependencyInversion.Atributos;
 
 namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPlanejamento.MicroPlanejamentos
 {

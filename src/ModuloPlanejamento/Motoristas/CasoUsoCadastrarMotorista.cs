@@ -17,7 +17,7 @@ using Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloVeiculo.Veiculos.
 using Solribex.Domain.Application;
 using Solribex.Domain.Application.Messaging;
 using Solribex.Dominio.Aplicacao;
-using Solribex.Infrastructure.DependencyInversion.Attributes;
+using Solribex.Infrastructure.DependencyInversion.Atributos;
 
 namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPlanejamento.Motoristas
 {

@@ -12,6 +12,7 @@ using Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPlanejamento.Moto
 using Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPlanejamento.Motoristas.Eventos;
 using Solribex.Domain.Application;
 using Solribex.Domain.Application.Messaging;
+using Solribex.Dominio.Aplicacao;
 
 namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPlanejamento.Motoristas
 {

@@ -39,7 +39,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPlanejamento.O
             NomeEntidade nomeEntidade = new NomeEntidade(request.NovoNome);
             // The aggregate is changed in memory first. Nothing is persisted unless every later
             // check passes.
-            Solribex.Domain.Model.DomainEventCollection eventos = ordemServico.AlterarNome(nomeEntidade);
+            Solribex.Dominio.Modelo.DomainEventCollection eventos = ordemServico.AlterarNome(nomeEntidade);
             // An unchanged name ends here with no events. Without this early exit, the uniqueness
             // check below would find the order's own current name and report it as a duplicate.
             if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>()) return Resultado.NenhumEvento;

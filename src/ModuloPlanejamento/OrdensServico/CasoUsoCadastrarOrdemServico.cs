@@ -112,9 +112,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPlanejamento.O
                 unitOfWork.Commit();
             }
 
-            // The event's timestamp uses local time (DateTime.Now), unlike the stored creation
-            // date, which is UTC. The two can differ by the machine's UTC offset.
-            return Resultado.Evento(new OrdemServicoCadastrada(ordemServico.MicroPlanejamento.Valor, ordemServico.Identidade.Valor, ordemServico.Nome.Valor, ordemServico.NomeCurto?.Valor, DateTime.Now));
+            // The event reports the stored creation date (UTC).
+            return Resultado.Evento(new OrdemServicoCadastrada(ordemServico.MicroPlanejamento.Valor, ordemServico.Identidade.Valor, ordemServico.Nome.Valor, ordemServico.NomeCurto?.Valor, ordemServico.DataCriacao.Valor));
         }
 
         /// <summary>

@@ -49,7 +49,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPlanejamento.O
             bool pessoaExiste = await repositorioPessoa.Existe(identidadePessoa, cancellationToken).NoSync();
             if (!pessoaExiste) return Resultado.Evento(new PessoaNaoEncontrada(request.IdentidadePessoa));
 
-            Solribex.Domain.Model.DomainEventCollection eventos = ordemServico.RemoverResponsavel(identidadePessoa);
+            Solribex.Dominio.Modelo.DomainEventCollection eventos = ordemServico.RemoverResponsavel(identidadePessoa);
             // When the aggregate reports no change, the handler returns no events and writes
             // nothing, not even sync commands.
             if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>()) return Resultado.NenhumEvento;

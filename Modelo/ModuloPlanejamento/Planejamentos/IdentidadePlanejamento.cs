@@ -1,0 +1,4 @@
+namespace Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloPlanejamento
+{
+    public sealed record IdentidadePlanejamento(int Valor);
+}
