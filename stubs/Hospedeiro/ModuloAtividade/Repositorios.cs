@@ -1,0 +1,37 @@
+// Stand-in for the host's repositories of ModuloAtividade: one in-memory repository per repository interface.
+using Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloAtividade;
+using Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloAtividade.AgregadoAplicativo;
+using Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloAtividade.AgregadoAtividade;
+using Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloAtividade.AgregadoOperacao;
+using Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloAtividade.AgregadoTipoAtividade;
+
+namespace Hospedeiro
+{
+    public sealed class RepositorioAplicativoMemoria : RepositorioMemoria<Aplicativo, IdentidadeAplicativo>, RepositorioAplicativo
+    {
+        public RepositorioAplicativoMemoria(ArmazemMemoria armazem) : base(armazem)
+        {
+        }
+    }
+
+    public sealed class RepositorioAtividadeMemoria : RepositorioMemoria<Atividade, IdentidadeAtividade>, RepositorioAtividade
+    {
+        public RepositorioAtividadeMemoria(ArmazemMemoria armazem) : base(armazem)
+        {
+        }
+    }
+
+    public sealed class RepositorioOperacaoMemoria : RepositorioMemoria<Operacao, IdentidadeOperacao>, RepositorioOperacao
+    {
+        public RepositorioOperacaoMemoria(ArmazemMemoria armazem) : base(armazem)
+        {
+        }
+    }
+
+    public sealed class RepositorioTipoAtividadeMemoria : RepositorioMemoria<TipoAtividade, IdentidadeTipoAtividade>, RepositorioTipoAtividade
+    {
+        public RepositorioTipoAtividadeMemoria(ArmazemMemoria armazem) : base(armazem)
+        {
+        }
+    }
+}
