@@ -1,0 +1,4 @@
+namespace Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloAtividade
+{
+    public sealed record IdentidadeTipoImplementoAtividade(IdentidadeTipoImplemento TipoImplemento, IdentidadeAtividade Atividade);
+}

@@ -1,0 +1,4 @@
+namespace Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloProduto
+{
+    public sealed record IdentidadeReceita(int Valor);
+}
