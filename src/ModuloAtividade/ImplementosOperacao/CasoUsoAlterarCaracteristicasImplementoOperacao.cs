@@ -10,7 +10,6 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Impl
     using Solribex.Dominio.Aplicacao;
     using Solribex.Dominio.Modelo;
     using Solribex.Mathematics.Model.Dimensions.Speed;
-    using Solribex.InversionOfControl;
     using System.Collections.Generic;
     using System.Threading;
     using System.Threading.Tasks;

@@ -9,7 +9,6 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Impl
     using Solribex.Domain.Model;
     using Solribex.Dominio.Aplicacao;
     using Solribex.Dominio.Modelo;
-    using Solribex.InversionOfControl;
     using System.Collections.Generic;
     using System.Threading;
     using System.Threading.Tasks;

@@ -12,7 +12,6 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Impl
     using Solribex.Domain.Application.Messaging;
     using Solribex.Dominio.Aplicacao;
     using Solribex.Mathematics.Model.Dimensions.Speed;
-    using Solribex.InversionOfControl;
     using System.Collections.Generic;
     using System.Threading;
     using System.Threading.Tasks;

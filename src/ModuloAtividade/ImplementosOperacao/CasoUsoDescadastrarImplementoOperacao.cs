@@ -72,12 +72,12 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Impl
                     request.Operacao, 
                     implementoOperacao.RpmMinimoTranslado, 
                     implementoOperacao.RpmMaximoTranslado, 
-                    implementoOperacao.VelocidadeMinimaTranslado?.Valor, 
-                    implementoOperacao.VelocidadeMaximaTranslado?.Valor, 
+                    implementoOperacao.VelocidadeMinimaTranslado?.Value, 
+                    implementoOperacao.VelocidadeMaximaTranslado?.Value, 
                     implementoOperacao.RpmMinimoTrabalho, 
                     implementoOperacao.RpmMaximoTrabalho, 
-                    implementoOperacao.VelocidadeMinimaTrabalho?.Valor, 
-                    implementoOperacao.VelocidadeMaximaTrabalho?.Valor, 
+                    implementoOperacao.VelocidadeMinimaTrabalho?.Value, 
+                    implementoOperacao.VelocidadeMaximaTrabalho?.Value, 
                     implementoOperacao.RecomendacaoImplemento));
         }
     }

@@ -44,7 +44,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Oper
 
             // An unchanged name ends here with no event, before the name-uniqueness check, so
             // resubmitting the current name is not reported as a duplicate.
-            if (eventos.ContainsAnyOfType<Dominio.Modelo.NenhumaAlteracaoFoiRealizada>())
+            if (eventos.ContainsAnyOfType<Solribex.Dominio.Modelo.NenhumaAlteracaoFoiRealizada>())
                 return Resultado.NenhumEvento;
 
             // Checked only after the aggregate reports a real change, so an operation keeping its

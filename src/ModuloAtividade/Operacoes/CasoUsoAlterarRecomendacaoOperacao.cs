@@ -50,7 +50,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Oper
 
             // Setting an identical recommendation or clearing an absent one ends here with no
             // event and no write.
-            if (eventos.ContainsAnyOfType<Dominio.Modelo.NenhumaAlteracaoFoiRealizada>())
+            if (eventos.ContainsAnyOfType<Solribex.Dominio.Modelo.NenhumaAlteracaoFoiRealizada>())
                 return Resultado.NenhumEvento;
 
             var comandos = comandosSincronizacao.CriarComandos(request);

@@ -9,7 +9,6 @@ using Solribex.Domain.Application;
 using Solribex.Domain.Application.Messaging;
 using Solribex.Dominio.Aplicacao;
 using Solribex.Dominio.Modelo;
-using Solribex.Dominio.Modelo.Extensions;
 
 namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.TiposAtividade
 {
@@ -44,7 +43,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Tipo
             this.unitOfWorkFactory = unitOfWorkFactory;
         }
 
-        public override async Task<IEnumerable<EventMessage>> Handle(
+        public async Task<IEnumerable<EventMessage>> Handle(
             AlterarNomeTipoAtividade request,
             CancellationToken cancellationToken)
         {
@@ -63,7 +62,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Tipo
 
             // AlterarNome changes the aggregate in memory. Nothing is persisted until Salvar runs
             // inside the unit of work below.
-            Domain.Model.DomainEventCollection eventos = tipoAtividade.AlterarNome(nomeTipoAtividade);
+            DomainEventCollection eventos = tipoAtividade.AlterarNome(nomeTipoAtividade);
 
             // If the new name equals the current one, the handler returns no events. This check
             // runs before the duplicate-name check, so renaming a type to its own name is never

@@ -3,8 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloAtividade.TiposImplemento;
 using Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloAtividade.AgregadoTipoImplemento;
-using Solribex.Capacidade.Dominio.Escritorio.Servicos;
-using Solribex.Capacidade.Dominio.Escritorio.Servicos.ModuloAtividade.TiposImplemento;
 using Solribex.Dominio.Aplicacao;
 using Solribex.Domain.Model;
 using Solribex.Domain.Application.Messaging;

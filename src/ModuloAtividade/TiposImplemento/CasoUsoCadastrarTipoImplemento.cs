@@ -4,8 +4,6 @@ using System.Threading.Tasks;
 using Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloAtividade.TiposImplemento;
 using Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloAtividade.TiposImplemento.Eventos;
 using Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloAtividade.AgregadoTipoImplemento;
-using Solribex.Capacidade.Dominio.Escritorio.Servicos;
-using Solribex.Capacidade.Dominio.Escritorio.Servicos.ModuloAtividade.TiposImplemento;
 using Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloAtividade;
 using Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloChecklist;
 using Solribex.Dominio.Aplicacao;
@@ -127,7 +125,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Tipo
             // The synchronisation commands need the identity of the type being created, so the
             // session is built only after the identity is known.
             SessaoSincronizacao sincronizacao = await sincronizador
-                .Inicializar(comandosSincronizacao.CriarComandos(request, identidadeTipoAtividadeCriado: identidade.Valor), cancellationToken)
+                .Inicializar(comandosSincronizacao.CriarComandos(request, identidade: identidade.Valor), cancellationToken)
                 .NoSync();
 
             using (UnitOfWork unitOfWork = unitOfWorkFactory.Create(cancellationToken))

@@ -51,7 +51,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Tipo
             this.unitOfWorkFactory = unitOfWorkFactory;
         }
 
-        public override async Task<IEnumerable<EventMessage>> Handle(
+        public async Task<IEnumerable<EventMessage>> Handle(
             CadastrarTipoImplementoAtividade request,
             CancellationToken cancellationToken)
         {
@@ -167,12 +167,12 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Tipo
 
                 rpmMinimoTranslado: operacaoTipoImplemento.RpmMinimoTranslado,
                 rpmMaximoTranslado: operacaoTipoImplemento.RpmMaximoTranslado,
-                velocidadeMinimoTranslado: operacaoTipoImplemento.VelocidadeMinimaTranslado?.Valor,
-                velocidadeMaximoTranslado: operacaoTipoImplemento.VelocidadeMaximaTranslado?.Valor,
+                velocidadeMinimoTranslado: operacaoTipoImplemento.VelocidadeMinimaTranslado?.Value,
+                velocidadeMaximoTranslado: operacaoTipoImplemento.VelocidadeMaximaTranslado?.Value,
                 rpmMinimoTrabalho: operacaoTipoImplemento.RpmMinimoTrabalho,
                 rpmMaximoTrabalho: operacaoTipoImplemento.RpmMaximoTrabalho,
-                velocidadeMinimoTrabalho: operacaoTipoImplemento.VelocidadeMinimaTrabalho?.Valor,
-                velocidadeMaximoTrabalho: operacaoTipoImplemento.VelocidadeMaximaTrabalho?.Valor));
+                velocidadeMinimoTrabalho: operacaoTipoImplemento.VelocidadeMinimaTrabalho?.Value,
+                velocidadeMaximoTrabalho: operacaoTipoImplemento.VelocidadeMaximaTrabalho?.Value));
         }
 
         /// <summary>

@@ -38,7 +38,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Tipo
             this.unitOfWorkFactory = unitOfWorkFactory;
         }
 
-        public override async Task<IEnumerable<EventMessage>> Handle(
+        public async Task<IEnumerable<EventMessage>> Handle(
             DescadastrarTipoImplementoAtividade request,
             CancellationToken cancellationToken)
         {
@@ -80,12 +80,12 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Tipo
                 request.Atividade,
                 operacaoTipoImplemento.RpmMinimoTranslado,
                 operacaoTipoImplemento.RpmMaximoTranslado,
-                operacaoTipoImplemento.VelocidadeMinimaTranslado?.Valor,
-                operacaoTipoImplemento.VelocidadeMaximaTranslado?.Valor,
+                operacaoTipoImplemento.VelocidadeMinimaTranslado?.Value,
+                operacaoTipoImplemento.VelocidadeMaximaTranslado?.Value,
                 operacaoTipoImplemento.RpmMinimoTrabalho,
                 operacaoTipoImplemento.RpmMaximoTrabalho,
-                operacaoTipoImplemento.VelocidadeMinimaTrabalho?.Valor,
-                operacaoTipoImplemento.VelocidadeMaximaTrabalho?.Valor));
+                operacaoTipoImplemento.VelocidadeMinimaTrabalho?.Value,
+                operacaoTipoImplemento.VelocidadeMaximaTrabalho?.Value));
         }
     }
 }
