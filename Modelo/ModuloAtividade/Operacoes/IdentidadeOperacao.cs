@@ -1,5 +1,4 @@
 namespace Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloAtividade
 {
-    /// <summary>Identifies an operation.</summary>
     public sealed record IdentidadeOperacao(int Valor);
 }
