@@ -25,7 +25,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Blocos
     /// </summary>
     public sealed class AlterarAreaBloco : Command
     {
-        public AlterarAreaBloco(int identidade, double? novaArea)
+        public AlterarAreaBloco(int identidade, float? novaArea)
         {
             Identidade = identidade;
             NovaArea = novaArea;
@@ -33,7 +33,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Blocos
 
         public int Identidade { get; }
 
-        public double? NovaArea { get; }
+        public float? NovaArea { get; }
     }
 
     /// <summary>
@@ -74,7 +74,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Blocos
     /// </summary>
     public sealed class AlterarBloco : Command
     {
-        public AlterarBloco(int identidade, string novoNome, double? novaArea, double[][] novoContorno)
+        public AlterarBloco(int identidade, string novoNome, float? novaArea, double[][] novoContorno)
         {
             Identidade = identidade;
             NovoNome = novoNome;
@@ -86,7 +86,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Blocos
 
         public string NovoNome { get; }
 
-        public double? NovaArea { get; }
+        public float? NovaArea { get; }
 
         /// <summary>The points of the contour in order, each its coordinates; null when not known.</summary>
         public double[][] NovoContorno { get; }
@@ -97,7 +97,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Blocos
     /// </summary>
     public class CadastrarBloco : Command
     {
-        public CadastrarBloco(int identidadeFazenda, string nome, double? area, double[][] contorno)
+        public CadastrarBloco(int identidadeFazenda, string nome, float? area, double[][] contorno)
         {
             IdentidadeFazenda = identidadeFazenda;
             Nome = nome;
@@ -111,7 +111,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Blocos
         public string Nome { get; }
 
         /// <summary>In hectares; null when not known.</summary>
-        public double? Area { get; }
+        public float? Area { get; }
 
         /// <summary>The points of the contour in order, each its coordinates; null when not known.</summary>
         public double[][] Contorno { get; }
@@ -122,7 +122,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Blocos
     /// </summary>
     public sealed class CadastrarBlocoComIdentidade : CadastrarBloco
     {
-        public CadastrarBlocoComIdentidade(int identidade, int identidadeFazenda, string nome, double? area = null, double[][] contorno = null)
+        public CadastrarBlocoComIdentidade(int identidade, int identidadeFazenda, string nome, float? area = null, double[][] contorno = null)
             : base(identidadeFazenda, nome, area, contorno)
         {
             Identidade = identidade;

@@ -25,7 +25,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Fazenda
     /// </summary>
     public sealed class AlterarAreaFazenda : Command
     {
-        public AlterarAreaFazenda(int identidade, double? novaArea)
+        public AlterarAreaFazenda(int identidade, float? novaArea)
         {
             Identidade = identidade;
             NovaArea = novaArea;
@@ -33,7 +33,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Fazenda
 
         public int Identidade { get; }
 
-        public double? NovaArea { get; }
+        public float? NovaArea { get; }
     }
 
     /// <summary>
@@ -74,7 +74,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Fazenda
     /// </summary>
     public sealed class AlterarFazenda : Command
     {
-        public AlterarFazenda(int identidade, string novoNome, double? novaArea, double[][] novoContorno, int novaEmpresa)
+        public AlterarFazenda(int identidade, string novoNome, float? novaArea, double[][] novoContorno, int novaEmpresa)
         {
             Identidade = identidade;
             NovoNome = novoNome;
@@ -87,7 +87,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Fazenda
 
         public string NovoNome { get; }
 
-        public double? NovaArea { get; }
+        public float? NovaArea { get; }
 
         /// <summary>The points of the contour in order, each its coordinates; null when not known.</summary>
         public double[][] NovoContorno { get; }
@@ -100,7 +100,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Fazenda
     /// </summary>
     public class CadastrarFazenda : Command
     {
-        public CadastrarFazenda(string nome, int empresa, double? area, double[][] contorno)
+        public CadastrarFazenda(string nome, int empresa, float? area, double[][] contorno)
         {
             Nome = nome;
             Empresa = empresa;
@@ -114,7 +114,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Fazenda
         public int Empresa { get; }
 
         /// <summary>In hectares; null when not known.</summary>
-        public double? Area { get; }
+        public float? Area { get; }
 
         /// <summary>The points of the contour in order, each its coordinates; null when not known.</summary>
         public double[][] Contorno { get; }
@@ -125,7 +125,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Fazenda
     /// </summary>
     public sealed class CadastrarFazendaComIdentidade : CadastrarFazenda
     {
-        public CadastrarFazendaComIdentidade(int identidade, string nome, int empresa, double? area = null, double[][] contorno = null)
+        public CadastrarFazendaComIdentidade(int identidade, string nome, int empresa, float? area = null, double[][] contorno = null)
             : base(nome, empresa, area, contorno)
         {
             Identidade = identidade;

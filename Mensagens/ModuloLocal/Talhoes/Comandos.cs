@@ -25,7 +25,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Talhoes
     /// </summary>
     public sealed class AlterarAreaTalhao : Command
     {
-        public AlterarAreaTalhao(int identidade, double? novaArea)
+        public AlterarAreaTalhao(int identidade, float? novaArea)
         {
             Identidade = identidade;
             NovaArea = novaArea;
@@ -33,7 +33,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Talhoes
 
         public int Identidade { get; }
 
-        public double? NovaArea { get; }
+        public float? NovaArea { get; }
     }
 
     /// <summary>
@@ -74,7 +74,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Talhoes
     /// </summary>
     public sealed class AlterarTalhao : Command
     {
-        public AlterarTalhao(int identidade, string novoNome, double? novaArea, double[][] novoContorno)
+        public AlterarTalhao(int identidade, string novoNome, float? novaArea, double[][] novoContorno)
         {
             Identidade = identidade;
             NovoNome = novoNome;
@@ -86,7 +86,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Talhoes
 
         public string NovoNome { get; }
 
-        public double? NovaArea { get; }
+        public float? NovaArea { get; }
 
         /// <summary>The points of the contour in order, each its coordinates; null when not known.</summary>
         public double[][] NovoContorno { get; }
@@ -97,7 +97,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Talhoes
     /// </summary>
     public class CadastrarTalhao : Command
     {
-        public CadastrarTalhao(int identidadeBloco, string nome, double? area, double[][] contorno)
+        public CadastrarTalhao(int identidadeBloco, string nome, float? area, double[][] contorno)
         {
             IdentidadeBloco = identidadeBloco;
             Nome = nome;
@@ -111,7 +111,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Talhoes
         public string Nome { get; }
 
         /// <summary>In hectares; null when not known.</summary>
-        public double? Area { get; }
+        public float? Area { get; }
 
         /// <summary>The points of the contour in order, each its coordinates; null when not known.</summary>
         public double[][] Contorno { get; }
@@ -122,7 +122,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Talhoes
     /// </summary>
     public sealed class CadastrarTalhaoComIdentidade : CadastrarTalhao
     {
-        public CadastrarTalhaoComIdentidade(int identidade, int identidadeBloco, string nome, double? area = null, double[][] contorno = null)
+        public CadastrarTalhaoComIdentidade(int identidade, int identidadeBloco, string nome, float? area = null, double[][] contorno = null)
             : base(identidadeBloco, nome, area, contorno)
         {
             Identidade = identidade;

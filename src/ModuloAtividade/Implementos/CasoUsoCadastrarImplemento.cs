@@ -167,9 +167,9 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Impl
             var empresa = implemento.Empresa.Valor;
             var fabricante = implemento.Fabricante?.Valor;
             // Largura and TempoManobra are nullable unit structs; .Value unwraps the Nullable and
-            // the second .Value reads the amount, cast to float.
-            float? largura = implemento.Largura == null ? (float?)null : (float)implemento.Largura.Value.Value;
-            float? tempoManobra = implemento.TempoManobra == null ? (float?)null : (float)implemento.TempoManobra.Value.Value;
+            // the second .Value reads the float.
+            float? largura = implemento.Largura == null ? (float?)null : implemento.Largura.Value.Value;
+            float? tempoManobra = implemento.TempoManobra == null ? (float?)null : implemento.TempoManobra.Value.Value;
 
             return Resultado.Evento(
               new ImplementoCadastrado(

@@ -1,32 +1,32 @@
-// Stand-in for the maker's units library: each unit holds its amount as a double in Value.
+// Stand-in for the maker's units library: each unit holds its amount as a float in Value.
 using System;
 
 namespace Solribex.Mathematics.Model.Dimensions.Length
 {
-    public readonly record struct Metre(double Value);
+    public readonly record struct Metre(float Value);
 }
 
 namespace Solribex.Mathematics.Model.Dimensions.Area
 {
-    public readonly record struct Hectare(double Value);
+    public readonly record struct Hectare(float Value);
 }
 
 namespace Solribex.Mathematics.Model.Dimensions.Speed
 {
-    public readonly record struct KilometrePerHour(double Value);
+    public readonly record struct KilometrePerHour(float Value);
 }
 
 namespace Solribex.Mathematics.Model.Dimensions.Time
 {
-    public readonly record struct Second(double Value);
+    public readonly record struct Second(float Value);
 
-    public readonly record struct Hour(double Value);
+    public readonly record struct Hour(float Value);
 
     public static class Conversion
     {
         public static Hour ToHour(double milliseconds)
         {
-            return new Hour(TimeSpan.FromMilliseconds(milliseconds).TotalHours);
+            return new Hour((float)TimeSpan.FromMilliseconds(milliseconds).TotalHours);
         }
     }
 }
