@@ -1,6 +1,7 @@
 // Stand-in for the host's reference sums: each ObterSomaReferenciasX is answered by counting the
 // stored records that refer to the identity it names.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -34,9 +35,22 @@ namespace Hospedeiro
 
         private static object Construir(Type tipo, object[] valores)
         {
-            var parametros = tipo.GetConstructors().Single(c => c.GetParameters().Length == valores.Length).GetParameters();
+            var construtor = tipo.GetConstructors().SingleOrDefault(c => c.GetParameters().Length == valores.Length);
+            if (construtor == null)
+                return ConstruirAninhada(tipo, new Queue<object>(valores));
+            var parametros = construtor.GetParameters();
             var argumentos = parametros.Select((p, i) => p.ParameterType.IsPrimitive ? Convert.ChangeType(valores[i], p.ParameterType) : Construir(p.ParameterType, new[] { valores[i] }));
             return Activator.CreateInstance(tipo, argumentos.ToArray());
+        }
+
+        // A composite identity that holds another composite one, e.g. IdentidadeMissao(IdentidadeContratoOperacional,
+        // IdentidadeTalhao) from three values: each part takes as many of the values, in order, as it has int leaves.
+        private static object ConstruirAninhada(Type tipo, Queue<object> valores)
+        {
+            if (tipo.IsPrimitive)
+                return Convert.ChangeType(valores.Dequeue(), tipo);
+            var argumentos = tipo.GetConstructors().Single().GetParameters().Select(p => ConstruirAninhada(p.ParameterType, valores)).ToArray();
+            return Activator.CreateInstance(tipo, argumentos);
         }
     }
 }

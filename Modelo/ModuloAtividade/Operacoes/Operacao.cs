@@ -8,13 +8,17 @@ namespace Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloAtividade.Agregado
     /// </summary>
     public sealed class Operacao
     {
-        public Operacao(IdentidadeOperacao identidade, NomeEntidade nome)
+        public Operacao(IdentidadeOperacao identidade, IdentidadeAtividade atividade, NomeEntidade nome)
         {
             Identidade = identidade;
+            Atividade = atividade;
             Nome = nome;
         }
 
         public IdentidadeOperacao Identidade { get; }
+
+        /// <summary>The activity the operation belongs to.</summary>
+        public IdentidadeAtividade Atividade { get; }
 
         public NomeEntidade Nome { get; private set; }
     }

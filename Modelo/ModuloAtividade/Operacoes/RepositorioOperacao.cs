@@ -8,5 +8,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloAtividade.Agregado
     public interface RepositorioOperacao : RepositorioInicializavel
     {
         Task<bool> Existe(IdentidadeOperacao identidade, CancellationToken cancellationToken);
+
+        /// <summary>The operation, or null when there is none with that identity.</summary>
+        Task<Operacao> Restaurar(IdentidadeOperacao identidade, CancellationToken cancellationToken);
     }
 }

@@ -51,9 +51,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloContrato.Contr
 
 			eventos.AddRange(contratoEstrategico.AlterarDataInicio(request.DataInicio));
 			eventos.AddRange(contratoEstrategico.AlterarDataFim(request.DataFim));
-			// Skips saving when either date change reports no change, even if the other date did
-			// change.
-			if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>()) return Resultado.NenhumEvento;
+			// Skips saving only when both date changes report no change.
+			if (eventos.FindAll(e => e is NenhumaAlteracaoFoiRealizada).Count == 2) return Resultado.NenhumEvento;
 
 			// The session is created only after the no-change check, so an unchanged contract
 			// starts no synchronization.

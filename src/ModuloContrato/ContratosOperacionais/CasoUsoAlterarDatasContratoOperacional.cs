@@ -81,9 +81,9 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloContrato.Contr
 
             eventos.AddRange(contratoOperacional.AlterarDataFim(request.DataFim));
 
-            // If either setter reports no change, nothing is saved, even when the other date did
-            // change. Sending one unchanged date alongside a new one therefore saves nothing.
-            if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>())
+            // Only if both setters report no change is nothing saved; one unchanged date sent
+            // alongside a new one still saves the new one.
+            if (eventos.FindAll(e => e is NenhumaAlteracaoFoiRealizada).Count == 2)
                 return Resultado.NenhumEvento;
 
             // Synchronization commands are built before the unit of work opens, keeping that step

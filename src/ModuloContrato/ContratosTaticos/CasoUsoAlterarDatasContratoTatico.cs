@@ -87,9 +87,9 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloContrato.Contr
             eventos.AddRange(contratoTatico.AlterarDataInicio(request.DataInicio));
             eventos.AddRange(contratoTatico.AlterarDataFim(request.DataFim));
 
-            // As written, if either date reports no change, the whole request returns no events
-            // and nothing is saved, even when the other date did change.
-            if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>()) return Resultado.NenhumEvento;
+            // Only when both dates report no change does the request return no events and save
+            // nothing.
+            if (eventos.FindAll(e => e is NenhumaAlteracaoFoiRealizada).Count == 2) return Resultado.NenhumEvento;
 
             var sincronizacao = await sincronizador.Inicializar(comandosSincronizacao.CriarComandos(request), cancellationToken).NoSync();
 

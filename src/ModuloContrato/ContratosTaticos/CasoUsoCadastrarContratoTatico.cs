@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloAtividade.Atividades.Eventos;
+using Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloContrato.ContratosEstrategicos.Eventos;
 using Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloContrato.ContratosTaticos;
 using Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloContrato.ContratosTaticos.Eventos;
 using Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPlanejamento.MicroPlanejamentos.Eventos;
@@ -111,7 +112,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloContrato.Contr
                 {
                     // This event carries the planning and activity type values, not the micro-plan
                     // and activity identities of the request.
-                    return Resultado.Evento(new ContratoTaticoNaoEncontrado(microPlanejamento.Planejamento.Valor, atividade.TipoAtividade.Valor));
+                    return Resultado.Evento(new ContratoEstrategicoNaoEncontrado(microPlanejamento.Planejamento.Valor, atividade.TipoAtividade.Valor));
                 }
             }
 

@@ -78,13 +78,13 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloMissao.Missoes
                         request.NovaDataFim));
             }
 
-            // Only the end date is applied to the aggregate; the requested start date is used in
-            // the check above and in the returned event.
+            // Both requested dates are applied to the aggregate.
+            var eventosDataInicio = missao.AlterarDataInicio(request.NovaDataInicio);
             var eventos = missao.AlterarDataFim(
                 request.NovaDataFim);
 
-            // If the end date is unchanged, nothing is saved and no event is returned.
-            if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>())
+            // If both dates are unchanged, nothing is saved and no event is returned.
+            if (eventosDataInicio.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>() && eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>())
                 return Resultado.NenhumEvento;
 
             // Synchronization commands are built from the whole request, so they can include both

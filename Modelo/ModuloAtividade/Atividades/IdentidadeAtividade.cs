@@ -1,0 +1,5 @@
+namespace Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloAtividade
+{
+    /// <summary>Identifies an activity.</summary>
+    public sealed record IdentidadeAtividade(int Valor);
+}

@@ -1,0 +1,5 @@
+namespace Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloAtividade
+{
+    /// <summary>Identifies an activity type.</summary>
+    public sealed record IdentidadeTipoAtividade(int Valor);
+}
