@@ -5,9 +5,10 @@ using Solribex.Dominio.Aplicacao.Versionamento;
 
 namespace Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloPlanejamento.AgregadoMicroPlanejamento
 {
+    /// <summary>The stored micro-plannings.</summary>
     public interface RepositorioMicroPlanejamento : RepositorioInicializavel
     {
-        /// <summary>The one asked for, or null when there is none with that identity.</summary>
+        /// <summary>The record, or null when there is none with that identity.</summary>
         Task<MicroPlanejamento> Restaurar(IdentidadeMicroPlanejamento identidade, CancellationToken cancellationToken);
     }
 }

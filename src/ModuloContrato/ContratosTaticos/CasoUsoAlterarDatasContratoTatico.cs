@@ -80,8 +80,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloContrato.Contr
                 );
             }
 
-            // The events from both date changes are gathered so that a single no-change result can
-            // stop the save.
+            // The events from both date changes are gathered so that the no-change check sees both.
             var eventos = new List<DomainEvent>();
 
             eventos.AddRange(contratoTatico.AlterarDataInicio(request.DataInicio));
