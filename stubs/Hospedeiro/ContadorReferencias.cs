@@ -27,29 +27,18 @@ namespace Hospedeiro
             var nomeIdentidade = "Identidade" + typeof(TQuery).Name.Substring(Prefixo.Length);
             var tipoIdentidade = Registro.Modelo.GetTypes().Single(t => t.Name == nomeIdentidade);
             var valores = typeof(TQuery).GetConstructors().Single().GetParameters()
-                .Select(p => typeof(TQuery).GetProperty(p.Name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase).GetValue(request))
-                .ToArray();
-            var total = armazem.ContarReferencias(Construir(tipoIdentidade, valores));
+                .Select(p => typeof(TQuery).GetProperty(p.Name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase).GetValue(request));
+            var total = armazem.ContarReferencias(Construir(tipoIdentidade, new Queue<object>(valores)));
             return Task.FromResult((TResult)Activator.CreateInstance(typeof(TResult), total));
         }
 
-        private static object Construir(Type tipo, object[] valores)
-        {
-            var construtor = tipo.GetConstructors().SingleOrDefault(c => c.GetParameters().Length == valores.Length);
-            if (construtor == null)
-                return ConstruirAninhada(tipo, new Queue<object>(valores));
-            var parametros = construtor.GetParameters();
-            var argumentos = parametros.Select((p, i) => p.ParameterType.IsPrimitive ? Convert.ChangeType(valores[i], p.ParameterType) : Construir(p.ParameterType, new[] { valores[i] }));
-            return Activator.CreateInstance(tipo, argumentos.ToArray());
-        }
-
-        // A composite identity that holds another composite one, e.g. IdentidadeMissao(IdentidadeContratoOperacional,
-        // IdentidadeTalhao) from three values: each part takes as many of the values, in order, as it has int leaves.
-        private static object ConstruirAninhada(Type tipo, Queue<object> valores)
+        // Each part of a composite identity takes, in order, as many of the values as it has numbers:
+        // IdentidadeMissao(IdentidadeContratoOperacional, IdentidadeTalhao) is built from three.
+        private static object Construir(Type tipo, Queue<object> valores)
         {
             if (tipo.IsPrimitive)
                 return Convert.ChangeType(valores.Dequeue(), tipo);
-            var argumentos = tipo.GetConstructors().Single().GetParameters().Select(p => ConstruirAninhada(p.ParameterType, valores)).ToArray();
+            var argumentos = tipo.GetConstructors().Single().GetParameters().Select(p => Construir(p.ParameterType, valores)).ToArray();
             return Activator.CreateInstance(tipo, argumentos);
         }
     }
