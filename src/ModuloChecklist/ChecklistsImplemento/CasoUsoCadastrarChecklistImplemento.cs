@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloChecklist.ChecklistsImplemento;
 using Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloChecklist.ChecklistsImplemento.Eventos;
 using Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloChecklist.AgregadoChecklistImplemento;
-using Solribex.Capacidade.Dominio.Escritorio.Servicos;
 using Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloChecklist;
 using Solribex.Dominio.Aplicacao;
 using Solribex.Dominio.Modelo;

@@ -5,7 +5,6 @@ using Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloChecklist.Checkli
 using Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloChecklist.ChecklistsImplemento.Dados;
 using Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloChecklist.ChecklistsImplemento.Eventos;
 using Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloChecklist.AgregadoChecklistImplemento;
-using Solribex.Capacidade.Dominio.Escritorio.Servicos;
 using Solribex.Domain.Application.Messaging;
 using Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloChecklist;
 using Solribex.Dominio.Aplicacao;

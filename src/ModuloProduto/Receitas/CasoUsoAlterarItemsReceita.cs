@@ -12,7 +12,6 @@ using Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloProduto.ComponenteRegi
 using Solribex.Domain.Application.Messaging;
 using Solribex.Domain.Application;
 using Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloProduto.Receitas.Eventos;
-using Solribex.Dominio.Aplicacao.Diagnosticos;
 using Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloProduto;
 using Solribex.Capacidade.Dominio.Estrutura.Modelo;
 
@@ -56,9 +55,9 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloProduto.Receit
 
             // Each requested item becomes a product identity plus a Porcentagem built from its
             // concentration.
-            ItemReceita[] itemReceita = request
-                .NovosItems
-                .Select(x => new ItemReceita(new IdentidadeProduto(x.Produto.Identidade), new Porcentagem(x.Concentracao)))
+            ItemReceita[] itemReceita = (request
+                .NovosItems?
+                .Select(x => new ItemReceita(new IdentidadeProduto(x.Produto.Identidade), new Porcentagem(x.Concentracao))))
                 .OrEmptyIfNull()
                 .ToArray();
 
@@ -95,7 +94,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloProduto.Receit
             return Resultado.Evento(new ItemsReceitaAlterado(
                 request.Identidade,
                 request
-                .NovosItems
+                .NovosItems?
                 .Select(x => new ItemReceitaReceitaAlterado(x.Produto.Identidade, x.Concentracao))
                 .ToArray()));
         }

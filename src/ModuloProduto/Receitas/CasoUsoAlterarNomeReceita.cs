@@ -10,7 +10,6 @@ using Solribex.Domain.Application.Messaging;
 using Solribex.Domain.Application;
 using Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloProduto.Receitas.Eventos;
 using Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloProduto;
-using Solribex.Dominio.Aplicacao.Diagnosticos;
 
 namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloProduto.Receitas
 {
