@@ -1,5 +1,5 @@
 namespace Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloProduto.AgregadoProduto
 {
-    /// <summary>A total quantity of product.</summary>
+    /// <summary>An amount of a product, in the product's unit.</summary>
     public sealed record QuantidadeProduto(float Valor);
 }

@@ -1,12 +1,14 @@
 using System.Threading;
 using System.Threading.Tasks;
-using Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloProduto;
+using Solribex.Domain.Model;
 using Solribex.Dominio.Aplicacao.Versionamento;
+using Solribex.Dominio.Modelo;
+using Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloProduto;
 
 namespace Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloProduto.AgregadoReceita
 {
-    /// <summary>Reads the stored recipes, for the records that refer to them.</summary>
-    public interface RepositorioLeituraReceita : RepositorioInicializavel
+    /// <summary>Reads stored recipes.</summary>
+    public interface RepositorioLeituraReceita
     {
         Task<bool> Existe(IdentidadeReceita identidade, CancellationToken cancellationToken);
     }

@@ -1,5 +1,5 @@
 namespace Solribex.Capacidade.Dominio.Estrutura.Modelo
 {
-    /// <summary>A dosage of product per hectare.</summary>
+    /// <summary>The amount of a recipe applied per hectare.</summary>
     public sealed record Dosagem(float Valor);
 }
