@@ -55,6 +55,10 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEmpresa.Empres
                 return Resultado.Evento(new NaoPermitidoDescadastrarEmpresaComSubordinados(identidade.Valor));
             }
 
+            // Clearing the image happens before the removal, while AlterarImagemEmpresa still finds
+            // the company, and outside the transaction; an empty image is sent as the new value.
+            await RemoverImagem(identidade, cancellationToken).NoSync();
+
             // Sync commands are built before the unit of work opens, so they are persisted in the
             // same transaction as the removal and the two are stored or discarded together.
             var sincronizacao = await sincronizador.Inicializar(comandosSincronizacao.CriarComandos(request), cancellationToken).NoSync();
@@ -66,11 +70,6 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEmpresa.Empres
                 unitOfWork.Commit();
             }
 
-            // Clearing the image happens after the commit and outside the transaction, so a
-            // failure here leaves the company already removed; a null image is sent as the new
-            // value.
-            await RemoverImagem(identidade, cancellationToken).NoSync();
-
             return Resultado.Evento(new EmpresaDescadastrada(request.Identidade));
         }
 
@@ -81,7 +80,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEmpresa.Empres
 
         private Task RemoverImagem(IdentidadeEmpresa identidade, CancellationToken cancellationToken)
         {
-            return bus.Send(new AlterarImagemEmpresa(identidade.Valor, null), cancellationToken);
+            return bus.Send(new AlterarImagemEmpresa(identidade.Valor, default), cancellationToken);
         }
     }
 }

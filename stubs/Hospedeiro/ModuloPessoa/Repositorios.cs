@@ -2,6 +2,7 @@
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloPessoa.AgregadoCargo;
 using Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloPessoa.AgregadoPessoa;
 using Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloPessoa;
 
@@ -16,5 +17,10 @@ namespace Hospedeiro
         {
             return Task.FromResult(Todos().Any(pessoa => Equals(pessoa.Credencial?.Login, login)));
         }
+    }
+
+    public sealed class RepositorioCargoMemoria : RepositorioMemoria<Cargo, IdentidadeCargo>, RepositorioCargo
+    {
+        public RepositorioCargoMemoria(ArmazemMemoria armazem) : base(armazem) { }
     }
 }

@@ -1,0 +1,134 @@
+using Solribex.Domain.Application.Messaging;
+
+namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Turnos.Eventos
+{
+    public sealed class EmpresaTurnoReassociada : EventMessage
+    {
+        public EmpresaTurnoReassociada(int identidade, int identidadeEmpresa)
+        {
+            Identidade = identidade;
+            IdentidadeEmpresa = identidadeEmpresa;
+        }
+
+        public int Identidade { get; }
+
+        public int IdentidadeEmpresa { get; }
+    }
+
+    public sealed class HorarioTurnoAlterado : EventMessage
+    {
+        public HorarioTurnoAlterado(int identidade, float horaInicio, float horaFim)
+        {
+            Identidade = identidade;
+            HoraInicio = horaInicio;
+            HoraFim = horaFim;
+        }
+
+        public int Identidade { get; }
+
+        public float HoraInicio { get; }
+
+        public float HoraFim { get; }
+    }
+
+    public sealed class NomeTurnoAlterado : EventMessage
+    {
+        public NomeTurnoAlterado(int identidade, string nome)
+        {
+            Identidade = identidade;
+            Nome = nome;
+        }
+
+        public int Identidade { get; }
+
+        public string Nome { get; }
+    }
+
+    public sealed class NomeTurnoJaExiste : EventMessage
+    {
+        public NomeTurnoJaExiste(string nome)
+        {
+            Nome = nome;
+        }
+
+        public string Nome { get; }
+    }
+
+    public sealed class ResponsavelTurnoAdicionado : EventMessage
+    {
+        public ResponsavelTurnoAdicionado(int identidadeTurno, int identidadePessoa)
+        {
+            IdentidadeTurno = identidadeTurno;
+            IdentidadePessoa = identidadePessoa;
+        }
+
+        public int IdentidadeTurno { get; }
+
+        public int IdentidadePessoa { get; }
+    }
+
+    public sealed class ResponsavelTurnoRemovido : EventMessage
+    {
+        public ResponsavelTurnoRemovido(int identidadeTurno, int identidadePessoa)
+        {
+            IdentidadeTurno = identidadeTurno;
+            IdentidadePessoa = identidadePessoa;
+        }
+
+        public int IdentidadeTurno { get; }
+
+        public int IdentidadePessoa { get; }
+    }
+
+    public sealed class TurnoCadastrado : EventMessage
+    {
+        public TurnoCadastrado(int identidade, string nome, int empresa, double horaInicio, double horaFim)
+        {
+            Identidade = identidade;
+            Nome = nome;
+            Empresa = empresa;
+            HoraInicio = horaInicio;
+            HoraFim = horaFim;
+        }
+
+        public int Identidade { get; }
+
+        public string Nome { get; }
+
+        public int Empresa { get; }
+
+        public double HoraInicio { get; }
+
+        public double HoraFim { get; }
+    }
+
+    public sealed class TurnoDescadastrado : EventMessage
+    {
+        public TurnoDescadastrado(int identidade)
+        {
+            Identidade = identidade;
+        }
+
+        public int Identidade { get; }
+    }
+
+    public sealed class TurnoJaExiste : EventMessage
+    {
+        public TurnoJaExiste(int identidade)
+        {
+            Identidade = identidade;
+        }
+
+        public int Identidade { get; }
+    }
+
+    public sealed class TurnoNaoEncontrado : EventMessage
+    {
+        public TurnoNaoEncontrado(int identidade)
+        {
+            Identidade = identidade;
+        }
+
+        public int Identidade { get; }
+    }
+}
