@@ -22,9 +22,12 @@ namespace Hospedeiro
             File.WriteAllBytes(arquivo, data);
         }
 
+        /// <summary>Removing a picture that was never saved, even before its folder exists, does nothing.</summary>
         public void RemoverImagem(string caminho)
         {
-            File.Delete(Path.Combine(pasta, caminho));
+            var arquivo = Path.Combine(pasta, caminho);
+            if (File.Exists(arquivo))
+                File.Delete(arquivo);
         }
 
         /// <summary>Bytes that are no picture give width and height 0 and an unknown format.</summary>
