@@ -4,6 +4,9 @@ using Solribex.Domain.Application.Messaging;
 
 namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empresas
 {
+    /// <summary>
+    /// Makes a person one of those responsible for a company.
+    /// </summary>
     public sealed class AdicionarResponsavelEmpresa : Command
     {
         public AdicionarResponsavelEmpresa(int identidadeEmpresa, int identidadePessoa)
@@ -17,6 +20,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empre
         public int IdentidadePessoa { get; }
     }
 
+    /// <summary>
+    /// Replaces the contact details of a company; a null field clears it.
+    /// </summary>
     public sealed class AlterarContatoEmpresa : Command
     {
         public AlterarContatoEmpresa(int identidade, string pais, string estado, string cidade)
@@ -36,6 +42,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empre
         public string Cidade { get; }
     }
 
+    /// <summary>
+    /// Changes several details of a company at once, each through its own command.
+    /// </summary>
     public sealed class AlterarEmpresa : Command
     {
         public AlterarEmpresa(int identidade, string novoNome, string pais, string estado, string cidade)
@@ -58,6 +67,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empre
         public string Cidade { get; }
     }
 
+    /// <summary>
+    /// Replaces the picture of a company; an empty picture removes it.
+    /// </summary>
     public sealed class AlterarImagemEmpresa : Command
     {
         public AlterarImagemEmpresa(int identidade, ImmutableArray<byte> imagem)
@@ -71,6 +83,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empre
         public ImmutableArray<byte> Imagem { get; }
     }
 
+    /// <summary>
+    /// Renames a company.
+    /// </summary>
     public sealed class AlterarNomeEmpresa : Command
     {
         public AlterarNomeEmpresa(int identidade, string novoNome)
@@ -84,6 +99,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empre
         public string NovoNome { get; }
     }
 
+    /// <summary>
+    /// Registers a company under a new identity.
+    /// </summary>
     public class CadastrarEmpresa : Command
     {
         public CadastrarEmpresa(string nome, string pais, string estado, string cidade)
@@ -103,6 +121,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empre
         public string Cidade { get; }
     }
 
+    /// <summary>
+    /// Registers a company under the identity the caller gives.
+    /// </summary>
     public sealed class CadastrarEmpresaComIdentidade : CadastrarEmpresa
     {
         public CadastrarEmpresaComIdentidade(int identidade, string nome, string pais, string estado, string cidade)
@@ -114,6 +135,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empre
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// Unregisters a company that nothing refers to.
+    /// </summary>
     public sealed class DescadastrarEmpresa : Command
     {
         public DescadastrarEmpresa(int identidade)
@@ -124,6 +148,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empre
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// Removes a person from those responsible for a company.
+    /// </summary>
     public sealed class RemoverResponsavelEmpresa : Command
     {
         public RemoverResponsavelEmpresa(int identidadeEmpresa, int identidadePessoa)
@@ -137,6 +164,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empre
         public int IdentidadePessoa { get; }
     }
 
+    /// <summary>
+    /// Asks how many stored records refer to a company.
+    /// </summary>
     public sealed class ObterSomaReferenciasEmpresa : Query<SomaReferenciasEmpresa>
     {
         public ObterSomaReferenciasEmpresa(int identidade)

@@ -1,5 +1,8 @@
 namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empresas.Dados
 {
+    /// <summary>
+    /// How many stored records refer to a company.
+    /// </summary>
     public sealed class SomaReferenciasEmpresa
     {
         public SomaReferenciasEmpresa(long total)

@@ -2,6 +2,9 @@ using Solribex.Domain.Application.Messaging;
 
 namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empresas.Eventos
 {
+    /// <summary>
+    /// The contact details of a company were replaced.
+    /// </summary>
     public sealed class ContatoEmpresaAlterado : EventMessage
     {
         public ContatoEmpresaAlterado(int identidade, string pais, string estado, string cidade)
@@ -21,6 +24,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empre
         public string Cidade { get; }
     }
 
+    /// <summary>
+    /// A company was registered.
+    /// </summary>
     public sealed class EmpresaCadastrada : EventMessage
     {
         public EmpresaCadastrada(int identidade, string nome, string pais, string estado, string cidade)
@@ -43,6 +49,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empre
         public string Cidade { get; }
     }
 
+    /// <summary>
+    /// A company was unregistered.
+    /// </summary>
     public sealed class EmpresaDescadastrada : EventMessage
     {
         public EmpresaDescadastrada(int identidade)
@@ -53,6 +62,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empre
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// A company with this identity already exists.
+    /// </summary>
     public sealed class EmpresaJaExiste : EventMessage
     {
         public EmpresaJaExiste(int identidade)
@@ -63,6 +75,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empre
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// No company has this identity.
+    /// </summary>
     public sealed class EmpresaNaoEncontrada : EventMessage
     {
         public EmpresaNaoEncontrada(int identidade)
@@ -73,6 +88,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empre
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// The picture of a company was replaced.
+    /// </summary>
     public sealed class ImagemEmpresaAlterado : EventMessage
     {
         public ImagemEmpresaAlterado(int identidade, int largura, int altura, int tamanho)
@@ -92,6 +110,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empre
         public int Tamanho { get; }
     }
 
+    /// <summary>
+    /// A picture was refused; it carries the reason.
+    /// </summary>
     public sealed class ImagemEmpresaInvalida : EventMessage
     {
         public ImagemEmpresaInvalida(int identidade, string motivo)
@@ -105,6 +126,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empre
         public string Motivo { get; }
     }
 
+    /// <summary>
+    /// The picture of a company was removed.
+    /// </summary>
     public sealed class ImagemEmpresaRemovida : EventMessage
     {
         public ImagemEmpresaRemovida(int identidade)
@@ -115,6 +139,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empre
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// A company that other records refer to was not unregistered.
+    /// </summary>
     public sealed class NaoPermitidoDescadastrarEmpresaComSubordinados : EventMessage
     {
         public NaoPermitidoDescadastrarEmpresaComSubordinados(int identidade)
@@ -125,6 +152,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empre
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// A company was renamed.
+    /// </summary>
     public sealed class NomeEmpresaAlterado : EventMessage
     {
         public NomeEmpresaAlterado(int identidade, string nome)
@@ -138,6 +168,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empre
         public string Nome { get; }
     }
 
+    /// <summary>
+    /// Another company already has this name.
+    /// </summary>
     public sealed class NomeEmpresaJaExiste : EventMessage
     {
         public NomeEmpresaJaExiste(string nome)
@@ -148,6 +181,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empre
         public string Nome { get; }
     }
 
+    /// <summary>
+    /// A person became one of those responsible for a company.
+    /// </summary>
     public sealed class ResponsavelEmpresaAdicionado : EventMessage
     {
         public ResponsavelEmpresaAdicionado(int identidadeEmpresa, int identidadePessoa)
@@ -161,6 +197,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Empre
         public int IdentidadePessoa { get; }
     }
 
+    /// <summary>
+    /// A person is no longer one of those responsible for a company.
+    /// </summary>
     public sealed class ResponsavelEmpresaRemovido : EventMessage
     {
         public ResponsavelEmpresaRemovido(int identidadeEmpresa, int identidadePessoa)

@@ -3,6 +3,9 @@ using Solribex.Domain.Application.Messaging;
 
 namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.FrentesTrabalho
 {
+    /// <summary>
+    /// Makes a person one of those responsible for a work front.
+    /// </summary>
     public sealed class AdicionarResponsavelFrenteTrabalho : Command
     {
         public AdicionarResponsavelFrenteTrabalho(int identidadeFrenteTrabalho, int identidadePessoa)
@@ -16,6 +19,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Frent
         public int IdentidadePessoa { get; }
     }
 
+    /// <summary>
+    /// Renames a work front.
+    /// </summary>
     public sealed class AlterarNomeFrenteTrabalho : Command
     {
         public AlterarNomeFrenteTrabalho(int identidade, string novoNome)
@@ -29,6 +35,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Frent
         public string NovoNome { get; }
     }
 
+    /// <summary>
+    /// Changes whether a work front may plan.
+    /// </summary>
     public sealed class AlterarPermissaoPlanejamentoFrenteTrabalho : Command
     {
         public AlterarPermissaoPlanejamentoFrenteTrabalho(int identidade, PermissaoPlanejamento novaPermissaoPlanejamento)
@@ -42,6 +51,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Frent
         public PermissaoPlanejamento NovaPermissaoPlanejamento { get; }
     }
 
+    /// <summary>
+    /// Changes whether a work front may view planning.
+    /// </summary>
     public sealed class AlterarPermissaoVisualizacaoPlanejamentoFrenteTrabalho : Command
     {
         public AlterarPermissaoVisualizacaoPlanejamentoFrenteTrabalho(int identidade, PermissaoVisualizacaoPlanejamento novaPermissaoVisualizacaoPlanejamento)
@@ -55,6 +67,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Frent
         public PermissaoVisualizacaoPlanejamento NovaPermissaoVisualizacaoPlanejamento { get; }
     }
 
+    /// <summary>
+    /// Registers a work front under a new identity.
+    /// </summary>
     public class CadastrarFrenteTrabalho : Command
     {
         public CadastrarFrenteTrabalho(string nome, PermissaoPlanejamento permissaoPlanejamento, PermissaoVisualizacaoPlanejamento permissaoVisualizacaoPlanejamento)
@@ -71,6 +86,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Frent
         public PermissaoVisualizacaoPlanejamento PermissaoVisualizacaoPlanejamento { get; }
     }
 
+    /// <summary>
+    /// Registers a work front under the identity the caller gives.
+    /// </summary>
     public sealed class CadastrarFrenteTrabalhoComIdentidade : CadastrarFrenteTrabalho
     {
         public CadastrarFrenteTrabalhoComIdentidade(int identidade, string nome, PermissaoPlanejamento permissaoPlanejamento, PermissaoVisualizacaoPlanejamento permissaoVisualizacaoPlanejamento)
@@ -82,6 +100,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Frent
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// Unregisters a work front that nothing refers to.
+    /// </summary>
     public sealed class DescadastrarFrenteTrabalho : Command
     {
         public DescadastrarFrenteTrabalho(int identidade)
@@ -92,6 +113,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Frent
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// Removes a person from those responsible for a work front.
+    /// </summary>
     public sealed class RemoverResponsavelFrenteTrabalho : Command
     {
         public RemoverResponsavelFrenteTrabalho(int identidadeFrenteTrabalho, int identidadePessoa)
@@ -105,6 +129,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Frent
         public int IdentidadePessoa { get; }
     }
 
+    /// <summary>
+    /// Asks how many stored records refer to a work front.
+    /// </summary>
     public sealed class ObterSomaReferenciasFrenteTrabalho : Query<SomaReferenciasFrenteTrabalho>
     {
         public ObterSomaReferenciasFrenteTrabalho(int identidade)

@@ -3,6 +3,9 @@ using Solribex.Domain.Application.Messaging;
 
 namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.FrentesTrabalho.Eventos
 {
+    /// <summary>
+    /// A work front was registered.
+    /// </summary>
     public sealed class FrenteTrabalhoCadastrada : EventMessage
     {
         public FrenteTrabalhoCadastrada(int identidade, string nome, PermissaoPlanejamento permissaoPlanejamento, PermissaoVisualizacaoPlanejamento permissaoVisualizacaoPlanejamento)
@@ -22,6 +25,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Frent
         public PermissaoVisualizacaoPlanejamento PermissaoVisualizacaoPlanejamento { get; }
     }
 
+    /// <summary>
+    /// A work front was unregistered.
+    /// </summary>
     public sealed class FrenteTrabalhoDescadastrada : EventMessage
     {
         public FrenteTrabalhoDescadastrada(int identidade)
@@ -32,6 +38,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Frent
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// A work front with this identity already exists.
+    /// </summary>
     public sealed class FrenteTrabalhoJaExiste : EventMessage
     {
         public FrenteTrabalhoJaExiste(int identidade)
@@ -42,6 +51,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Frent
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// No work front has this identity.
+    /// </summary>
     public sealed class FrenteTrabalhoNaoEncontrada : EventMessage
     {
         public FrenteTrabalhoNaoEncontrada(int identidade)
@@ -52,6 +64,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Frent
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// A work front that other records refer to was not unregistered.
+    /// </summary>
     public sealed class NaoPermitidoDescadastrarFrenteTrabalhoComSubordinados : EventMessage
     {
         public NaoPermitidoDescadastrarFrenteTrabalhoComSubordinados(int identidade)
@@ -62,6 +77,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Frent
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// A work front was renamed.
+    /// </summary>
     public sealed class NomeFrenteTrabalhoAlterado : EventMessage
     {
         public NomeFrenteTrabalhoAlterado(int identidade, string nome)
@@ -75,6 +93,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Frent
         public string Nome { get; }
     }
 
+    /// <summary>
+    /// Another work front already has this name.
+    /// </summary>
     public sealed class NomeFrenteTrabalhoJaExiste : EventMessage
     {
         public NomeFrenteTrabalhoJaExiste(string nome)
@@ -85,6 +106,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Frent
         public string Nome { get; }
     }
 
+    /// <summary>
+    /// Whether a work front may plan changed.
+    /// </summary>
     public sealed class PermissaoPlanejamentoFrenteTrabalhoAlterada : EventMessage
     {
         public PermissaoPlanejamentoFrenteTrabalhoAlterada(int identidade, PermissaoPlanejamento permissaoPlanejamento)
@@ -98,6 +122,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Frent
         public PermissaoPlanejamento PermissaoPlanejamento { get; }
     }
 
+    /// <summary>
+    /// Whether a work front may view planning changed.
+    /// </summary>
     public sealed class PermissaoVisualizacaoPlanejamentoFrenteTrabalhoAlterada : EventMessage
     {
         public PermissaoVisualizacaoPlanejamentoFrenteTrabalhoAlterada(int identidade, PermissaoVisualizacaoPlanejamento permissaoVisualizacaoPlanejamento)
@@ -111,6 +138,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Frent
         public PermissaoVisualizacaoPlanejamento PermissaoVisualizacaoPlanejamento { get; }
     }
 
+    /// <summary>
+    /// A person became one of those responsible for a work front.
+    /// </summary>
     public sealed class ResponsavelFrenteTrabalhoAdicionado : EventMessage
     {
         public ResponsavelFrenteTrabalhoAdicionado(int identidadeFrenteTrabalho, int identidadePessoa)
@@ -124,6 +154,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Frent
         public int IdentidadePessoa { get; }
     }
 
+    /// <summary>
+    /// A person is no longer one of those responsible for a work front.
+    /// </summary>
     public sealed class ResponsavelFrenteTrabalhoRemovido : EventMessage
     {
         public ResponsavelFrenteTrabalhoRemovido(int identidadeFrenteTrabalho, int identidadePessoa)

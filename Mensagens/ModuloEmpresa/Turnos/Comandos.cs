@@ -2,6 +2,9 @@ using Solribex.Domain.Application.Messaging;
 
 namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Turnos
 {
+    /// <summary>
+    /// Makes a person one of those responsible for a shift.
+    /// </summary>
     public sealed class AdicionarResponsavelTurno : Command
     {
         public AdicionarResponsavelTurno(int identidadeTurno, int identidadePessoa)
@@ -15,6 +18,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Turno
         public int IdentidadePessoa { get; }
     }
 
+    /// <summary>
+    /// Changes the start and end of a shift, in hours from midnight.
+    /// </summary>
     public sealed class AlterarHorarioTurno : Command
     {
         public AlterarHorarioTurno(int identidade, float horaInicio, float horaFim)
@@ -31,6 +37,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Turno
         public float HoraFim { get; }
     }
 
+    /// <summary>
+    /// Renames a shift.
+    /// </summary>
     public sealed class AlterarNomeTurno : Command
     {
         public AlterarNomeTurno(int identidade, string novoNome)
@@ -44,6 +53,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Turno
         public string NovoNome { get; }
     }
 
+    /// <summary>
+    /// Changes several details of a shift at once, each through its own command.
+    /// </summary>
     public sealed class AlterarTurno : Command
     {
         public AlterarTurno(int identidade, string novoNome, float horaInicio, float horaFim, int novaEmpresa)
@@ -66,6 +78,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Turno
         public int NovaEmpresa { get; }
     }
 
+    /// <summary>
+    /// Registers a shift under a new identity.
+    /// </summary>
     public class CadastrarTurno : Command
     {
         public CadastrarTurno(string nome, int empresa, float horaInicio, float horaFim)
@@ -85,6 +100,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Turno
         public float HoraFim { get; }
     }
 
+    /// <summary>
+    /// Registers a shift under the identity the caller gives.
+    /// </summary>
     public sealed class CadastrarTurnoComIdentidade : CadastrarTurno
     {
         public CadastrarTurnoComIdentidade(int identidade, string nome, int empresa, float horaInicio, float horaFim)
@@ -96,6 +114,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Turno
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// Unregisters a shift that nothing refers to.
+    /// </summary>
     public sealed class DescadastrarTurno : Command
     {
         public DescadastrarTurno(int identidade)
@@ -106,6 +127,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Turno
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// Moves a shift to another company.
+    /// </summary>
     public sealed class ReassociarEmpresaTurno : Command
     {
         public ReassociarEmpresaTurno(int identidade, int novaEmpresa)
@@ -119,6 +143,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Turno
         public int NovaEmpresa { get; }
     }
 
+    /// <summary>
+    /// Removes a person from those responsible for a shift.
+    /// </summary>
     public sealed class RemoverResponsavelTurno : Command
     {
         public RemoverResponsavelTurno(int identidadeTurno, int identidadePessoa)

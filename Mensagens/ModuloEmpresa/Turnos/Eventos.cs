@@ -2,6 +2,9 @@ using Solribex.Domain.Application.Messaging;
 
 namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Turnos.Eventos
 {
+    /// <summary>
+    /// A shift was moved to another company.
+    /// </summary>
     public sealed class EmpresaTurnoReassociada : EventMessage
     {
         public EmpresaTurnoReassociada(int identidade, int identidadeEmpresa)
@@ -15,6 +18,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Turno
         public int IdentidadeEmpresa { get; }
     }
 
+    /// <summary>
+    /// The start and end of a shift changed, in hours from midnight.
+    /// </summary>
     public sealed class HorarioTurnoAlterado : EventMessage
     {
         public HorarioTurnoAlterado(int identidade, float horaInicio, float horaFim)
@@ -31,6 +37,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Turno
         public float HoraFim { get; }
     }
 
+    /// <summary>
+    /// A shift was renamed.
+    /// </summary>
     public sealed class NomeTurnoAlterado : EventMessage
     {
         public NomeTurnoAlterado(int identidade, string nome)
@@ -44,6 +53,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Turno
         public string Nome { get; }
     }
 
+    /// <summary>
+    /// Another shift already has this name.
+    /// </summary>
     public sealed class NomeTurnoJaExiste : EventMessage
     {
         public NomeTurnoJaExiste(string nome)
@@ -54,6 +66,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Turno
         public string Nome { get; }
     }
 
+    /// <summary>
+    /// A person became one of those responsible for a shift.
+    /// </summary>
     public sealed class ResponsavelTurnoAdicionado : EventMessage
     {
         public ResponsavelTurnoAdicionado(int identidadeTurno, int identidadePessoa)
@@ -67,6 +82,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Turno
         public int IdentidadePessoa { get; }
     }
 
+    /// <summary>
+    /// A person is no longer one of those responsible for a shift.
+    /// </summary>
     public sealed class ResponsavelTurnoRemovido : EventMessage
     {
         public ResponsavelTurnoRemovido(int identidadeTurno, int identidadePessoa)
@@ -80,6 +98,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Turno
         public int IdentidadePessoa { get; }
     }
 
+    /// <summary>
+    /// A shift was registered.
+    /// </summary>
     public sealed class TurnoCadastrado : EventMessage
     {
         public TurnoCadastrado(int identidade, string nome, int empresa, double horaInicio, double horaFim)
@@ -102,6 +123,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Turno
         public double HoraFim { get; }
     }
 
+    /// <summary>
+    /// A shift was unregistered.
+    /// </summary>
     public sealed class TurnoDescadastrado : EventMessage
     {
         public TurnoDescadastrado(int identidade)
@@ -112,6 +136,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Turno
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// A shift with this identity already exists.
+    /// </summary>
     public sealed class TurnoJaExiste : EventMessage
     {
         public TurnoJaExiste(int identidade)
@@ -122,6 +149,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Turno
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// No shift has this identity.
+    /// </summary>
     public sealed class TurnoNaoEncontrado : EventMessage
     {
         public TurnoNaoEncontrado(int identidade)

@@ -3,6 +3,9 @@ using Solribex.Domain.Application.Messaging;
 
 namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Cargos
 {
+    /// <summary>
+    /// Makes a person one of those responsible for a role.
+    /// </summary>
     public sealed class AdicionarResponsavelCargo : Command
     {
         public AdicionarResponsavelCargo(int identidadeCargo, int identidadePessoa)
@@ -16,6 +19,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Cargos
         public int IdentidadePessoa { get; }
     }
 
+    /// <summary>
+    /// Renames a role.
+    /// </summary>
     public sealed class AlterarNomeCargo : Command
     {
         public AlterarNomeCargo(int identidade, string novoNome)
@@ -29,6 +35,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Cargos
         public string NovoNome { get; }
     }
 
+    /// <summary>
+    /// Registers a role under a new identity.
+    /// </summary>
     public class CadastrarCargo : Command
     {
         public CadastrarCargo(string nome)
@@ -39,6 +48,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Cargos
         public string Nome { get; }
     }
 
+    /// <summary>
+    /// Registers a role under the identity the caller gives.
+    /// </summary>
     public sealed class CadastrarCargoComIdentidade : CadastrarCargo
     {
         public CadastrarCargoComIdentidade(int identidade, string nome)
@@ -50,6 +62,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Cargos
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// Unregisters a role that nothing refers to.
+    /// </summary>
     public sealed class DescadastrarCargo : Command
     {
         public DescadastrarCargo(int identidade)
@@ -60,6 +75,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Cargos
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// Removes a person from those responsible for a role.
+    /// </summary>
     public sealed class RemoverResponsavelCargo : Command
     {
         public RemoverResponsavelCargo(int identidadeCargo, int identidadePessoa)
@@ -73,6 +91,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Cargos
         public int IdentidadePessoa { get; }
     }
 
+    /// <summary>
+    /// Asks how many stored records refer to a role.
+    /// </summary>
     public sealed class ObterSomaReferenciasCargo : Query<SomaReferenciasCargo>
     {
         public ObterSomaReferenciasCargo(int identidade)

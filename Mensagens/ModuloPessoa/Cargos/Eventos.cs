@@ -2,6 +2,9 @@ using Solribex.Domain.Application.Messaging;
 
 namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Cargos.Eventos
 {
+    /// <summary>
+    /// A role was registered.
+    /// </summary>
     public sealed class CargoCadastrado : EventMessage
     {
         public CargoCadastrado(int identidade, string nome)
@@ -15,6 +18,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Cargos
         public string Nome { get; }
     }
 
+    /// <summary>
+    /// A role was unregistered.
+    /// </summary>
     public sealed class CargoDescadastrado : EventMessage
     {
         public CargoDescadastrado(int identidade)
@@ -25,6 +31,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Cargos
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// A role with this identity already exists.
+    /// </summary>
     public sealed class CargoJaExiste : EventMessage
     {
         public CargoJaExiste(int identidade)
@@ -35,6 +44,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Cargos
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// No role has this identity.
+    /// </summary>
     public sealed class CargoNaoEncontrado : EventMessage
     {
         public CargoNaoEncontrado(int identidade)
@@ -45,6 +57,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Cargos
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// A role that other records refer to was not unregistered.
+    /// </summary>
     public sealed class NaoPermitidoDescadastrarCargoComSubordinados : EventMessage
     {
         public NaoPermitidoDescadastrarCargoComSubordinados(int identidade)
@@ -55,6 +70,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Cargos
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// A role was renamed.
+    /// </summary>
     public sealed class NomeCargoAlterado : EventMessage
     {
         public NomeCargoAlterado(int identidade, string nome)
@@ -68,6 +86,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Cargos
         public string Nome { get; }
     }
 
+    /// <summary>
+    /// Another role already has this name.
+    /// </summary>
     public sealed class NomeCargoJaExiste : EventMessage
     {
         public NomeCargoJaExiste(string nome)
@@ -78,6 +99,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Cargos
         public string Nome { get; }
     }
 
+    /// <summary>
+    /// A person became one of those responsible for a role.
+    /// </summary>
     public sealed class ResponsavelCargoAdicionado : EventMessage
     {
         public ResponsavelCargoAdicionado(int identidadeCargo, int identidadePessoa)
@@ -91,6 +115,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Cargos
         public int IdentidadePessoa { get; }
     }
 
+    /// <summary>
+    /// A person is no longer one of those responsible for a role.
+    /// </summary>
     public sealed class ResponsavelCargoRemovido : EventMessage
     {
         public ResponsavelCargoRemovido(int identidadeCargo, int identidadePessoa)

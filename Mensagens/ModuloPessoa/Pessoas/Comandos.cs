@@ -3,6 +3,9 @@ using Solribex.Domain.Application.Messaging;
 
 namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoas
 {
+    /// <summary>
+    /// Replaces the contact details of a person; a null field clears it.
+    /// </summary>
     public sealed class AlterarContatoPessoa : Command
     {
         public AlterarContatoPessoa(int identidade, string pais, string estado, string cidade, string email, string telefonePrincipal, string telefoneSecundario)
@@ -31,6 +34,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public string TelefoneSecundario { get; }
     }
 
+    /// <summary>
+    /// Changes the language of a person; a null language clears it.
+    /// </summary>
     public sealed class AlterarIdiomaPessoa : Command
     {
         public AlterarIdiomaPessoa(int identidade, string idioma)
@@ -44,6 +50,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public string Idioma { get; }
     }
 
+    /// <summary>
+    /// Changes the access level of a person.
+    /// </summary>
     public sealed class AlterarNivelAcessoPessoa : Command
     {
         public AlterarNivelAcessoPessoa(int identidade, NivelAcesso novoNivelAcesso)
@@ -57,6 +66,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public NivelAcesso NovoNivelAcesso { get; }
     }
 
+    /// <summary>
+    /// Renames a person.
+    /// </summary>
     public sealed class AlterarNomePessoa : Command
     {
         public AlterarNomePessoa(int identidade, string novoNome)
@@ -70,6 +82,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public string NovoNome { get; }
     }
 
+    /// <summary>
+    /// Changes several details of a person at once, each through its own command.
+    /// </summary>
     public sealed class AlterarPessoa : Command
     {
         public AlterarPessoa(int identidade, string novoNome, string pais, string estado, string cidade, string email, string telefonePrincipal, string telefoneSecundario, string idioma, NivelAcesso nivelAcesso, int novaEmpresa, int novoCargo)
@@ -113,6 +128,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public int NovoCargo { get; }
     }
 
+    /// <summary>
+    /// Registers a person under a new identity.
+    /// </summary>
     public class CadastrarPessoa : Command
     {
         public CadastrarPessoa(string nome, int identidadeEmpresa, int identidadeCargo, NivelAcesso nivelAcesso, string login, string senha)
@@ -138,6 +156,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public string Senha { get; }
     }
 
+    /// <summary>
+    /// Registers a person under the identity the caller gives.
+    /// </summary>
     public sealed class CadastrarPessoaComIdentidade : CadastrarPessoa
     {
         public CadastrarPessoaComIdentidade(int identidade, string nome, int identidadeEmpresa, int identidadeCargo, NivelAcesso nivelAcesso, string login, string senha)
@@ -149,6 +170,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// Registers a person and then, where given, their contact details and language.
+    /// </summary>
     public sealed class CadastrarPessoaCompleta : Command
     {
         public CadastrarPessoaCompleta(string nome, int identidadeEmpresa, int identidadeCargo, NivelAcesso nivelAcesso, string login, string senha, string pais, string estado, string cidade, string email, string telefonePrincipal, string telefoneSecundario, string idioma)
@@ -195,6 +219,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public string Idioma { get; }
     }
 
+    /// <summary>
+    /// Unregisters a person that nothing refers to.
+    /// </summary>
     public sealed class DescadastrarPessoa : Command
     {
         public DescadastrarPessoa(int identidade)
@@ -205,6 +232,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// Moves a person to another role.
+    /// </summary>
     public sealed class ReassociarCargoPessoa : Command
     {
         public ReassociarCargoPessoa(int identidade, int identidadeCargo)
@@ -218,6 +248,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public int IdentidadeCargo { get; }
     }
 
+    /// <summary>
+    /// Moves a person to another company.
+    /// </summary>
     public sealed class ReassociarEmpresaPessoa : Command
     {
         public ReassociarEmpresaPessoa(int identidade, int identidadeEmpresa)
@@ -231,6 +264,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public int IdentidadeEmpresa { get; }
     }
 
+    /// <summary>
+    /// Resets the login of a person.
+    /// </summary>
     public sealed class RedefinirLoginPessoa : Command
     {
         public RedefinirLoginPessoa(int identidade, string login)
@@ -244,6 +280,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public string Login { get; }
     }
 
+    /// <summary>
+    /// Resets the password of a person.
+    /// </summary>
     public sealed class RedefinirSenhaPessoa : Command
     {
         public RedefinirSenhaPessoa(int identidade, string senha)
@@ -257,6 +296,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public string Senha { get; }
     }
 
+    /// <summary>
+    /// Asks how many stored records refer to a person.
+    /// </summary>
     public sealed class ObterSomaReferenciasPessoa : Query<SomaReferenciasPessoa>
     {
         public ObterSomaReferenciasPessoa(int identidade)

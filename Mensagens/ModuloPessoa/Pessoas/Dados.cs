@@ -1,5 +1,8 @@
 namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoas.Dados
 {
+    /// <summary>
+    /// What a person may do in the system.
+    /// </summary>
     public enum NivelAcesso
     {
         Operador,
@@ -7,6 +10,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         Administrador
     }
 
+    /// <summary>
+    /// How many stored records refer to a person.
+    /// </summary>
     public sealed class SomaReferenciasPessoa
     {
         public SomaReferenciasPessoa(long total)

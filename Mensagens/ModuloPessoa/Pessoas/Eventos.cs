@@ -3,6 +3,9 @@ using Solribex.Domain.Application.Messaging;
 
 namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoas.Eventos
 {
+    /// <summary>
+    /// A person was moved to another role.
+    /// </summary>
     public sealed class CargoPessoaReassociado : EventMessage
     {
         public CargoPessoaReassociado(int identidade, int identidadeCargo)
@@ -16,6 +19,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public int IdentidadeCargo { get; }
     }
 
+    /// <summary>
+    /// The contact details of a person were replaced.
+    /// </summary>
     public sealed class ContatoPessoaAlterado : EventMessage
     {
         public ContatoPessoaAlterado(int identidade, string pais, string estado, string cidade, string email, string telefonePrincipal, string telefoneSecundario)
@@ -44,6 +50,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public string TelefoneSecundario { get; }
     }
 
+    /// <summary>
+    /// A person was moved to another company.
+    /// </summary>
     public sealed class EmpresaPessoaReassociada : EventMessage
     {
         public EmpresaPessoaReassociada(int identidade, int identidadeEmpresa)
@@ -57,6 +66,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public int IdentidadeEmpresa { get; }
     }
 
+    /// <summary>
+    /// The language of a person changed; it carries the culture name, or null.
+    /// </summary>
     public sealed class IdiomaPessoaAlterado : EventMessage
     {
         public IdiomaPessoaAlterado(int identidade, string idioma)
@@ -70,6 +82,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public string Idioma { get; }
     }
 
+    /// <summary>
+    /// Another person already signs in with this login.
+    /// </summary>
     public sealed class LoginUsuarioJaExiste : EventMessage
     {
         public LoginUsuarioJaExiste(string login)
@@ -80,6 +95,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public string Login { get; }
     }
 
+    /// <summary>
+    /// A person cannot be registered as an administrator.
+    /// </summary>
     public sealed class NaoPermitidoCadastrarAdministrador : EventMessage
     {
         public NaoPermitidoCadastrarAdministrador()
@@ -87,6 +105,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         }
     }
 
+    /// <summary>
+    /// A person that other records refer to was not unregistered.
+    /// </summary>
     public sealed class NaoPermitidoDescadastrarPessoaComSubordinados : EventMessage
     {
         public NaoPermitidoDescadastrarPessoaComSubordinados(int identidade)
@@ -97,6 +118,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// The access level of a person changed.
+    /// </summary>
     public sealed class NivelAcessoPessoaAlterado : EventMessage
     {
         public NivelAcessoPessoaAlterado(int identidade, NivelAcesso nivelAcesso)
@@ -110,6 +134,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public NivelAcesso NivelAcesso { get; }
     }
 
+    /// <summary>
+    /// A person was renamed.
+    /// </summary>
     public sealed class NomePessoaAlterado : EventMessage
     {
         public NomePessoaAlterado(int identidade, string nome)
@@ -123,6 +150,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public string Nome { get; }
     }
 
+    /// <summary>
+    /// Another person already has this name.
+    /// </summary>
     public sealed class NomePessoaJaExiste : EventMessage
     {
         public NomePessoaJaExiste(string nome)
@@ -133,6 +163,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public string Nome { get; }
     }
 
+    /// <summary>
+    /// A person was registered.
+    /// </summary>
     public sealed class PessoaCadastrada : EventMessage
     {
         public PessoaCadastrada(int identidade, string nome, int identidadeEmpresa, int identidadeCargo, NivelAcesso nivelAcesso, string login, string senha)
@@ -161,6 +194,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public string Senha { get; }
     }
 
+    /// <summary>
+    /// A person was unregistered.
+    /// </summary>
     public sealed class PessoaDescadastrada : EventMessage
     {
         public PessoaDescadastrada(int identidade)
@@ -171,6 +207,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// A person with this identity already exists.
+    /// </summary>
     public sealed class PessoaJaExiste : EventMessage
     {
         public PessoaJaExiste(int identidade)
@@ -181,6 +220,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
         public int Identidade { get; }
     }
 
+    /// <summary>
+    /// No person has this identity.
+    /// </summary>
     public sealed class PessoaNaoEncontrada : EventMessage
     {
         public PessoaNaoEncontrada(int identidade)
