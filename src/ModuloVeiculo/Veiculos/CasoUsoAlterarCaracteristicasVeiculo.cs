@@ -7,6 +7,7 @@ using Solribex.Domain.Application;
 using Solribex.Domain.Application.Messaging;
 using Solribex.Dominio.Aplicacao;
 using Solribex.Dominio.Modelo;
+using Eventos = Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloVeiculo.Veiculos.Eventos;
 using MarcaMaquina = Solribex.Capacidade.Dominio.Escritorio.Modelo.MarcaMaquina;
 using ModeloMaquina = Solribex.Capacidade.Dominio.Escritorio.Modelo.ModeloMaquina;
 using Largura = Solribex.Mathematics.Model.Dimensions.Length.Metre;

@@ -7,6 +7,7 @@ using Solribex.Domain.Application;
 using Solribex.Domain.Application.Messaging;
 using Solribex.Dominio.Aplicacao;
 using Solribex.Dominio.Modelo;
+using Eventos = Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloVeiculo.Veiculos.Eventos;
 using Speed = Solribex.Mathematics.Model.Dimensions.Speed.KilometrePerHour;
 using Time = Solribex.Mathematics.Model.Dimensions.Time.Second;
 

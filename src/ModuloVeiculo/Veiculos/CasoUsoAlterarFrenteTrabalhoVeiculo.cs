@@ -49,7 +49,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloVeiculo.Veicul
 			Veiculo veiculo = await repositorioVeiculo.Restaurar(new IdentidadeVeiculo(request.Identidade), cancellationToken).NoSync();
 
 			if (veiculo == null)
-				return Resultado.Evento(new VeiculoNaoEncontrado(identidadeEntidade: request.Identidade));
+				return Resultado.Evento(new VeiculoNaoEncontrado(identidade: request.Identidade));
 
 			// A request without a work front becomes null, which clears the vehicle's work front
 			// and skips the existence check below.
@@ -84,7 +84,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloVeiculo.Veicul
 				unitOfWork.Commit();
 			}
 
-			return Resultado.Evento(new FrenteTrabalhoVeiculoAlterada(identidade: request.Identidade, novaIdentidadeFrenteTrabalho: request.NovaFrenteTrabalho));
+			return Resultado.Evento(new FrenteTrabalhoVeiculoAlterada(identidade: request.Identidade, identidadeFrenteTrabalho: request.NovaFrenteTrabalho));
 		}
 	}
 }

@@ -1,0 +1,4 @@
+namespace Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloPessoa
+{
+    public sealed record IdentidadePessoa(int Valor);
+}

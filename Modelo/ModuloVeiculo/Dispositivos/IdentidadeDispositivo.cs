@@ -1,0 +1,4 @@
+namespace Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloVeiculo
+{
+    public sealed record IdentidadeDispositivo(int Valor);
+}

@@ -1,0 +1,5 @@
+// Stand-in for the maker's units library: power, holding its amount as a double in Value.
+namespace Solribex.Mathematics.Model.Dimensions.Power
+{
+    public readonly record struct Horsepower(double Value);
+}
