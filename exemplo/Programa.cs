@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.Json;
+using System.Text.Json.Serialization;
 using System.Threading;
 using System.Threading.Tasks;
 using Hospedeiro;
@@ -19,7 +20,7 @@ namespace Exemplo
     public static class Programa
     {
         private static readonly Assembly Mensagens = Assembly.Load(new AssemblyName("Solribex.Capacidade.Aplicacao.Mensagens"));
-        private static readonly JsonSerializerOptions Json = new JsonSerializerOptions { PropertyNameCaseInsensitive = true };
+        private static readonly JsonSerializerOptions Json = new JsonSerializerOptions { PropertyNameCaseInsensitive = true, Converters = { new JsonStringEnumConverter() } };
 
         /// <summary>The program's composition: the use cases, then the host's infrastructure.</summary>
         public static ServiceProvider Compor(string pastaImagens)
@@ -75,7 +76,7 @@ namespace Exemplo
 
         private static string Linha(object valor)
         {
-            return $"{valor.GetType().Name} {JsonSerializer.Serialize(valor, valor.GetType())}";
+            return $"{valor.GetType().Name} {JsonSerializer.Serialize(valor, valor.GetType(), Json)}";
         }
 
         private static Type Consulta(Type tipo)

@@ -51,6 +51,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.DependencyInversion
     using ModuloProduto.TiposProduto;
     using ModuloEmpresa.Turnos;
     using ModuloVeiculo.Veiculos;
+    using ModuloVeiculo.RegistrosFrenteTrabalhoVeiculo;
     using ModuloChecklist.ChecklistsImplemento;
     using ModuloChecklist.ItensChecklistImplemento;
     using ModuloChecklist.ChecklistsVeiculo;
@@ -430,6 +431,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.DependencyInversion
             yield return CreateSingleton<CasoUsoDescadastrarPessoa>();
             yield return CreateSingleton<CasoUsoReassociarCargoPessoa>();
             yield return CreateSingleton<CasoUsoReassociarEmpresaPessoa>();
+            yield return CreateSingleton<CasoUsoRedefinirLoginPessoa>();
             yield return CreateSingleton<CasoUsoRedefinirSenhaPessoa>();
 
             #endregion
@@ -600,6 +602,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.DependencyInversion
             yield return CreateSingleton<CasoUsoReassociarEmpresaVeiculo>();
             yield return CreateSingleton<CasoUsoReassociarFrotaVeiculo>();
             yield return CreateSingleton<CasoUsoAlterarFrenteTrabalhoVeiculo>();
+            yield return CreateSingleton<CasoUsoRegistrarFrenteTrabalhoVeiculo>();
 
             #endregion
 

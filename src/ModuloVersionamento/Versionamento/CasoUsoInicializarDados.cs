@@ -2,6 +2,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloVersionamento.Versionamento;
 using Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloVersionamento.AgregadoVersao;
+using Eventos = Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloVersionamento.Versionamento.Eventos;
 using Solribex.Domain.Application.Messaging;
 using Solribex.Domain.Model;
 using Solribex.Dominio.Aplicacao;
