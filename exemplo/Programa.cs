@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Threading;
@@ -20,7 +21,12 @@ namespace Exemplo
     public static class Programa
     {
         private static readonly Assembly Mensagens = Assembly.Load(new AssemblyName("Solribex.Capacidade.Aplicacao.Mensagens"));
-        private static readonly JsonSerializerOptions Json = new JsonSerializerOptions { PropertyNameCaseInsensitive = true, Converters = { new JsonStringEnumConverter() } };
+        private static readonly JsonSerializerOptions Json = new JsonSerializerOptions
+        {
+            PropertyNameCaseInsensitive = true,
+            Converters = { new JsonStringEnumConverter() },
+            Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping,
+        };
 
         /// <summary>The program's composition: the use cases, then the host's infrastructure.</summary>
         public static ServiceProvider Compor(string pastaImagens)
@@ -68,7 +74,7 @@ namespace Exemplo
                     }
                     catch (Exception erro) when (erro is ArgumentException || erro is JsonException || erro is InvalidOperationException)
                     {
-                        Console.WriteLine($"Erro {JsonSerializer.Serialize(erro.Message)}");
+                        Console.WriteLine($"Erro {JsonSerializer.Serialize(erro.Message, Json)}");
                     }
                 }
             }
