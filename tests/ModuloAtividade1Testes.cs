@@ -35,9 +35,8 @@ namespace Tests
 {
     public class ModuloAtividade1Testes
     {
-        static List<T> Todos<T>(Sistema s) => s.Armazem.Todos(typeof(T)).Cast<T>().ToList();
 
-        static T Um<T>(Sistema s, System.Func<T, bool> f) => Todos<T>(s).Single(f);
+        static T Um<T>(Sistema s, System.Func<T, bool> f) => s.Todos<T>().Single(f);
 
         // Tipo de atividade 1, aplicativos 1 "A" e 2 "B", atividade 1 "Gradagem" (aplicativo 1).
         static Sistema ComAtividade()
@@ -74,9 +73,9 @@ namespace Tests
                 Assert.Equal(10, s.Evento<AplicativoCadastrado>(new CadastrarAplicativoComIdentidade(10, "Plantio")).Identidade);
                 var n = s.Evento<NomeAplicativoAlterado>(new AlterarNomeAplicativo(10, "Plantio direto"));
                 Assert.Equal((10, "Plantio direto"), (n.Identidade, n.NovoNome));
-                Assert.Equal(new[] { "Pulverizacao", "Plantio direto" }, Todos<Aplic>(s).OrderBy(x => x.Identidade.Valor).Select(x => x.Nome.Valor));
+                Assert.Equal(new[] { "Pulverizacao", "Plantio direto" }, s.Todos<Aplic>().OrderBy(x => x.Identidade.Valor).Select(x => x.Nome.Valor));
                 Assert.Equal(10, s.Evento<AplicativoDescadastrado>(new DescadastrarAplicativo(10)).Identidade);
-                Assert.Equal(1, Assert.Single(Todos<Aplic>(s)).Identidade.Valor);
+                Assert.Equal(1, Assert.Single(s.Todos<Aplic>()).Identidade.Valor);
                 Assert.Equal(10, s.Evento<AplicativoNaoEncontrado>(new AlterarNomeAplicativo(10, "X")).Identidade);
                 Assert.Equal(10, s.Evento<AplicativoNaoEncontrado>(new DescadastrarAplicativo(10)).Identidade);
             }
@@ -94,7 +93,7 @@ namespace Tests
                 Assert.Equal("A", s.Evento<NomeAplicativoJaExiste>(new AlterarNomeAplicativo(2, "A")).Nome);
                 Assert.Empty(s.Enviar(new AlterarNomeAplicativo(2, "B")));
                 Assert.Equal(1, s.Evento<NaoPermitidoDescadastrarAplicativoComSubordinados>(new DescadastrarAplicativo(1)).Identidade);
-                Assert.Equal(new[] { "A", "B" }, Todos<Aplic>(s).OrderBy(x => x.Identidade.Valor).Select(x => x.Nome.Valor));
+                Assert.Equal(new[] { "A", "B" }, s.Todos<Aplic>().OrderBy(x => x.Identidade.Valor).Select(x => x.Nome.Valor));
                 Assert.Equal(saida, s.Armazem.SaidaSincronizacao.Count);
             }
         }
@@ -117,7 +116,7 @@ namespace Tests
                 Assert.Equal(1, s.Evento<ResponsavelAtividadeRemovido>(new RemoverResponsavelAtividade(7, 1)).IdentidadePessoa);
                 Assert.Empty(Um<Ativ>(s, x => x.Identidade.Valor == 7).Responsaveis);
                 Assert.Equal(7, s.Evento<AtividadeDescadastrada>(new DescadastrarAtividade(7)).Identidade);
-                Assert.Equal(1, Assert.Single(Todos<Ativ>(s)).Identidade.Valor);
+                Assert.Equal(1, Assert.Single(s.Todos<Ativ>()).Identidade.Valor);
                 Assert.Equal(7, s.Evento<AtividadeNaoEncontrada>(new AlterarNomeAtividade(7, "X")).Identidade);
             }
         }
@@ -132,7 +131,7 @@ namespace Tests
                 Assert.Equal(9, s.Evento<TipoAtividadeNaoEncontrada>(new CadastrarAtividade(9, "Nova", 1)).Identidade);
                 Assert.Equal(9, s.Evento<AplicativoNaoEncontrado>(new CadastrarAtividade(1, "Nova", 9)).Identidade);
                 Assert.Equal(1, s.Evento<AtividadeJaExiste>(new CadastrarAtividadeComIdentidade(1, 1, "Nova", 1)).Identidade);
-                Assert.Equal(2, Todos<Ativ>(s).Count);
+                Assert.Equal(2, s.Todos<Ativ>().Count);
                 var saida = s.Armazem.SaidaSincronizacao.Count;
                 Assert.Equal("Subsolagem", s.Evento<NomeAtividadeJaExiste>(new AlterarNomeAtividade(1, "Subsolagem")).Nome);
                 Assert.Equal(9, s.Evento<AplicativoNaoEncontrado>(new AlterarAplicativoAtividade(1, 9)).Identidade);
@@ -187,11 +186,11 @@ namespace Tests
                 s.Evento<FrotaAtividadeCadastrado>(new CadastrarFrotaAtividade(2, 1));
                 Assert.Equal(9, s.Evento<FrotaNaoEncontrada>(new CadastrarFrotaAtividade(9, 1)).Identidade);
                 Assert.Equal(9, s.Evento<AtividadeNaoEncontrada>(new CadastrarFrotaAtividade(1, 9)).Identidade);
-                Assert.Equal(new[] { 1, 2 }, Todos<FrotaAtiv>(s).Select(x => x.Identidade.Frota.Valor).OrderBy(x => x));
+                Assert.Equal(new[] { 1, 2 }, s.Todos<FrotaAtiv>().Select(x => x.Identidade.Frota.Valor).OrderBy(x => x));
                 Assert.Equal(1, s.Evento<NaoPermitidoDescadastrarAtividadeComSubordinados>(new DescadastrarAtividade(1)).Identidade);
                 var d = s.Evento<FrotaAtividadeDescadastrado>(new DescadastrarFrotaAtividade(1, 1));
                 Assert.Equal((1, 1), (d.Frota, d.Atividade));
-                Assert.Equal(2, Assert.Single(Todos<FrotaAtiv>(s)).Identidade.Frota.Valor);
+                Assert.Equal(2, Assert.Single(s.Todos<FrotaAtiv>()).Identidade.Frota.Valor);
                 var n = s.Evento<FrotaAtividadeNaoEncontrado>(new DescadastrarFrotaAtividade(1, 1));
                 Assert.Equal((1, 1), (n.Frota, n.Atividade));
                 s.Enviar(new DescadastrarFrotaAtividade(2, 1));
@@ -220,7 +219,7 @@ namespace Tests
                 i = Um<Impl>(s, x => x.Identidade.Valor == 5);
                 Assert.True(i.Fabricante == null && i.Largura == null && i.TempoManobra == null);
                 Assert.Equal(5, s.Evento<ImplementoDescadastrado>(new DescadastrarImplemento(5)).Identidade);
-                Assert.Equal(1, Assert.Single(Todos<Impl>(s)).Identidade.Valor);
+                Assert.Equal(1, Assert.Single(s.Todos<Impl>()).Identidade.Valor);
                 Assert.Equal(5, s.Evento<ImplementoNaoEncontrado>(new AlterarNomeImplemento(5, "X")).Identidade);
             }
         }
@@ -235,7 +234,7 @@ namespace Tests
                 Assert.Equal(9, s.Evento<TipoImplementoNaoEncontrado>(new CadastrarImplemento(9, 1, "Novo", null, null, null)).Identidade);
                 Assert.Equal(9, s.Evento<EmpresaNaoEncontrada>(new CadastrarImplemento(1, 9, "Novo", null, null, null)).Identidade);
                 Assert.Equal(1, s.Evento<ImplementoJaExiste>(new CadastrarImplementoComIdentidade(1, 1, 1, "Novo", null, null, null)).Identidade);
-                Assert.Equal(2, Todos<Impl>(s).Count);
+                Assert.Equal(2, s.Todos<Impl>().Count);
                 var saida = s.Armazem.SaidaSincronizacao.Count;
                 Assert.Equal("Grade", s.Evento<NomeImplementoJaExiste>(new AlterarNomeImplemento(2, "Grade")).Nome);
                 Assert.Equal(9, s.Evento<EmpresaNaoEncontrada>(new ReassociarEmpresaImplemento(2, 9)).Identidade);
@@ -292,12 +291,12 @@ namespace Tests
                 var a = s.Evento<CaracteristicasImplementoOperacaoAlteradas>(new AlterarCaracteristicasImplementoOperacao(1, 1, 900, null, 10f, null, null, 2000, 3.5f, null));
                 Assert.Equal(new double?[] { 10, null, 3.5, null }, new[] { a.VelocidadeMinimaTranslado, a.VelocidadeMaximaTranslado, a.VelocidadeMinimaTrabalho, a.VelocidadeMaximaTrabalho });
                 Assert.Equal("cuidado", s.Evento<RecomendacaoImplementoAlterada>(new AlterarRecomendacaoImplemento(1, 1, "cuidado")).RecomendacaoImplemento);
-                var io = Assert.Single(Todos<ImplOp>(s));
+                var io = Assert.Single(s.Todos<ImplOp>());
                 Assert.Equal((900f, 10f, "cuidado"), (io.RpmMinimoTranslado, io.VelocidadeMinimaTranslado.Value.Value, io.RecomendacaoImplemento));
                 var d = s.Evento<ImplementoOperacaoDescadastrado>(new DescadastrarImplementoOperacao(1, 1));
                 Assert.Equal((1, 1, 900f, null, null, 2000f, "cuidado"), (d.Implemento, d.Operacao, d.RpmMinimoTranslado, d.RpmMaximoTranslado, d.RpmMinimoTrabalho, d.RpmMaximoTrabalho, d.RecomendacaoImplemento));
                 Assert.Equal(new double?[] { 10, null, 3.5, null }, new[] { d.VelocidadeMinimaTranslado, d.VelocidadeMaximaTranslado, d.VelocidadeMinimaTrabalho, d.VelocidadeMaximaTrabalho });
-                Assert.Empty(Todos<ImplOp>(s));
+                Assert.Empty(s.Todos<ImplOp>());
                 var n = s.Evento<ImplementoOperacaoNaoEncontrado>(new DescadastrarImplementoOperacao(1, 1));
                 Assert.Equal((1, 1), (n.Implemento, n.Operacao));
                 Assert.Equal(1, s.Evento<ImplementoDescadastrado>(new DescadastrarImplemento(1)).Identidade);
@@ -315,7 +314,7 @@ namespace Tests
                 s.Enviar(new CadastrarOperacao(1, "Gradear", "r", "p"));
                 Assert.Equal(9, s.Evento<OperacaoNaoEncontrada>(ImplOpCmd(1, 9)).Identidade);
                 Assert.Equal(9, s.Evento<ImplementoNaoEncontrado>(ImplOpCmd(9, 1)).Identidade);
-                Assert.Empty(Todos<ImplOp>(s));
+                Assert.Empty(s.Todos<ImplOp>());
                 s.Enviar(ImplOpCmd(1, 1));
                 var saida = s.Armazem.SaidaSincronizacao.Count;
                 Assert.Empty(s.Enviar(new AlterarCaracteristicasImplementoOperacao(1, 1, 1000, 1800, 8.5f, 20f, 1500, 2100, 4.5f, 7.25f)));
@@ -325,7 +324,7 @@ namespace Tests
                 Assert.Equal((9, 1), (n.Implemento, n.Operacao));
                 n = s.Evento<ImplementoOperacaoNaoEncontrado>(new AlterarRecomendacaoImplemento(1, 9, "x"));
                 Assert.Equal((1, 9), (n.Implemento, n.Operacao));
-                Assert.Equal("lento", Assert.Single(Todos<ImplOp>(s)).RecomendacaoImplemento);
+                Assert.Equal("lento", Assert.Single(s.Todos<ImplOp>()).RecomendacaoImplemento);
             }
         }
     }

@@ -42,7 +42,6 @@ namespace Tests
 {
     public class ModuloConfiguracaoOperacaoTestes
     {
-        private static T[] Todos<T>(Sistema s) => s.Armazem.Todos(typeof(T)).Cast<T>().ToArray();
 
         // Operation 1 and sensor events 1 and 2, which the module's records refer to.
         private static Sistema Base()
@@ -79,10 +78,10 @@ namespace Tests
                 Assert.Equal((1, 1, "A"), (e.Identidade, e.Operacao, e.Nome));
                 Assert.Equal(2, s.Evento<ConfiguracaoOperacaoCadastrada>(new CadastrarConfiguracaoOperacao("B", 1)).Identidade);
                 Assert.Equal("A2", s.Evento<NomeConfiguracaoOperacaoAlterado>(new AlterarNomeConfiguracaoOperacao(1, "A2")).NovoNome);
-                Assert.Equal(new[] { "A2", "B" }, Todos<ConfiguracaoOperacao>(s).Select(c => c.Nome.Valor).OrderBy(n => n));
+                Assert.Equal(new[] { "A2", "B" }, s.Todos<ConfiguracaoOperacao>().Select(c => c.Nome.Valor).OrderBy(n => n));
                 Assert.Equal("B", s.Evento<ConfiguracaoOperacaoDescadastrada>(new DescadastrarConfiguracaoOperacao(2)).Nome);
                 Assert.Equal(2, s.Evento<ConfiguracaoOperacaoNaoEncontrada>(new AlterarNomeConfiguracaoOperacao(2, "X")).Identidade);
-                Assert.Equal(1, Assert.Single(Todos<ConfiguracaoOperacao>(s)).Identidade.Valor);
+                Assert.Equal(1, Assert.Single(s.Todos<ConfiguracaoOperacao>()).Identidade.Valor);
                 Assert.Equal(4, s.Armazem.SaidaSincronizacao.Count(c => c.GetType().Namespace.EndsWith("ConfiguracoesOperacao")));
             }
         }
@@ -97,10 +96,10 @@ namespace Tests
                 Assert.Equal((1, 1, "P1"), (e.Identidade, e.ConfiguracaoOperacao, e.Nome));
                 Assert.Equal(2, s.Evento<ProdutoAplicacaoCadastrado>(new CadastrarProdutoAplicacao("P2", 1)).Identidade);
                 s.Evento<NomeProdutoAplicacaoAlterado>(new AlterarNomeProdutoAplicacao(2, "P2b"));
-                Assert.Equal("P2b", Todos<ProdutoAplicacao>(s).Single(p => p.Identidade.Valor == 2).Nome.Valor);
+                Assert.Equal("P2b", s.Todos<ProdutoAplicacao>().Single(p => p.Identidade.Valor == 2).Nome.Valor);
                 Assert.Equal("P2b", s.Evento<ProdutoAplicacaoDescadastrado>(new DescadastrarProdutoAplicacao(2)).Nome);
                 Assert.Equal(2, s.Evento<ProdutoAplicacaoNaoEncontrado>(new DescadastrarProdutoAplicacao(2)).Identidade);
-                Assert.Equal("P1", Assert.Single(Todos<ProdutoAplicacao>(s)).Nome.Valor);
+                Assert.Equal("P1", Assert.Single(s.Todos<ProdutoAplicacao>()).Nome.Valor);
             }
         }
 
@@ -117,11 +116,11 @@ namespace Tests
                 s.Evento<NomeSecaoProdutoAplicacaoAlterado>(new AlterarNomeSecaoProdutoAplicacao(1, "S1b"));
                 var c = s.Evento<ConfiguracaoSecaoProdutoAplicacaoAlterado>(new AlterarConfiguracaoSecaoProdutoAplicacao(1, 4f, 0.7f, 1.2f));
                 Assert.Equal((4f, 0.7f, 1.2f), (c.NovaLargura, c.NovoDeslocamentoX, c.NovoDeslocamentoY));
-                var g = Todos<SecaoProdutoAplicacao>(s).Single(x => x.Identidade.Valor == 1);
+                var g = s.Todos<SecaoProdutoAplicacao>().Single(x => x.Identidade.Valor == 1);
                 Assert.Equal(("S1b", 4f, 0.7f, 1.2f), (g.Nome.Valor, g.Largura.Value, g.DeslocamentoX, g.DeslocamentoY));
                 Assert.Equal("S2", s.Evento<SecaoProdutoAplicacaoDescadastrada>(new DescadastrarSecaoProdutoAplicacao(2)).Nome);
                 Assert.Equal(2, s.Evento<SecaoProdutoAplicacaoNaoEncontrada>(new AlterarNomeSecaoProdutoAplicacao(2, "X")).Identidade);
-                Assert.Single(Todos<SecaoProdutoAplicacao>(s));
+                Assert.Single(s.Todos<SecaoProdutoAplicacao>());
             }
         }
 
@@ -138,11 +137,11 @@ namespace Tests
                 Assert.Equal(2, s.Evento<ControladorCadastrado>(new CadastrarControlador("C2", 4, 1)).Identidade);
                 s.Evento<NomeControladorAlterado>(new AlterarNomeControlador(1, "C1b"));
                 Assert.Equal(7, s.Evento<NumeroControladorAlterado>(new AlterarNumeroControlador(1, 7)).NovoNumeroControlador);
-                var g = Todos<Controlador>(s).Single(x => x.Identidade.Valor == 1);
+                var g = s.Todos<Controlador>().Single(x => x.Identidade.Valor == 1);
                 Assert.Equal(("C1b", (short)7), (g.Nome.Valor, g.NumeroControlador.Valor));
                 Assert.Equal("C2", s.Evento<ControladorDescadastrado>(new DescadastrarControlador(2)).Nome);
                 Assert.Equal(2, s.Evento<ControladorNaoEncontrado>(new AlterarNumeroControlador(2, 1)).Identidade);
-                Assert.Single(Todos<Controlador>(s));
+                Assert.Single(s.Todos<Controlador>());
             }
         }
 
@@ -155,11 +154,11 @@ namespace Tests
                 Assert.Equal((2, 1, "X1", 0.3f, 0.4f, 2.5f), (e.Identidade, e.Controlador, e.Nome, e.DeslocamentoX, e.DeslocamentoY, e.Largura));
                 s.Evento<NomeSecaoControladorAlterado>(new AlterarNomeSecaoControlador(2, "X1b"));
                 s.Evento<ConfiguracaoSecaoControladorAlterada>(new AlterarConfiguracaoSecaoControlador(2, 3f, 0.5f, 0.6f));
-                var g = Todos<SecaoControlador>(s).Single(x => x.Identidade.Valor == 2);
+                var g = s.Todos<SecaoControlador>().Single(x => x.Identidade.Valor == 2);
                 Assert.Equal(("X1b", 3f, 0.5f, 0.6f), (g.Nome.Valor, g.Largura.Value, g.DeslocamentoX, g.DeslocamentoY));
                 Assert.Equal("X1b", s.Evento<SecaoControladorDescadastrada>(new DescadastrarSecaoControlador(2)).Nome);
                 Assert.Equal(2, s.Evento<SecaoControladorNaoEncontrada>(new DescadastrarSecaoControlador(2)).Identidade);
-                Assert.Equal("SC", Assert.Single(Todos<SecaoControlador>(s)).Nome.Valor);
+                Assert.Equal("SC", Assert.Single(s.Todos<SecaoControlador>()).Nome.Valor);
             }
         }
 
@@ -173,12 +172,12 @@ namespace Tests
                 s.Evento<SensorConfiguracaoOperacaoCadastrado>(new CadastrarSensorConfiguracaoOperacao(1, 2, "B", 2));
                 s.Evento<NomeSensorConfiguracaoOperacaoAlterado>(new AlterarNomeSensorConfiguracaoOperacao(1, 1, "A2"));
                 s.Evento<NumeroSensorConfiguracaoOperacaoAlterado>(new AlterarNumeroSensorConfiguracaoOperacao(1, 1, 5));
-                var g = Todos<SensorConfiguracaoOperacao>(s).Single(x => x.Identidade.EventoSensor.Valor == 1);
+                var g = s.Todos<SensorConfiguracaoOperacao>().Single(x => x.Identidade.EventoSensor.Valor == 1);
                 Assert.Equal(("A2", 5), (g.Nome.Valor, g.NumeroSensor.Valor));
                 Assert.Equal("B", s.Evento<SensorConfiguracaoOperacaoDescadastrado>(new DescadastrarSensorConfiguracaoOperacao(1, 2)).Nome);
                 var n = s.Evento<SensorConfiguracaoOperacaoNaoEncontrado>(new AlterarNomeSensorConfiguracaoOperacao(1, 2, "X"));
                 Assert.Equal((1, 2), (n.IdentidadeConfiguracaoOperacao, n.IdentidadeEventoSensor));
-                Assert.Single(Todos<SensorConfiguracaoOperacao>(s));
+                Assert.Single(s.Todos<SensorConfiguracaoOperacao>());
             }
         }
 
@@ -192,12 +191,12 @@ namespace Tests
                 s.Evento<SensorControladorCadastrado>(new CadastrarSensorControlador(1, 2, "B", 2));
                 s.Evento<NomeSensorControladorAlterado>(new AlterarNomeSensorControlador(1, 1, "A2"));
                 s.Evento<NumeroSensorControladorAlterado>(new AlterarNumeroSensorControlador(1, 1, 5));
-                var g = Todos<SensorControlador>(s).Single(x => x.Identidade.EventoSensor.Valor == 1);
+                var g = s.Todos<SensorControlador>().Single(x => x.Identidade.EventoSensor.Valor == 1);
                 Assert.Equal(("A2", 5), (g.Nome.Valor, g.NumeroSensor.Valor));
                 Assert.Equal("B", s.Evento<SensorControladorDescadastrado>(new DescadastrarSensorControlador(1, 2)).Nome);
                 var n = s.Evento<SensorControladorNaoEncontrado>(new AlterarNumeroSensorControlador(1, 2, 3));
                 Assert.Equal((1, 2), (n.IdentidadeControlador, n.IdentidadeEventoSensor));
-                Assert.Single(Todos<SensorControlador>(s));
+                Assert.Single(s.Todos<SensorControlador>());
             }
         }
 
@@ -211,12 +210,12 @@ namespace Tests
                 s.Evento<SensorProdutoAplicacaoCadastrado>(new CadastrarSensorProdutoAplicacao(1, 2, "B", 2));
                 s.Evento<NomeSensorProdutoAplicacaoAlterado>(new AlterarNomeSensorProdutoAplicacao(1, 1, "A2"));
                 s.Evento<NumeroSensorProdutoAplicacaoAlterado>(new AlterarNumeroSensorProdutoAplicacao(1, 1, 5));
-                var g = Todos<SensorProdutoAplicacao>(s).Single(x => x.Identidade.EventoSensor.Valor == 1);
+                var g = s.Todos<SensorProdutoAplicacao>().Single(x => x.Identidade.EventoSensor.Valor == 1);
                 Assert.Equal(("A2", 5), (g.Nome.Valor, g.NumeroSensor.Valor));
                 Assert.Equal("B", s.Evento<SensorProdutoAplicacaoDescadastrado>(new DescadastrarSensorProdutoAplicacao(1, 2)).Nome);
                 var n = s.Evento<SensorProdutoAplicacaoNaoEncontrado>(new DescadastrarSensorProdutoAplicacao(1, 2));
                 Assert.Equal((1, 2), (n.IdentidadeProdutoAplicacao, n.IdentidadeEventoSensor));
-                Assert.Single(Todos<SensorProdutoAplicacao>(s));
+                Assert.Single(s.Todos<SensorProdutoAplicacao>());
             }
         }
 
@@ -230,12 +229,12 @@ namespace Tests
                 s.Evento<SensorSecaoProdutoAplicacaoCadastrado>(new CadastrarSensorSecaoProdutoAplicacao(1, 2, "B", 2));
                 s.Evento<NomeSensorSecaoProdutoAplicacaoAlterado>(new AlterarNomeSensorSecaoProdutoAplicacao(1, 1, "A2"));
                 s.Evento<NumeroSensorSecaoProdutoAplicacaoAlterado>(new AlterarNumeroSensorSecaoProdutoAplicacao(1, 1, 5));
-                var g = Todos<SensorSecaoProdutoAplicacao>(s).Single(x => x.Identidade.EventoSensor.Valor == 1);
+                var g = s.Todos<SensorSecaoProdutoAplicacao>().Single(x => x.Identidade.EventoSensor.Valor == 1);
                 Assert.Equal(("A2", 5), (g.Nome.Valor, g.NumeroSensor.Valor));
                 Assert.Equal("B", s.Evento<SensorSecaoProdutoAplicacaoDescadastrado>(new DescadastrarSensorSecaoProdutoAplicacao(1, 2)).Nome);
                 var n = s.Evento<SensorSecaoProdutoAplicacaoNaoEncontrado>(new AlterarNomeSensorSecaoProdutoAplicacao(1, 2, "X"));
                 Assert.Equal((1, 2), (n.IdentidadeSecaoProdutoAplicacao, n.IdentidadeEventoSensor));
-                Assert.Single(Todos<SensorSecaoProdutoAplicacao>(s));
+                Assert.Single(s.Todos<SensorSecaoProdutoAplicacao>());
             }
         }
 
@@ -277,11 +276,11 @@ namespace Tests
                 s.Evento<NomeSensorSecaoProdutoAplicacaoJaExiste>(new CadastrarSensorSecaoProdutoAplicacao(2, 1, "SS", 1));
                 s.Evento<NomeSensorSecaoProdutoAplicacaoJaExiste>(new AlterarNomeSensorSecaoProdutoAplicacao(1, 2, "SS"));
                 Assert.Equal(saida, s.Armazem.SaidaSincronizacao.Count);
-                Assert.Equal("Cfg2", Todos<ConfiguracaoOperacao>(s).Single(x => x.Identidade.Valor == 2).Nome.Valor);
-                Assert.Equal("SO2", Todos<SensorConfiguracaoOperacao>(s).Single(x => x.Identidade.EventoSensor.Valor == 2).Nome.Valor);
-                Assert.Equal(Enumerable.Repeat(2, 9), new[] { Todos<ConfiguracaoOperacao>(s).Length, Todos<SecaoControlador>(s).Length, Todos<ProdutoAplicacao>(s).Length, Todos<SecaoProdutoAplicacao>(s).Length,
-                    Todos<Controlador>(s).Length, Todos<SensorConfiguracaoOperacao>(s).Length, Todos<SensorControlador>(s).Length,
-                    Todos<SensorProdutoAplicacao>(s).Length, Todos<SensorSecaoProdutoAplicacao>(s).Length });
+                Assert.Equal("Cfg2", s.Todos<ConfiguracaoOperacao>().Single(x => x.Identidade.Valor == 2).Nome.Valor);
+                Assert.Equal("SO2", s.Todos<SensorConfiguracaoOperacao>().Single(x => x.Identidade.EventoSensor.Valor == 2).Nome.Valor);
+                Assert.Equal(Enumerable.Repeat(2, 9), new[] { s.Todos<ConfiguracaoOperacao>().Count, s.Todos<SecaoControlador>().Count, s.Todos<ProdutoAplicacao>().Count, s.Todos<SecaoProdutoAplicacao>().Count,
+                    s.Todos<Controlador>().Count, s.Todos<SensorConfiguracaoOperacao>().Count, s.Todos<SensorControlador>().Count,
+                    s.Todos<SensorProdutoAplicacao>().Count, s.Todos<SensorSecaoProdutoAplicacao>().Count });
             }
         }
 
@@ -305,13 +304,13 @@ namespace Tests
                 Assert.Equal(9, s.Evento<SecaoProdutoAplicacaoNaoEncontrada>(new CadastrarSensorSecaoProdutoAplicacao(9, 1, "N", 1)).Identidade);
                 Assert.Equal(9, s.Evento<EventoSensorNaoEncontrado>(new CadastrarSensorSecaoProdutoAplicacao(1, 9, "N", 1)).Identidade);
                 Assert.Equal(saida, s.Armazem.SaidaSincronizacao.Count);
-                Assert.Single(Todos<ConfiguracaoOperacao>(s));
-                Assert.Single(Todos<ProdutoAplicacao>(s));
-                Assert.Single(Todos<SecaoProdutoAplicacao>(s));
-                Assert.Single(Todos<Controlador>(s));
-                Assert.Single(Todos<SecaoControlador>(s));
-                Assert.Empty(Todos<SensorConfiguracaoOperacao>(s).Concat<object>(Todos<SensorControlador>(s))
-                    .Concat(Todos<SensorProdutoAplicacao>(s)).Concat(Todos<SensorSecaoProdutoAplicacao>(s)));
+                Assert.Single(s.Todos<ConfiguracaoOperacao>());
+                Assert.Single(s.Todos<ProdutoAplicacao>());
+                Assert.Single(s.Todos<SecaoProdutoAplicacao>());
+                Assert.Single(s.Todos<Controlador>());
+                Assert.Single(s.Todos<SecaoControlador>());
+                Assert.Empty(s.Todos<SensorConfiguracaoOperacao>().Concat<object>(s.Todos<SensorControlador>())
+                    .Concat(s.Todos<SensorProdutoAplicacao>()).Concat(s.Todos<SensorSecaoProdutoAplicacao>()));
             }
         }
 
@@ -374,16 +373,16 @@ namespace Tests
                 // Product-application section starts at (largura 3, x 0.5, y 1), controller section at (2, 0.1, 0.2).
                 s.Evento<ConfiguracaoSecaoProdutoAplicacaoAlterado>(new AlterarConfiguracaoSecaoProdutoAplicacao(1, 3f, 0.9f, 1f));
                 s.Evento<ConfiguracaoSecaoProdutoAplicacaoAlterado>(new AlterarConfiguracaoSecaoProdutoAplicacao(1, 3f, 0.9f, 1.5f));
-                var p = Assert.Single(Todos<SecaoProdutoAplicacao>(s));
+                var p = Assert.Single(s.Todos<SecaoProdutoAplicacao>());
                 Assert.Equal((3f, 0.9f, 1.5f), (p.Largura.Value, p.DeslocamentoX, p.DeslocamentoY));
                 s.Evento<ConfiguracaoSecaoProdutoAplicacaoAlterado>(new AlterarConfiguracaoSecaoProdutoAplicacao(1, 6f, 0.9f, 1.5f));
-                Assert.Equal(6f, Assert.Single(Todos<SecaoProdutoAplicacao>(s)).Largura.Value);
+                Assert.Equal(6f, Assert.Single(s.Todos<SecaoProdutoAplicacao>()).Largura.Value);
                 s.Evento<ConfiguracaoSecaoControladorAlterada>(new AlterarConfiguracaoSecaoControlador(1, 2f, 0.4f, 0.2f));
                 s.Evento<ConfiguracaoSecaoControladorAlterada>(new AlterarConfiguracaoSecaoControlador(1, 2f, 0.4f, 0.8f));
-                var c = Assert.Single(Todos<SecaoControlador>(s));
+                var c = Assert.Single(s.Todos<SecaoControlador>());
                 Assert.Equal((2f, 0.4f, 0.8f), (c.Largura.Value, c.DeslocamentoX, c.DeslocamentoY));
                 s.Evento<ConfiguracaoSecaoControladorAlterada>(new AlterarConfiguracaoSecaoControlador(1, 5f, 0.4f, 0.8f));
-                Assert.Equal(5f, Assert.Single(Todos<SecaoControlador>(s)).Largura.Value);
+                Assert.Equal(5f, Assert.Single(s.Todos<SecaoControlador>()).Largura.Value);
                 Assert.Empty(s.Enviar(new AlterarConfiguracaoSecaoControlador(1, 5f, 0.4f, 0.8f)));
             }
         }

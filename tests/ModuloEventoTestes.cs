@@ -40,7 +40,6 @@ namespace Tests
 {
     public class ModuloEventoTestes
     {
-        static List<T> Todos<T>(Sistema s) => s.Armazem.Todos(typeof(T)).Cast<T>().ToList();
 
         static void Tipos(List<EventMessage> l, params Type[] t) => Assert.Equal(t, l.Select(e => e.GetType()));
 
@@ -56,7 +55,7 @@ namespace Tests
                 s.Evento<ValorPadraoEventoAlarmeAlterado>(new AlterarValorPadraoEventoAlarme(1, 95));
                 s.Evento<UnidadeMedidaEventoAlarmeAlterada>(new AlterarUnidadeMedidaEventoAlarme(1, U.Percentual));
                 Tipos(s.Enviar(new AlterarEventoAlarme(7, "Vacuo", 2, U.Volt)), typeof(NomeEventoAlarmeAlterado), typeof(ValorPadraoEventoAlarmeAlterado), typeof(UnidadeMedidaEventoAlarmeAlterada));
-                Assert.Equal(new[] { "Fogo Percentual 95", "Vacuo Volt 2" }, Todos<EventoAlarme>(s).Select(e => $"{e.Nome.Valor} {e.UnidadeMedida} {e.ValorPadrao?.Valor}"));
+                Assert.Equal(new[] { "Fogo Percentual 95", "Vacuo Volt 2" }, s.Todos<EventoAlarme>().Select(e => $"{e.Nome.Valor} {e.UnidadeMedida} {e.ValorPadrao?.Valor}"));
                 s.Evento<EventoAlarmeDescadastrado>(new DescadastrarEventoAlarme(1));
                 s.Evento<EventoAlarmeNaoEncontrado>(new AlterarNomeEventoAlarme(1, "X"));
             }
@@ -74,7 +73,7 @@ namespace Tests
                 s.Evento<ValorPadraoEventoGastoAlterado>(new AlterarValorPadraoEventoGasto(1, 40));
                 s.Evento<UnidadeMedidaEventoGastoAlterada>(new AlterarUnidadeMedidaEventoGasto(1, U.Real));
                 Assert.Equal(3, s.Enviar(new AlterarEventoGasto(7, "Pneus", 4, U.Real)).Count);
-                Assert.Equal(new[] { "Gasolina Real 40", "Pneus Real 4" }, Todos<EventoGasto>(s).Select(e => $"{e.Nome.Valor} {e.UnidadeMedida} {e.ValorPadrao?.Valor}"));
+                Assert.Equal(new[] { "Gasolina Real 40", "Pneus Real 4" }, s.Todos<EventoGasto>().Select(e => $"{e.Nome.Valor} {e.UnidadeMedida} {e.ValorPadrao?.Valor}"));
                 s.Evento<EventoGastoDescadastrado>(new DescadastrarEventoGasto(1));
                 s.Evento<EventoGastoNaoEncontrado>(new DescadastrarEventoGasto(1));
             }
@@ -92,7 +91,7 @@ namespace Tests
                 s.Evento<ValorPadraoEventoManutencaoAlterado>(new AlterarValorPadraoEventoManutencao(1, 2));
                 s.Evento<UnidadeMedidaEventoManutencaoAlterada>(new AlterarUnidadeMedidaEventoManutencao(1, U.Minuto));
                 Assert.Equal(3, s.Enviar(new AlterarEventoManutencao(7, "Filtros", 30, U.Hora)).Count);
-                Assert.Equal(new[] { "Oleo Minuto 2", "Filtros Hora 30" }, Todos<EventoManutencao>(s).Select(e => $"{e.Nome.Valor} {e.UnidadeMedida} {e.ValorPadrao?.Valor}"));
+                Assert.Equal(new[] { "Oleo Minuto 2", "Filtros Hora 30" }, s.Todos<EventoManutencao>().Select(e => $"{e.Nome.Valor} {e.UnidadeMedida} {e.ValorPadrao?.Valor}"));
                 s.Evento<EventoManutencaoDescadastrado>(new DescadastrarEventoManutencao(1));
                 s.Evento<EventoManutencaoNaoEncontrado>(new AlterarValorPadraoEventoManutencao(1, 3));
             }
@@ -110,7 +109,7 @@ namespace Tests
                 s.Evento<ValorPadraoEventoSensorAlterado>(new AlterarValorPadraoEventoSensor(1, 2000));
                 s.Evento<UnidadeMedidaEventoSensorAlterada>(new AlterarUnidadeMedidaEventoSensor(1, U.Unidade));
                 Assert.Equal(3, s.Enviar(new AlterarEventoSensor(7, "Bateria", 12, U.Percentual)).Count);
-                Assert.Equal(new[] { "Giro Unidade 2000", "Bateria Percentual 12" }, Todos<EventoSensor>(s).Select(e => $"{e.Nome.Valor} {e.UnidadeMedida} {e.ValorPadrao?.Valor}"));
+                Assert.Equal(new[] { "Giro Unidade 2000", "Bateria Percentual 12" }, s.Todos<EventoSensor>().Select(e => $"{e.Nome.Valor} {e.UnidadeMedida} {e.ValorPadrao?.Valor}"));
                 s.Evento<EventoSensorDescadastrado>(new DescadastrarEventoSensor(1));
                 s.Evento<EventoSensorNaoEncontrado>(new AlterarUnidadeMedidaEventoSensor(1, U.Volt));
             }
@@ -127,7 +126,7 @@ namespace Tests
                 s.Evento<NomeEventoOcupacaoAlterado>(new AlterarNomeEventoOcupacao(1, "Colheita"));
                 s.Evento<UnidadeMedidaEventoOcupacaoAlterada>(new AlterarUnidadeMedidaEventoOcupacao(1, U.Hora));
                 Tipos(s.Enviar(new AlterarEventoOcupacao(7, "Janta", U.Minuto)), typeof(NomeEventoOcupacaoAlterado), typeof(UnidadeMedidaEventoOcupacaoAlterada));
-                Assert.Equal(new[] { "Colheita Hora", "Janta Minuto" }, Todos<EventoOcupacao>(s).Select(e => $"{e.Nome.Valor} {e.UnidadeMedida}"));
+                Assert.Equal(new[] { "Colheita Hora", "Janta Minuto" }, s.Todos<EventoOcupacao>().Select(e => $"{e.Nome.Valor} {e.UnidadeMedida}"));
                 s.Evento<EventoOcupacaoDescadastrado>(new DescadastrarEventoOcupacao(1));
                 s.Evento<EventoOcupacaoNaoEncontrado>(new AlterarNomeEventoOcupacao(1, "X"));
             }
@@ -144,8 +143,8 @@ namespace Tests
                 Assert.Equal(1, s.Evento<IdentidadeEventoAlarmeJaExiste>(new CadastrarEventoAlarmeComIdentidade(1, "B", U.Volt, null, 1)).Identidade);
                 s.Evento<NomeEventoOcupacaoJaExiste>(new CadastrarEventoOcupacao("O", U.Hora, 1));
                 s.Evento<IdentidadeEventoOcupacaoJaExiste>(new CadastrarEventoOcupacaoComIdentidade(1, "P", U.Hora, 1));
-                Assert.Single(Todos<EventoAlarme>(s));
-                Assert.Single(Todos<EventoOcupacao>(s));
+                Assert.Single(s.Todos<EventoAlarme>());
+                Assert.Single(s.Todos<EventoOcupacao>());
                 foreach (var c in new Command[] { new AlterarNomeEventoAlarme(9, "Z"), new AlterarValorPadraoEventoAlarme(9, 1), new AlterarUnidadeMedidaEventoAlarme(9, U.Volt), new DescadastrarEventoAlarme(9) })
                     Assert.Equal(9, s.Evento<EventoAlarmeNaoEncontrado>(c).Identidade);
                 Assert.Equal(3, s.Enviar(new AlterarEventoAlarme(9, "Z", 1, U.Volt)).OfType<EventoAlarmeNaoEncontrado>().Count());
@@ -172,8 +171,8 @@ namespace Tests
                 Tipos(s.Enviar(new AlterarEventoAlarme(2, "A", 3, U.Bar)), typeof(NomeEventoAlarmeJaExiste), typeof(ValorPadraoEventoAlarmeAlterado));
                 Tipos(s.Enviar(new AlterarEventoOcupacao(2, "O", U.Minuto)), typeof(NomeEventoOcupacaoJaExiste), typeof(UnidadeMedidaEventoOcupacaoAlterada));
                 Assert.Null(s.Evento<ValorPadraoEventoAlarmeAlterado>(new AlterarValorPadraoEventoAlarme(1, null)).NovoValorPadrao);
-                Assert.Equal(new[] { "A Bar ", "B Bar 3" }, Todos<EventoAlarme>(s).Select(e => $"{e.Nome.Valor} {e.UnidadeMedida} {e.ValorPadrao?.Valor}"));
-                Assert.Equal(new[] { "O Hora", "P Minuto" }, Todos<EventoOcupacao>(s).Select(e => $"{e.Nome.Valor} {e.UnidadeMedida}"));
+                Assert.Equal(new[] { "A Bar ", "B Bar 3" }, s.Todos<EventoAlarme>().Select(e => $"{e.Nome.Valor} {e.UnidadeMedida} {e.ValorPadrao?.Valor}"));
+                Assert.Equal(new[] { "O Hora", "P Minuto" }, s.Todos<EventoOcupacao>().Select(e => $"{e.Nome.Valor} {e.UnidadeMedida}"));
             }
         }
 
@@ -186,7 +185,7 @@ namespace Tests
                 Assert.Equal((1, "Motor"), (c.Identidade, c.Nome));
                 s.Evento<TipoEventoAlarmeCadastrado>(new CadastrarTipoEventoAlarmeComIdentidade(5, "Freio"));
                 s.Evento<NomeTipoEventoAlarmeAlterado>(new AlterarNomeTipoEventoAlarme(5, "Freios"));
-                Assert.Equal(new[] { "Motor", "Freios" }, Todos<TipoEventoAlarme>(s).Select(t => t.Nome.Valor));
+                Assert.Equal(new[] { "Motor", "Freios" }, s.Todos<TipoEventoAlarme>().Select(t => t.Nome.Valor));
                 s.Enviar(new CadastrarEventoAlarme("Falha", U.Unidade, null, 5));
                 s.Evento<NaoPermitidoDescadastrarTipoEventoAlarmeComSubordinados>(new DescadastrarTipoEventoAlarme(5));
                 s.Enviar(new DescadastrarEventoAlarme(1));
@@ -203,7 +202,7 @@ namespace Tests
                 Assert.Equal("Combustivel", s.Evento<TipoEventoGastoCadastrado>(new CadastrarTipoEventoGasto("Combustivel")).Nome);
                 s.Evento<TipoEventoGastoCadastrado>(new CadastrarTipoEventoGastoComIdentidade(5, "Pecas"));
                 s.Evento<NomeTipoEventoGastoAlterado>(new AlterarNomeTipoEventoGasto(5, "Pecas novas"));
-                Assert.Equal(new[] { "Combustivel", "Pecas novas" }, Todos<TipoEventoGasto>(s).Select(t => t.Nome.Valor));
+                Assert.Equal(new[] { "Combustivel", "Pecas novas" }, s.Todos<TipoEventoGasto>().Select(t => t.Nome.Valor));
                 s.Enviar(new CadastrarEventoGasto("Pneu", U.Unidade, null, 5));
                 s.Evento<NaoPermitidoDescadastrarTipoEventoGastoComSubordinados>(new DescadastrarTipoEventoGasto(5));
                 s.Enviar(new DescadastrarEventoGasto(1));
@@ -220,7 +219,7 @@ namespace Tests
                 Assert.Equal("Preventiva", s.Evento<TipoEventoManutencaoCadastrado>(new CadastrarTipoEventoManutencao("Preventiva")).Nome);
                 s.Evento<TipoEventoManutencaoCadastrado>(new CadastrarTipoEventoManutencaoComIdentidade(5, "Corretiva"));
                 s.Evento<NomeTipoEventoManutencaoAlterado>(new AlterarNomeTipoEventoManutencao(5, "Reparo"));
-                Assert.Equal(new[] { "Preventiva", "Reparo" }, Todos<TipoEventoManutencao>(s).Select(t => t.Nome.Valor));
+                Assert.Equal(new[] { "Preventiva", "Reparo" }, s.Todos<TipoEventoManutencao>().Select(t => t.Nome.Valor));
                 s.Enviar(new CadastrarEventoManutencao("Solda", U.Hora, null, 5));
                 s.Evento<NaoPermitidoDescadastrarTipoEventoManutencaoComSubordinados>(new DescadastrarTipoEventoManutencao(5));
                 s.Enviar(new DescadastrarEventoManutencao(1));
@@ -237,7 +236,7 @@ namespace Tests
                 Assert.Equal("Motor", s.Evento<TipoEventoSensorCadastrado>(new CadastrarTipoEventoSensor("Motor")).Nome);
                 s.Evento<TipoEventoSensorCadastrado>(new CadastrarTipoEventoSensorComIdentidade(5, "Eletrica"));
                 s.Evento<NomeTipoEventoSensorAlterado>(new AlterarNomeTipoEventoSensor(5, "Bateria"));
-                Assert.Equal(new[] { "Motor", "Bateria" }, Todos<TipoEventoSensor>(s).Select(t => t.Nome.Valor));
+                Assert.Equal(new[] { "Motor", "Bateria" }, s.Todos<TipoEventoSensor>().Select(t => t.Nome.Valor));
                 s.Enviar(new CadastrarEventoSensor("Tensao", U.Volt, null, 5));
                 s.Evento<NaoPermitidoDescadastrarTipoEventoSensorComSubordinados>(new DescadastrarTipoEventoSensor(5));
                 s.Enviar(new DescadastrarEventoSensor(1));
@@ -256,7 +255,7 @@ namespace Tests
                 s.Evento<NomeTipoEventoOcupacaoAlterado>(new AlterarNomeTipoEventoOcupacao(5, "Espera"));
                 s.Evento<ClassificacaoTipoEventoOcupacaoAlterada>(new AlterarClassificacaoTipoEventoOcupacao(5, C.Auxiliar));
                 Assert.Empty(s.Enviar(new AlterarClassificacaoTipoEventoOcupacao(5, C.Auxiliar)));
-                Assert.Equal(new[] { "Trabalho Produtiva", "Espera Auxiliar" }, Todos<TipoEventoOcupacao>(s).Select(t => $"{t.Nome.Valor} {t.Classificacao}"));
+                Assert.Equal(new[] { "Trabalho Produtiva", "Espera Auxiliar" }, s.Todos<TipoEventoOcupacao>().Select(t => $"{t.Nome.Valor} {t.Classificacao}"));
                 s.Enviar(new CadastrarEventoOcupacao("Almoco", U.Hora, 5));
                 s.Evento<NaoPermitidoDescadastrarTipoEventoOcupacaoComSubordinados>(new DescadastrarTipoEventoOcupacao(5));
                 s.Enviar(new DescadastrarEventoOcupacao(1));
@@ -280,7 +279,7 @@ namespace Tests
                 s.Evento<TipoEventoAlarmeNaoEncontrado>(new AlterarNomeTipoEventoAlarme(9, "Z"));
                 s.Evento<TipoEventoAlarmeNaoEncontrado>(new DescadastrarTipoEventoAlarme(9));
                 Assert.Equal(saida, s.Armazem.SaidaSincronizacao.Count);
-                Assert.Equal(new[] { "A", "B" }, Todos<TipoEventoAlarme>(s).Select(t => t.Nome.Valor));
+                Assert.Equal(new[] { "A", "B" }, s.Todos<TipoEventoAlarme>().Select(t => t.Nome.Valor));
             }
         }
     }

@@ -47,6 +47,12 @@ namespace Tests
             return Assert.IsType<T>(Assert.Single(Enviar(comando)));
         }
 
+        /// <summary>Copies of every stored record of type T.</summary>
+        public List<T> Todos<T>()
+        {
+            return Armazem.Todos(typeof(T)).Cast<T>().ToList();
+        }
+
         public T Consultar<T>(Query<T> consulta)
         {
             return Bus.Send(consulta, CancellationToken.None).GetAwaiter().GetResult();

@@ -21,14 +21,14 @@ namespace Tests
                 Assert.Equal("1.0", sistema.Evento<DadosInicializados>(new InicializarDados(true)).Versao);
 
                 Assert.Equal(new[] { "Posto e Oficina", "Tratores", "Colhedoras" },
-                    sistema.Armazem.Todos(typeof(Frota)).Cast<Frota>().Select(f => f.Nome.Valor));
-                Assert.Equal(-1, Assert.Single(sistema.Armazem.Todos(typeof(Empresa)).Cast<Empresa>()).Identidade.Valor);
-                Assert.Equal(-1, Assert.Single(sistema.Armazem.Todos(typeof(Fazenda)).Cast<Fazenda>()).Identidade.Valor);
-                Assert.Equal(-1, Assert.Single(sistema.Armazem.Todos(typeof(Bloco)).Cast<Bloco>()).Identidade.Valor);
-                Assert.Equal(-1, Assert.Single(sistema.Armazem.Todos(typeof(Talhao)).Cast<Talhao>()).Identidade.Valor);
+                    sistema.Todos<Frota>().Select(f => f.Nome.Valor));
+                Assert.Equal(-1, Assert.Single(sistema.Todos<Empresa>()).Identidade.Valor);
+                Assert.Equal(-1, Assert.Single(sistema.Todos<Fazenda>()).Identidade.Valor);
+                Assert.Equal(-1, Assert.Single(sistema.Todos<Bloco>()).Identidade.Valor);
+                Assert.Equal(-1, Assert.Single(sistema.Todos<Talhao>()).Identidade.Valor);
 
                 Assert.Empty(sistema.Enviar(new InicializarDados(true)));
-                Assert.Equal(3, sistema.Armazem.Todos(typeof(Frota)).Count);
+                Assert.Equal(3, sistema.Todos<Frota>().Count);
             }
         }
 
