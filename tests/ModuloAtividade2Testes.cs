@@ -300,21 +300,21 @@ namespace Tests
                 var ti = s.Evento<TipoImplementoCadastrado>(new CadastrarTipoImplemento("Grade", null)).Identidade;
                 var c = s.Evento<TipoImplementoAtividadeCadastrado>(Tia(ti, at, 5.5f, "Baixa"));
                 Assert.Equal((ti, at, 1000f, 1800f), (c.TipoImplemento, c.Atividade, c.RpmMinimoTranslado.Value, c.RpmMinimoTrabalho.Value));
-                Assert.Equal(new double?[] { 5.5, 12.5, 6, null },
+                Assert.Equal(new float?[] { 5.5f, 12.5f, 6, null },
                     new[] { c.VelocidadeMinimoTranslado, c.VelocidadeMaximoTranslado, c.VelocidadeMinimoTrabalho, c.VelocidadeMaximoTrabalho });
                 var id = new IdentidadeTipoImplementoAtividade(new IdentidadeTipoImplemento(ti), new IdentidadeAtividade(at));
                 Assert.Equal("Baixa", Ler<TipoImplementoAtividade>(s, id).Recomendacao);
 
                 var a = s.Evento<CaracteristicasTipoImplementoAtividadeAlteradas>(
                     new AlterarCaracteristicasTipoImplementoAtividade(ti, at, 900, 1500, null, 14, 1800, 2100, 6, 9));
-                Assert.Equal((900f, null, 14d, 9d), (a.RpmMinimoTranslado.Value, a.VelocidadeMinimaTranslado, a.VelocidadeMaximaTranslado.Value, a.VelocidadeMaximaTrabalho.Value));
+                Assert.Equal((900f, null, 14f, 9f), (a.RpmMinimoTranslado.Value, a.VelocidadeMinimaTranslado, a.VelocidadeMaximaTranslado.Value, a.VelocidadeMaximaTrabalho.Value));
                 var t = Ler<TipoImplementoAtividade>(s, id);
                 Assert.Equal((900f, null, new KilometrePerHour(14), 2100f), (t.RpmMinimoTranslado.Value, t.VelocidadeMinimaTranslado, t.VelocidadeMaximaTranslado.Value, t.RpmMaximoTrabalho.Value));
                 Assert.Equal("Alta", s.Evento<RecomendacaoTipoImplementoAlterada>(new AlterarRecomendacaoTipoImplemento(ti, at, "Alta")).RecomendacaoTipoImplemento);
                 Assert.Equal("Alta", Ler<TipoImplementoAtividade>(s, id).Recomendacao);
 
                 var d = s.Evento<TipoImplementoAtividadeDescadastrado>(new DescadastrarTipoImplementoAtividade(ti, at));
-                Assert.Equal(new double?[] { null, 14, 6, 9 },
+                Assert.Equal(new float?[] { null, 14, 6, 9 },
                     new[] { d.VelocidadeMinimaTranslado, d.VelocidadeMaximaTranslado, d.VelocidadeMinimaTrabalho, d.VelocidadeMaximaTrabalho });
                 Assert.Equal((900f, 2100f), (d.RpmMinimoTranslado.Value, d.RpmMaximoTrabalho.Value));
                 Assert.Null(Ler<TipoImplementoAtividade>(s, id));

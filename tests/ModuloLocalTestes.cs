@@ -53,7 +53,7 @@ namespace Tests
             {
                 s.Enviar(new CadastrarEmpresa("Outra", "Brasil", "MG", "Uberaba"));
                 var c = s.Evento<FazendaCadastrada>(new CadastrarFazenda("Boa Vista", -1, 120.5f, Q));
-                Assert.Equal((1, "Boa Vista", -1, 120.5), (c.Identidade, c.Nome, c.Empresa, c.Area));
+                Assert.Equal((1, "Boa Vista", -1, 120.5f), (c.Identidade, c.Nome, c.Empresa, c.Area));
                 Assert.Equal(Q, c.Contorno);
                 s.Evento<FazendaCadastrada>(new CadastrarFazendaComIdentidade(5, "Santa Rita", -1));
                 s.Evento<NomeFazendaAlterado>(new AlterarNomeFazenda(5, "Sao Jose"));
@@ -81,7 +81,7 @@ namespace Tests
             using (var s = Semeado())
             {
                 var c = s.Evento<BlocoCadastrado>(new CadastrarBloco(-1, "B1", 10, Q));
-                Assert.Equal((-1, 1, "B1", 10d), (c.IdentidadeFazenda, c.Identidade, c.Nome, c.Area));
+                Assert.Equal((-1, 1, "B1", 10f), (c.IdentidadeFazenda, c.Identidade, c.Nome, c.Area));
                 Assert.Equal(Q, c.Contorno);
                 s.Evento<BlocoCadastrado>(new CadastrarBlocoComIdentidade(5, -1, "B5"));
                 s.Evento<NomeBlocoAlterado>(new AlterarNomeBloco(5, "B6"));
@@ -107,7 +107,7 @@ namespace Tests
             using (var s = Semeado())
             {
                 var c = s.Evento<TalhaoCadastrado>(new CadastrarTalhao(-1, "T1", 3.5f, Q));
-                Assert.Equal((-1, 1, "T1", 3.5), (c.IdentidadeBloco, c.Identidade, c.Nome, c.Area));
+                Assert.Equal((-1, 1, "T1", 3.5f), (c.IdentidadeBloco, c.Identidade, c.Nome, c.Area));
                 Assert.Equal(Q, c.Contorno);
                 Assert.Null(s.Evento<TalhaoCadastrado>(new CadastrarTalhaoComIdentidade(5, -1, "T5")).Area);
                 s.Evento<NomeTalhaoAlterado>(new AlterarNomeTalhao(5, "T6"));

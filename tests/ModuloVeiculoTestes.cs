@@ -153,7 +153,7 @@ namespace Tests
                 Assert.Empty(s.Enviar(new AlterarNomeVeiculo(1, "Trator 1")));
                 s.Evento<NomeVeiculoAlterado>(new AlterarNomeVeiculo(1, "Trator A"));
                 var c = s.Evento<CaracteristicasVeiculoAlterado>(new AlterarCaracteristicasVeiculo(1, "MF", "7724", 240, 3));
-                Assert.Equal(("MF", "7724", (double?)240, (double?)3), (c.NovaMarca, c.NovoModelo, c.NovaPotencia, c.NovaLargura));
+                Assert.Equal(("MF", "7724", (float?)240, (float?)3), (c.NovaMarca, c.NovoModelo, c.NovaPotencia, c.NovaLargura));
                 Assert.Empty(s.Enviar(new AlterarCaracteristicasVeiculo(1, "MF", "7724", 240, 3)));
                 s.Evento<ComportamentoTelemetriaVeiculoAlterado>(new AlterarComportamentoTelemetriaVeiculo(1, 20, 2));
                 Assert.Empty(s.Enviar(new AlterarComportamentoTelemetriaVeiculo(1, 20, 2)));

@@ -17,7 +17,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloAtividade.Imp
 
     public sealed class CaracteristicasImplementoOperacaoAlteradas : EventMessage
     {
-        public CaracteristicasImplementoOperacaoAlteradas(int implemento, int operacao, float? rpmMinimoTranslado, float? rpmMaximoTranslado, double? velocidadeMinimaTranslado, double? velocidadeMaximaTranslado, float? rpmMinimoTrabalho, float? rpmMaximoTrabalho, double? velocidadeMinimaTrabalho, double? velocidadeMaximaTrabalho)
+        public CaracteristicasImplementoOperacaoAlteradas(int implemento, int operacao, float? rpmMinimoTranslado, float? rpmMaximoTranslado, float? velocidadeMinimaTranslado, float? velocidadeMaximaTranslado, float? rpmMinimoTrabalho, float? rpmMaximoTrabalho, float? velocidadeMinimaTrabalho, float? velocidadeMaximaTrabalho)
         {
             Implemento = implemento;
             Operacao = operacao;
@@ -39,17 +39,17 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloAtividade.Imp
 
         public float? RpmMaximoTranslado { get; }
 
-        public double? VelocidadeMinimaTranslado { get; }
+        public float? VelocidadeMinimaTranslado { get; }
 
-        public double? VelocidadeMaximaTranslado { get; }
+        public float? VelocidadeMaximaTranslado { get; }
 
         public float? RpmMinimoTrabalho { get; }
 
         public float? RpmMaximoTrabalho { get; }
 
-        public double? VelocidadeMinimaTrabalho { get; }
+        public float? VelocidadeMinimaTrabalho { get; }
 
-        public double? VelocidadeMaximaTrabalho { get; }
+        public float? VelocidadeMaximaTrabalho { get; }
     }
 
     public sealed class RecomendacaoImplementoAlterada : EventMessage
@@ -70,7 +70,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloAtividade.Imp
 
     public sealed class ImplementoOperacaoCadastrado : EventMessage
     {
-        public ImplementoOperacaoCadastrado(int operacao, int implemento, float? rpmMinimoTranslado, float? rpmMaximoTranslado, double? velocidadeMinimaTranslado, double? velocidadeMaximaTranslado, float? rpmMinimoTrabalho, float? rpmMaximoTrabalho, double? velocidadeMinimaTrabalho, double? velocidadeMaximaTrabalho)
+        public ImplementoOperacaoCadastrado(int operacao, int implemento, float? rpmMinimoTranslado, float? rpmMaximoTranslado, float? velocidadeMinimaTranslado, float? velocidadeMaximaTranslado, float? rpmMinimoTrabalho, float? rpmMaximoTrabalho, float? velocidadeMinimaTrabalho, float? velocidadeMaximaTrabalho)
         {
             Operacao = operacao;
             Implemento = implemento;
@@ -92,22 +92,22 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloAtividade.Imp
 
         public float? RpmMaximoTranslado { get; }
 
-        public double? VelocidadeMinimaTranslado { get; }
+        public float? VelocidadeMinimaTranslado { get; }
 
-        public double? VelocidadeMaximaTranslado { get; }
+        public float? VelocidadeMaximaTranslado { get; }
 
         public float? RpmMinimoTrabalho { get; }
 
         public float? RpmMaximoTrabalho { get; }
 
-        public double? VelocidadeMinimaTrabalho { get; }
+        public float? VelocidadeMinimaTrabalho { get; }
 
-        public double? VelocidadeMaximaTrabalho { get; }
+        public float? VelocidadeMaximaTrabalho { get; }
     }
 
     public sealed class ImplementoOperacaoDescadastrado : EventMessage
     {
-        public ImplementoOperacaoDescadastrado(int implemento, int operacao, float? rpmMinimoTranslado, float? rpmMaximoTranslado, double? velocidadeMinimaTranslado, double? velocidadeMaximaTranslado, float? rpmMinimoTrabalho, float? rpmMaximoTrabalho, double? velocidadeMinimaTrabalho, double? velocidadeMaximaTrabalho, string recomendacaoImplemento)
+        public ImplementoOperacaoDescadastrado(int implemento, int operacao, float? rpmMinimoTranslado, float? rpmMaximoTranslado, float? velocidadeMinimaTranslado, float? velocidadeMaximaTranslado, float? rpmMinimoTrabalho, float? rpmMaximoTrabalho, float? velocidadeMinimaTrabalho, float? velocidadeMaximaTrabalho, string recomendacaoImplemento)
         {
             Implemento = implemento;
             Operacao = operacao;
@@ -130,17 +130,17 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloAtividade.Imp
 
         public float? RpmMaximoTranslado { get; }
 
-        public double? VelocidadeMinimaTranslado { get; }
+        public float? VelocidadeMinimaTranslado { get; }
 
-        public double? VelocidadeMaximaTranslado { get; }
+        public float? VelocidadeMaximaTranslado { get; }
 
         public float? RpmMinimoTrabalho { get; }
 
         public float? RpmMaximoTrabalho { get; }
 
-        public double? VelocidadeMinimaTrabalho { get; }
+        public float? VelocidadeMinimaTrabalho { get; }
 
-        public double? VelocidadeMaximaTrabalho { get; }
+        public float? VelocidadeMaximaTrabalho { get; }
 
         public string RecomendacaoImplemento { get; }
     }

@@ -17,7 +17,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloAtividade.Tip
 
     public sealed class CaracteristicasTipoImplementoAtividadeAlteradas : EventMessage
     {
-        public CaracteristicasTipoImplementoAtividadeAlteradas(int tipoImplemento, int atividade, float? rpmMinimoTranslado, float? rpmMaximoTranslado, double? velocidadeMinimaTranslado, double? velocidadeMaximaTranslado, float? rpmMinimoTrabalho, float? rpmMaximoTrabalho, double? velocidadeMinimaTrabalho, double? velocidadeMaximaTrabalho)
+        public CaracteristicasTipoImplementoAtividadeAlteradas(int tipoImplemento, int atividade, float? rpmMinimoTranslado, float? rpmMaximoTranslado, float? velocidadeMinimaTranslado, float? velocidadeMaximaTranslado, float? rpmMinimoTrabalho, float? rpmMaximoTrabalho, float? velocidadeMinimaTrabalho, float? velocidadeMaximaTrabalho)
         {
             TipoImplemento = tipoImplemento;
             Atividade = atividade;
@@ -39,17 +39,17 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloAtividade.Tip
 
         public float? RpmMaximoTranslado { get; }
 
-        public double? VelocidadeMinimaTranslado { get; }
+        public float? VelocidadeMinimaTranslado { get; }
 
-        public double? VelocidadeMaximaTranslado { get; }
+        public float? VelocidadeMaximaTranslado { get; }
 
         public float? RpmMinimoTrabalho { get; }
 
         public float? RpmMaximoTrabalho { get; }
 
-        public double? VelocidadeMinimaTrabalho { get; }
+        public float? VelocidadeMinimaTrabalho { get; }
 
-        public double? VelocidadeMaximaTrabalho { get; }
+        public float? VelocidadeMaximaTrabalho { get; }
     }
 
     public sealed class RecomendacaoTipoImplementoAlterada : EventMessage
@@ -70,7 +70,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloAtividade.Tip
 
     public sealed class TipoImplementoAtividadeCadastrado : EventMessage
     {
-        public TipoImplementoAtividadeCadastrado(int tipoImplemento, int atividade, float? rpmMinimoTranslado, float? rpmMaximoTranslado, double? velocidadeMinimoTranslado, double? velocidadeMaximoTranslado, float? rpmMinimoTrabalho, float? rpmMaximoTrabalho, double? velocidadeMinimoTrabalho, double? velocidadeMaximoTrabalho)
+        public TipoImplementoAtividadeCadastrado(int tipoImplemento, int atividade, float? rpmMinimoTranslado, float? rpmMaximoTranslado, float? velocidadeMinimoTranslado, float? velocidadeMaximoTranslado, float? rpmMinimoTrabalho, float? rpmMaximoTrabalho, float? velocidadeMinimoTrabalho, float? velocidadeMaximoTrabalho)
         {
             TipoImplemento = tipoImplemento;
             Atividade = atividade;
@@ -92,22 +92,22 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloAtividade.Tip
 
         public float? RpmMaximoTranslado { get; }
 
-        public double? VelocidadeMinimoTranslado { get; }
+        public float? VelocidadeMinimoTranslado { get; }
 
-        public double? VelocidadeMaximoTranslado { get; }
+        public float? VelocidadeMaximoTranslado { get; }
 
         public float? RpmMinimoTrabalho { get; }
 
         public float? RpmMaximoTrabalho { get; }
 
-        public double? VelocidadeMinimoTrabalho { get; }
+        public float? VelocidadeMinimoTrabalho { get; }
 
-        public double? VelocidadeMaximoTrabalho { get; }
+        public float? VelocidadeMaximoTrabalho { get; }
     }
 
     public sealed class TipoImplementoAtividadeDescadastrado : EventMessage
     {
-        public TipoImplementoAtividadeDescadastrado(int tipoImplemento, int atividade, float? rpmMinimoTranslado, float? rpmMaximoTranslado, double? velocidadeMinimaTranslado, double? velocidadeMaximaTranslado, float? rpmMinimoTrabalho, float? rpmMaximoTrabalho, double? velocidadeMinimaTrabalho, double? velocidadeMaximaTrabalho)
+        public TipoImplementoAtividadeDescadastrado(int tipoImplemento, int atividade, float? rpmMinimoTranslado, float? rpmMaximoTranslado, float? velocidadeMinimaTranslado, float? velocidadeMaximaTranslado, float? rpmMinimoTrabalho, float? rpmMaximoTrabalho, float? velocidadeMinimaTrabalho, float? velocidadeMaximaTrabalho)
         {
             TipoImplemento = tipoImplemento;
             Atividade = atividade;
@@ -129,16 +129,16 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloAtividade.Tip
 
         public float? RpmMaximoTranslado { get; }
 
-        public double? VelocidadeMinimaTranslado { get; }
+        public float? VelocidadeMinimaTranslado { get; }
 
-        public double? VelocidadeMaximaTranslado { get; }
+        public float? VelocidadeMaximaTranslado { get; }
 
         public float? RpmMinimoTrabalho { get; }
 
         public float? RpmMaximoTrabalho { get; }
 
-        public double? VelocidadeMinimaTrabalho { get; }
+        public float? VelocidadeMinimaTrabalho { get; }
 
-        public double? VelocidadeMaximaTrabalho { get; }
+        public float? VelocidadeMaximaTrabalho { get; }
     }
 }

@@ -7,7 +7,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloConfiguracaoO
     /// </summary>
     public sealed class SecaoControladorCadastrada : EventMessage
     {
-        public SecaoControladorCadastrada(int identidade, int controlador, string nome, float deslocamentoX, float deslocamentoY, double largura)
+        public SecaoControladorCadastrada(int identidade, int controlador, string nome, float deslocamentoX, float deslocamentoY, float largura)
         {
             Identidade = identidade;
             Controlador = controlador;
@@ -27,7 +27,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloConfiguracaoO
 
         public float DeslocamentoY { get; }
 
-        public double Largura { get; }
+        public float Largura { get; }
     }
 
     /// <summary>
@@ -35,7 +35,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloConfiguracaoO
     /// </summary>
     public sealed class SecaoControladorDescadastrada : EventMessage
     {
-        public SecaoControladorDescadastrada(int identidade, int controlador, string nome, float deslocamentoX, float deslocamentoY, double largura)
+        public SecaoControladorDescadastrada(int identidade, int controlador, string nome, float deslocamentoX, float deslocamentoY, float largura)
         {
             Identidade = identidade;
             Controlador = controlador;
@@ -55,7 +55,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloConfiguracaoO
 
         public float DeslocamentoY { get; }
 
-        public double Largura { get; }
+        public float Largura { get; }
     }
 
     /// <summary>

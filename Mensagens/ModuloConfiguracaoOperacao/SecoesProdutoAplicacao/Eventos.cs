@@ -7,7 +7,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloConfiguracaoO
     /// </summary>
     public sealed class SecaoProdutoAplicacaoCadastrada : EventMessage
     {
-        public SecaoProdutoAplicacaoCadastrada(int identidade, int produtoAplicacao, string nome, float deslocamentoX, float deslocamentoY, double largura)
+        public SecaoProdutoAplicacaoCadastrada(int identidade, int produtoAplicacao, string nome, float deslocamentoX, float deslocamentoY, float largura)
         {
             Identidade = identidade;
             ProdutoAplicacao = produtoAplicacao;
@@ -27,7 +27,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloConfiguracaoO
 
         public float DeslocamentoY { get; }
 
-        public double Largura { get; }
+        public float Largura { get; }
     }
 
     /// <summary>
@@ -35,7 +35,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloConfiguracaoO
     /// </summary>
     public sealed class SecaoProdutoAplicacaoDescadastrada : EventMessage
     {
-        public SecaoProdutoAplicacaoDescadastrada(int identidade, int produtoAplicacao, string nome, float deslocamentoX, float deslocamentoY, double largura)
+        public SecaoProdutoAplicacaoDescadastrada(int identidade, int produtoAplicacao, string nome, float deslocamentoX, float deslocamentoY, float largura)
         {
             Identidade = identidade;
             ProdutoAplicacao = produtoAplicacao;
@@ -55,7 +55,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloConfiguracaoO
 
         public float DeslocamentoY { get; }
 
-        public double Largura { get; }
+        public float Largura { get; }
     }
 
     /// <summary>

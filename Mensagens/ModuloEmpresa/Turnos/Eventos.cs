@@ -103,7 +103,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Turno
     /// </summary>
     public sealed class TurnoCadastrado : EventMessage
     {
-        public TurnoCadastrado(int identidade, string nome, int empresa, double horaInicio, double horaFim)
+        public TurnoCadastrado(int identidade, string nome, int empresa, float horaInicio, float horaFim)
         {
             Identidade = identidade;
             Nome = nome;
@@ -118,9 +118,9 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEmpresa.Turno
 
         public int Empresa { get; }
 
-        public double HoraInicio { get; }
+        public float HoraInicio { get; }
 
-        public double HoraFim { get; }
+        public float HoraFim { get; }
     }
 
     /// <summary>

@@ -46,7 +46,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Fazenda
     /// </summary>
     public sealed class FazendaCadastrada : EventMessage
     {
-        public FazendaCadastrada(int identidade, string nome, int empresa, double? area, double[][] contorno)
+        public FazendaCadastrada(int identidade, string nome, int empresa, float? area, double[][] contorno)
         {
             Identidade = identidade;
             Nome = nome;
@@ -63,7 +63,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Fazenda
         public int Empresa { get; }
 
         /// <summary>In hectares; null when not known.</summary>
-        public double? Area { get; }
+        public float? Area { get; }
 
         /// <summary>The points of the contour in order, each its coordinates; null when not known.</summary>
         public double[][] Contorno { get; }
@@ -116,7 +116,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Fazenda
     /// </summary>
     public sealed class AreaFazendaAlterada : EventMessage
     {
-        public AreaFazendaAlterada(int identidade, double? novaArea)
+        public AreaFazendaAlterada(int identidade, float? novaArea)
         {
             Identidade = identidade;
             NovaArea = novaArea;
@@ -125,7 +125,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Fazenda
         public int Identidade { get; }
 
         /// <summary>In hectares; null when cleared.</summary>
-        public double? NovaArea { get; }
+        public float? NovaArea { get; }
     }
 
     /// <summary>

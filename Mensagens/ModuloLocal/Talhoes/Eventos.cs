@@ -46,7 +46,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Talhoes
     /// </summary>
     public sealed class TalhaoCadastrado : EventMessage
     {
-        public TalhaoCadastrado(int identidadeBloco, int identidade, string nome, double? area, double[][] contorno)
+        public TalhaoCadastrado(int identidadeBloco, int identidade, string nome, float? area, double[][] contorno)
         {
             IdentidadeBloco = identidadeBloco;
             Identidade = identidade;
@@ -63,7 +63,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Talhoes
         public string Nome { get; }
 
         /// <summary>In hectares; null when not known.</summary>
-        public double? Area { get; }
+        public float? Area { get; }
 
         /// <summary>The points of the contour in order, each its coordinates; null when not known.</summary>
         public double[][] Contorno { get; }
@@ -116,7 +116,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Talhoes
     /// </summary>
     public sealed class AreaTalhaoAlterada : EventMessage
     {
-        public AreaTalhaoAlterada(int identidade, double? novaArea)
+        public AreaTalhaoAlterada(int identidade, float? novaArea)
         {
             Identidade = identidade;
             NovaArea = novaArea;
@@ -125,7 +125,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloLocal.Talhoes
         public int Identidade { get; }
 
         /// <summary>In hectares; null when cleared.</summary>
-        public double? NovaArea { get; }
+        public float? NovaArea { get; }
     }
 
     /// <summary>

@@ -126,7 +126,7 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloVeiculo.Veicu
 
     public sealed class CaracteristicasVeiculoAlterado : EventMessage
     {
-        public CaracteristicasVeiculoAlterado(int identidade, string novaMarca, string novoModelo, double? novaPotencia, double? novaLargura)
+        public CaracteristicasVeiculoAlterado(int identidade, string novaMarca, string novoModelo, float? novaPotencia, float? novaLargura)
         {
             Identidade = identidade;
             NovaMarca = novaMarca;
@@ -141,14 +141,14 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloVeiculo.Veicu
 
         public string NovoModelo { get; }
 
-        public double? NovaPotencia { get; }
+        public float? NovaPotencia { get; }
 
-        public double? NovaLargura { get; }
+        public float? NovaLargura { get; }
     }
 
     public sealed class ComportamentoAtividadeVeiculoAlterado : EventMessage
     {
-        public ComportamentoAtividadeVeiculoAlterado(int identidade, double? novoTempoEntrarParada, double? novoTempoSairParada, double? novaVelocidadeMinimaEntrarParada)
+        public ComportamentoAtividadeVeiculoAlterado(int identidade, float? novoTempoEntrarParada, float? novoTempoSairParada, float? novaVelocidadeMinimaEntrarParada)
         {
             Identidade = identidade;
             NovoTempoEntrarParada = novoTempoEntrarParada;
@@ -158,16 +158,16 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloVeiculo.Veicu
 
         public int Identidade { get; }
 
-        public double? NovoTempoEntrarParada { get; }
+        public float? NovoTempoEntrarParada { get; }
 
-        public double? NovoTempoSairParada { get; }
+        public float? NovoTempoSairParada { get; }
 
-        public double? NovaVelocidadeMinimaEntrarParada { get; }
+        public float? NovaVelocidadeMinimaEntrarParada { get; }
     }
 
     public sealed class ComportamentoTelemetriaVeiculoAlterado : EventMessage
     {
-        public ComportamentoTelemetriaVeiculoAlterado(int identidade, double? novoIntervaloEnvioTelemetriaVeiculo, double? novoIntervaloRegistroTelemetriaVeiculo)
+        public ComportamentoTelemetriaVeiculoAlterado(int identidade, float? novoIntervaloEnvioTelemetriaVeiculo, float? novoIntervaloRegistroTelemetriaVeiculo)
         {
             Identidade = identidade;
             NovoIntervaloEnvioTelemetriaVeiculo = novoIntervaloEnvioTelemetriaVeiculo;
@@ -176,8 +176,8 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloVeiculo.Veicu
 
         public int Identidade { get; }
 
-        public double? NovoIntervaloEnvioTelemetriaVeiculo { get; }
+        public float? NovoIntervaloEnvioTelemetriaVeiculo { get; }
 
-        public double? NovoIntervaloRegistroTelemetriaVeiculo { get; }
+        public float? NovoIntervaloRegistroTelemetriaVeiculo { get; }
     }
 }
