@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloAtividade.Aplicativos;
@@ -325,6 +326,24 @@ namespace Tests
                 n = s.Evento<ImplementoOperacaoNaoEncontrado>(new AlterarRecomendacaoImplemento(1, 9, "x"));
                 Assert.Equal((1, 9), (n.Implemento, n.Operacao));
                 Assert.Equal("lento", Assert.Single(s.Todos<ImplOp>()).RecomendacaoImplemento);
+            }
+        }
+
+        [Fact]
+        public void ImplementoOperacao_repetido_lanca_e_mantem_o_primeiro()
+        {
+            using (var s = ComImplemento())
+            {
+                s.Enviar(new CadastrarTipoAtividade("Preparo"));
+                s.Enviar(new CadastrarAplicativo("A"));
+                s.Enviar(new CadastrarAtividade(1, "Gradagem", 1));
+                s.Enviar(new CadastrarOperacao(1, "Gradear", "r", "p"));
+                s.Evento<ImplementoOperacaoCadastrado>(ImplOpCmd(1, 1));
+                var saida = s.Armazem.SaidaSincronizacao.Count;
+                Assert.Throws<InvalidOperationException>(() => s.Enviar(new CadastrarImplementoOperacao(1, 1, 1, 2, 3, 4, 5, 6, 7, 8, "outro")));
+                var io = Assert.Single(s.Todos<ImplOp>());
+                Assert.Equal((1000f, 8.5f, "lento"), (io.RpmMinimoTranslado, io.VelocidadeMinimaTranslado.Value.Value, io.RecomendacaoImplemento));
+                Assert.Equal(saida, s.Armazem.SaidaSincronizacao.Count);
             }
         }
     }

@@ -52,6 +52,8 @@ namespace Hospedeiro
 
         public Task Adicionar(TAgregado agregado, WorkContext context)
         {
+            if (Armazem.Ler(typeof(TAgregado), Identidade(agregado)) != null)
+                throw new InvalidOperationException($"{typeof(TAgregado).Name} {Identidade(agregado)} is already stored.");
             return Salvar(agregado, context);
         }
 
