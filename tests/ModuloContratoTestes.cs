@@ -235,5 +235,20 @@ namespace Tests
                 s.Evento<ContratoOperacionalDescadastrado>(new DescadastrarContratoOperacional(1, 1));
             }
         }
+
+        [Fact]
+        public void Contrato_com_subordinado_so_e_descadastrado_depois_dele()
+        {
+            using (var s = Base(3))
+            {
+                s.Evento<NaoPermitidoDescadastrarContratoEstrategicoComSubordinados>(new DescadastrarContratoEstrategico(1, 1));
+                s.Evento<NaoPermitidoDescadastrarContratoTaticoComSubordinados>(new DescadastrarContratoTatico(1, 1));
+                s.Evento<ContratoOperacionalDescadastrado>(new DescadastrarContratoOperacional(1, 1));
+                s.Evento<NaoPermitidoDescadastrarContratoEstrategicoComSubordinados>(new DescadastrarContratoEstrategico(1, 1));
+                s.Evento<ContratoTaticoDescadastrado>(new DescadastrarContratoTatico(1, 1));
+                s.Evento<ContratoEstrategicoDescadastrado>(new DescadastrarContratoEstrategico(1, 1));
+                Assert.Empty(s.Armazem.Todos(typeof(ContratoEstrategico)));
+            }
+        }
     }
 }
