@@ -11,7 +11,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Ativ
 {
     using DominioEventos = Solribex.Dominio.Aplicacao.Resultado;
     using ModeloAtividade = Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloAtividade.AgregadoAtividade;
-    using EstruraAtividade = Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloAtividade;
+    using EstruturaAtividade = Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloAtividade;
 
     /// <summary>
     /// Unregisters an activity. This is refused while anything still references it.
@@ -40,7 +40,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Ativ
 
         public async Task<IEnumerable<EventMessage>> Handle(DescadastrarAtividade request, CancellationToken cancellationToken)
         {
-            var identidade = new EstruraAtividade.IdentidadeAtividade(request.Identidade);
+            var identidade = new EstruturaAtividade.IdentidadeAtividade(request.Identidade);
 
             var atividade = await repositorioAtividade.Restaurar(identidade, cancellationToken).NoSync();
 
@@ -75,7 +75,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Ativ
             return DominioEventos.Evento(new AtividadeDescadastrada(request.Identidade));
         }
 
-        private Task<SomaReferenciasAtividade> CalcularReferenciasAtividade(EstruraAtividade.IdentidadeAtividade identidade, CancellationToken cancellationToken) =>
+        private Task<SomaReferenciasAtividade> CalcularReferenciasAtividade(EstruturaAtividade.IdentidadeAtividade identidade, CancellationToken cancellationToken) =>
             bus.Send(new ObterSomaReferenciasAtividade(identidade.Valor), cancellationToken);
     }
 }

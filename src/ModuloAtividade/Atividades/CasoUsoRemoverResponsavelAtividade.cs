@@ -10,7 +10,7 @@ using Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloPessoa;
 using Solribex.Domain.Application;
 using Solribex.Domain.Application.Messaging;
 using Solribex.Dominio.Modelo;
-using EstruraAtividade = Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloAtividade;
+using EstruturaAtividade = Solribex.Capacidade.Dominio.Estrutura.Modelo.ModuloAtividade;
 
 namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Atividades
 {
@@ -45,7 +45,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Ativ
 
         public async Task<IEnumerable<EventMessage>> Handle(RemoverResponsavelAtividade request, CancellationToken cancellationToken)
         {
-            var atividade = await repositorioAtividade.Restaurar(identidade: new EstruraAtividade.IdentidadeAtividade(request.Identidade), cancellationToken).NoSync();
+            var atividade = await repositorioAtividade.Restaurar(identidade: new EstruturaAtividade.IdentidadeAtividade(request.Identidade), cancellationToken).NoSync();
 
             // The activity is checked before the person, so when both are missing only
             // AtividadeNaoEncontrada is reported.

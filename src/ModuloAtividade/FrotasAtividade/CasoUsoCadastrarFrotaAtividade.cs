@@ -59,12 +59,12 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Frot
         /// </summary>
         private async Task<IEnumerable<EventMessage>> PreValidacao(Atributos atributos, CancellationToken cancellationToken)
         {
-            bool operacaoFoiEncontrada = await repositorioAtividade.Existe(atributos.Atividade, cancellationToken).NoSync();
-            if (!operacaoFoiEncontrada)
+            bool atividadeFoiEncontrada = await repositorioAtividade.Existe(atributos.Atividade, cancellationToken).NoSync();
+            if (!atividadeFoiEncontrada)
                 return Resultado.Evento(new AtividadeNaoEncontrada(atributos.Atividade.Valor));
 
-            bool implementoFoiEncontrada = await repositorioFrota.Existe(atributos.Frota, cancellationToken).NoSync();
-            if (!implementoFoiEncontrada)
+            bool frotaFoiEncontrada = await repositorioFrota.Existe(atributos.Frota, cancellationToken).NoSync();
+            if (!frotaFoiEncontrada)
                 return Resultado.Evento(new FrotaNaoEncontrada(atributos.Frota.Valor));
             
             return null;
@@ -76,20 +76,20 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Frot
         /// </summary>
         async Task<IEnumerable<EventMessage>> Handle(IdentidadeFrotaAtividade identidade, CancellationToken cancellationToken)
         {
-            var operacaoFrota = new FrotaAtividade(identidade);
+            var frotaAtividade = new FrotaAtividade(identidade);
 
             using (var unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
                 // No sync commands are saved here, unlike the handlers that remove implement
                 // settings or change an activity, so only the link row is written.
-                await repositorioFrotaAtividade.Adicionar(operacaoFrota, unitOfWork.Context).NoSync();
+                await repositorioFrotaAtividade.Adicionar(frotaAtividade, unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }
 
             return Resultado.Evento(new FrotaAtividadeCadastrado(
-                operacaoFrota.Identidade.Frota.Valor,
-                operacaoFrota.Identidade.Atividade.Valor));
+                frotaAtividade.Identidade.Frota.Valor,
+                frotaAtividade.Identidade.Atividade.Valor));
         }
 
         /// <summary>

@@ -39,14 +39,14 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Frot
                 new IdentidadeAtividade(request.Atividade));
 
             // Loading first lets a missing link end early, before any unit of work is created.
-            var operacaoFrota = await repositorioFrotaAtividade.Restaurar(identidade, cancellationToken).NoSync();
-            if (operacaoFrota == null)
+            var frotaAtividade = await repositorioFrotaAtividade.Restaurar(identidade, cancellationToken).NoSync();
+            if (frotaAtividade == null)
                 return Resultado.Evento(new FrotaAtividadeNaoEncontrado(request.Frota, request.Atividade));
 
             using (var unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
-                await repositorioFrotaAtividade.Remover(operacaoFrota, unitOfWork.Context).NoSync();
+                await repositorioFrotaAtividade.Remover(frotaAtividade, unitOfWork.Context).NoSync();
                 // Only the link removal is committed; no sync commands are written for this
                 // change.
                 unitOfWork.Commit();

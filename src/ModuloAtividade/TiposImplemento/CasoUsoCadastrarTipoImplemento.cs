@@ -42,7 +42,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Tipo
         public async Task<IEnumerable<EventMessage>> Handle(CadastrarTipoImplemento request,
             CancellationToken cancellationToken)
         {
-            Atributos atributos = new Atributos(nome: request.Nome, tipoChecklistImplemento: request.ChecklistImplemento);
+            Atributos atributos = new Atributos(nome: request.Nome, checklistImplemento: request.ChecklistImplemento);
 
             IEnumerable<EventMessage> erros = await PreValidacao(atributos, cancellationToken)
                 .NoSync();
@@ -58,7 +58,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Tipo
         public async Task<IEnumerable<EventMessage>> Handle(CadastrarTipoImplementoComIdentidade request,
             CancellationToken cancellationToken)
         {
-            Atributos atributos = new Atributos(nome: request.Nome, tipoChecklistImplemento: request.ChecklistImplemento);
+            Atributos atributos = new Atributos(nome: request.Nome, checklistImplemento: request.ChecklistImplemento);
 
             IEnumerable<EventMessage> erros = await PreValidacao(atributos, cancellationToken)
                 .NoSync();
@@ -86,11 +86,11 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Tipo
             public readonly NomeEntidade Nome;
             public readonly IdentidadeChecklistImplemento ChecklistImplemento;
 
-            public Atributos(string nome, int? tipoChecklistImplemento)
+            public Atributos(string nome, int? checklistImplemento)
             {
                 Nome = new NomeEntidade(nome);
-                ChecklistImplemento = tipoChecklistImplemento.HasValue
-                    ? new IdentidadeChecklistImplemento(tipoChecklistImplemento.Value)
+                ChecklistImplemento = checklistImplemento.HasValue
+                    ? new IdentidadeChecklistImplemento(checklistImplemento.Value)
                     : null;
             }
         }

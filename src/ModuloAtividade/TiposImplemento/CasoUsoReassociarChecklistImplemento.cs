@@ -60,13 +60,13 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Tipo
             if (request.NovoChecklistImplemento != null)
             {
                 identidadeChecklistImplemento = new IdentidadeChecklistImplemento(request.NovoChecklistImplemento.Value);
-                var tipoChecklistImplementoFoiEncontrado = await repositorioChecklistImplemento
+                var checklistImplementoFoiEncontrado = await repositorioChecklistImplemento
                     .Existe(identidadeChecklistImplemento, cancellationToken)
                     .NoSync();
 
                 // An unknown checklist ends the command with a not-found event before the
                 // aggregate is touched.
-                if (!tipoChecklistImplementoFoiEncontrado)
+                if (!checklistImplementoFoiEncontrado)
                     return Resultado.Evento(new ChecklistImplementoNaoEncontrado(request.NovoChecklistImplemento.Value));
             }
 

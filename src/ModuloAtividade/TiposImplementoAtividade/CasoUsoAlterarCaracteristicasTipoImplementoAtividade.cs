@@ -42,11 +42,11 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Tipo
 
             // The record is keyed by the pair of implement type and activity, so the same
             // implement type has separate characteristics for each activity.
-            var operacaoTipoImplemento = await repositorioTipoImplementoAtividade
+            var tipoImplementoAtividade = await repositorioTipoImplementoAtividade
                 .Restaurar(new IdentidadeTipoImplementoAtividade(identidadeTipoImplemento, identidadeAtividade), cancellationToken)
                 .NoSync();
 
-            if (operacaoTipoImplemento == null)
+            if (tipoImplementoAtividade == null)
             {
                 return Resultado.Evento(
                     new Eventos.TipoImplementoAtividadeNaoEncontrado(request.TipoImplemento, request.Atividade));
@@ -55,7 +55,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Tipo
             // Each nullable speed is wrapped in KilometrePerHour only when present, so a missing
             // value reaches the aggregate as null instead of zero. Range checks are left to the
             // aggregate.
-            var eventos = operacaoTipoImplemento
+            var eventos = tipoImplementoAtividade
                 .DefinirCaracteristicas(
                     request.RpmMinimoTranslado,
                     request.RpmMaximoTranslado,
@@ -74,7 +74,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Tipo
             {
                 await unitOfWork.Begin().NoSync();
 
-                await repositorioTipoImplementoAtividade.Salvar(operacaoTipoImplemento, unitOfWork.Context).NoSync();
+                await repositorioTipoImplementoAtividade.Salvar(tipoImplementoAtividade, unitOfWork.Context).NoSync();
 
                 unitOfWork.Commit();
             }

@@ -41,17 +41,17 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Tipo
 
             // The lookup uses the implement type and activity pair; a missing pair yields a
             // not-found event carrying both identifiers.
-            var operacaoTipoImplemento = await repositorioTipoImplementoAtividade
+            var tipoImplementoAtividade = await repositorioTipoImplementoAtividade
                 .Restaurar(new IdentidadeTipoImplementoAtividade(identidadeTipoImplemento, identidadeAtividade), cancellationToken)
                 .NoSync();
 
-            if (operacaoTipoImplemento == null)
+            if (tipoImplementoAtividade == null)
             {
                 return Resultado.Evento(
                     new Eventos.TipoImplementoAtividadeNaoEncontrado(request.TipoImplemento, request.Atividade));
             }
 
-            var eventos = operacaoTipoImplemento.DefinirRecomencaoTipoImplemento(request.RecomendacaoTipoImplemento);
+            var eventos = tipoImplementoAtividade.DefinirRecomencaoTipoImplemento(request.RecomendacaoTipoImplemento);
 
             // Setting the recommendation it already has returns no events and writes nothing.
             if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>())
@@ -63,7 +63,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Tipo
             {
                 await unitOfWork.Begin().NoSync();
 
-                await repositorioTipoImplementoAtividade.Salvar(operacaoTipoImplemento, unitOfWork.Context).NoSync();
+                await repositorioTipoImplementoAtividade.Salvar(tipoImplementoAtividade, unitOfWork.Context).NoSync();
 
                 unitOfWork.Commit();
             }

@@ -127,7 +127,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Tipo
         {
             // The ranges are passed through without any check here. Whether a minimum may exceed
             // its maximum is left to the TipoImplementoAtividade constructor.
-            var operacaoTipoImplemento = new TipoImplementoAtividade
+            var tipoImplementoAtividade = new TipoImplementoAtividade
 
             (
                 identidade,
@@ -150,7 +150,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Tipo
 
                 await
                     this.repositorioTipoImplementoAtividade
-                        .Adicionar(operacaoTipoImplemento, unitOfWork.Context)
+                        .Adicionar(tipoImplementoAtividade, unitOfWork.Context)
                         .NoSync();
 
                 unitOfWork.Commit();
@@ -162,17 +162,17 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Tipo
             return Resultado.Evento(new TipoImplementoAtividadeCadastrado
 
             (
-                operacaoTipoImplemento.Identidade.TipoImplemento.Valor,
-                operacaoTipoImplemento.Identidade.Atividade.Valor,
+                tipoImplementoAtividade.Identidade.TipoImplemento.Valor,
+                tipoImplementoAtividade.Identidade.Atividade.Valor,
 
-                rpmMinimoTranslado: operacaoTipoImplemento.RpmMinimoTranslado,
-                rpmMaximoTranslado: operacaoTipoImplemento.RpmMaximoTranslado,
-                velocidadeMinimoTranslado: operacaoTipoImplemento.VelocidadeMinimaTranslado?.Value,
-                velocidadeMaximoTranslado: operacaoTipoImplemento.VelocidadeMaximaTranslado?.Value,
-                rpmMinimoTrabalho: operacaoTipoImplemento.RpmMinimoTrabalho,
-                rpmMaximoTrabalho: operacaoTipoImplemento.RpmMaximoTrabalho,
-                velocidadeMinimoTrabalho: operacaoTipoImplemento.VelocidadeMinimaTrabalho?.Value,
-                velocidadeMaximoTrabalho: operacaoTipoImplemento.VelocidadeMaximaTrabalho?.Value));
+                rpmMinimoTranslado: tipoImplementoAtividade.RpmMinimoTranslado,
+                rpmMaximoTranslado: tipoImplementoAtividade.RpmMaximoTranslado,
+                velocidadeMinimoTranslado: tipoImplementoAtividade.VelocidadeMinimaTranslado?.Value,
+                velocidadeMaximoTranslado: tipoImplementoAtividade.VelocidadeMaximaTranslado?.Value,
+                rpmMinimoTrabalho: tipoImplementoAtividade.RpmMinimoTrabalho,
+                rpmMaximoTrabalho: tipoImplementoAtividade.RpmMaximoTrabalho,
+                velocidadeMinimoTrabalho: tipoImplementoAtividade.VelocidadeMinimaTrabalho?.Value,
+                velocidadeMaximoTrabalho: tipoImplementoAtividade.VelocidadeMaximaTrabalho?.Value));
         }
 
         /// <summary>

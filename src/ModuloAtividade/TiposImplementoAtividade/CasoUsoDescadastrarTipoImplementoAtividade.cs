@@ -53,13 +53,13 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Tipo
             // to copy its ranges into the removal event.
             TipoImplementoAtividade
 
-                operacaoTipoImplemento =
+                tipoImplementoAtividade =
                 await
                     this.repositorioTipoImplementoAtividade.Restaurar(identidade, cancellationToken).NoSync();
 
             // If there is no record for the pair, a "not found" event is returned and nothing is
             // written.
-            if (operacaoTipoImplemento == null)
+            if (tipoImplementoAtividade == null)
                 return Resultado.Evento
                 (new TipoImplementoAtividadeNaoEncontrado(request.TipoImplemento, request.Atividade));
 
@@ -67,7 +67,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Tipo
             {
                 await unitOfWork.Begin().NoSync();
 
-                await repositorioTipoImplementoAtividade.Remover(operacaoTipoImplemento, unitOfWork.Context).NoSync();
+                await repositorioTipoImplementoAtividade.Remover(tipoImplementoAtividade, unitOfWork.Context).NoSync();
 
                 unitOfWork.Commit();
             }
@@ -78,14 +78,14 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Tipo
             (
                 request.TipoImplemento,
                 request.Atividade,
-                operacaoTipoImplemento.RpmMinimoTranslado,
-                operacaoTipoImplemento.RpmMaximoTranslado,
-                operacaoTipoImplemento.VelocidadeMinimaTranslado?.Value,
-                operacaoTipoImplemento.VelocidadeMaximaTranslado?.Value,
-                operacaoTipoImplemento.RpmMinimoTrabalho,
-                operacaoTipoImplemento.RpmMaximoTrabalho,
-                operacaoTipoImplemento.VelocidadeMinimaTrabalho?.Value,
-                operacaoTipoImplemento.VelocidadeMaximaTrabalho?.Value));
+                tipoImplementoAtividade.RpmMinimoTranslado,
+                tipoImplementoAtividade.RpmMaximoTranslado,
+                tipoImplementoAtividade.VelocidadeMinimaTranslado?.Value,
+                tipoImplementoAtividade.VelocidadeMaximaTranslado?.Value,
+                tipoImplementoAtividade.RpmMinimoTrabalho,
+                tipoImplementoAtividade.RpmMaximoTrabalho,
+                tipoImplementoAtividade.VelocidadeMinimaTrabalho?.Value,
+                tipoImplementoAtividade.VelocidadeMaximaTrabalho?.Value));
         }
     }
 }
