@@ -32,14 +32,14 @@ internal sealed class CasoUsoAlterarNomeChecklistImplemento : CommandHandler<Alt
 
     public async Task<IEnumerable<EventMessage>> Handle(AlterarNomeChecklistImplemento request, CancellationToken cancellationToken)
     {
-        ChecklistImplemento? tipoChecklistImplemento = await repositorioChecklistImplemento.Restaurar(new IdentidadeChecklistImplemento(request.Identidade), cancellationToken).NoSync();
-        if (tipoChecklistImplemento is null)
+        ChecklistImplemento? checklistImplemento = await repositorioChecklistImplemento.Restaurar(new IdentidadeChecklistImplemento(request.Identidade), cancellationToken).NoSync();
+        if (checklistImplemento is null)
             return Resultado.Evento(new ChecklistImplementoNaoEncontrado(request.Identidade));
 
         NomeEntidade nomeEntidade = new(request.NovoNome);
 
         // The aggregate reports through its events whether the name actually changed.
-        DomainEventCollection eventos = tipoChecklistImplemento.AlterarNome(nomeEntidade);
+        DomainEventCollection eventos = checklistImplemento.AlterarNome(nomeEntidade);
 
         // This must come before NomeExiste. A request carrying the current name would otherwise be
         // rejected as a duplicate of itself, but here it ends with no events and no write.
@@ -53,7 +53,7 @@ internal sealed class CasoUsoAlterarNomeChecklistImplemento : CommandHandler<Alt
         using (UnitOfWork unitOfWork = unitOfWorkFactory.Create(cancellationToken))
         {
             await unitOfWork.Begin().NoSync();
-            await repositorioChecklistImplemento.Salvar(tipoChecklistImplemento, unitOfWork.Context).NoSync();
+            await repositorioChecklistImplemento.Salvar(checklistImplemento, unitOfWork.Context).NoSync();
             unitOfWork.Commit();
         }
 

@@ -112,22 +112,22 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloChecklist.Chec
             Atributos atributos,
             CancellationToken cancellationToken)
         {
-            ChecklistImplemento tipoChecklistImplemento = new ChecklistImplemento(identidade: identidade,
+            ChecklistImplemento checklistImplemento = new ChecklistImplemento(identidade: identidade,
                 nome: atributos.Nome);
 
             using (UnitOfWork unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin()
                     .NoSync();
-                await repositorioChecklistImplemento.Adicionar(tipoChecklistImplemento, unitOfWork.Context)
+                await repositorioChecklistImplemento.Adicionar(checklistImplemento, unitOfWork.Context)
                     .NoSync();
                 // The registered event is built only after the commit call returns, so an
                 // exception in the transaction skips it.
                 unitOfWork.Commit();
             }
 
-            return Resultado.Evento(new ChecklistImplementoCadastrado(identidade: tipoChecklistImplemento.Identidade.Valor,
-                nome: tipoChecklistImplemento.Nome.Valor));
+            return Resultado.Evento(new ChecklistImplementoCadastrado(identidade: checklistImplemento.Identidade.Valor,
+                nome: checklistImplemento.Nome.Valor));
         }
     }
 }

@@ -38,12 +38,12 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloChecklist.Chec
         {
             IdentidadeChecklistImplemento identidade = new IdentidadeChecklistImplemento(request.Identidade);
 
-            ChecklistImplemento tipoChecklistImplemento = await repositorioChecklistImplemento.Restaurar(identidade,
+            ChecklistImplemento checklistImplemento = await repositorioChecklistImplemento.Restaurar(identidade,
                     cancellationToken)
                 .NoSync();
 
             // A missing checklist is reported as an event, and nothing is counted or removed.
-            if (tipoChecklistImplemento == null)
+            if (checklistImplemento == null)
                 return Resultado.Evento(new ChecklistImplementoNaoEncontrado(request.Identidade));
 
             SomaReferenciasChecklistImplemento referenciasChecklistImplemento = await CalcularReferenciasChecklistImplemento(
@@ -65,7 +65,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloChecklist.Chec
             {
                 await unitOfWork.Begin()
                     .NoSync();
-                await repositorioChecklistImplemento.Remover(tipoChecklistImplemento, unitOfWork.Context)
+                await repositorioChecklistImplemento.Remover(checklistImplemento, unitOfWork.Context)
                     .NoSync();
                 unitOfWork.Commit();
             }

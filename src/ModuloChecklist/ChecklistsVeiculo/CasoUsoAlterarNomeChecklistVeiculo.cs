@@ -33,15 +33,15 @@ internal sealed class CasoUsoAlterarNomeChecklistVeiculo : CommandHandler<Altera
 
     public async Task<IEnumerable<EventMessage>> Handle(AlterarNomeChecklistVeiculo request, CancellationToken cancellationToken)
     {
-        ChecklistVeiculo? tipoChecklistVeiculo = await repositorioChecklistVeiculo.Restaurar(new IdentidadeChecklistVeiculo(request.Identidade), cancellationToken).NoSync();
-        if (tipoChecklistVeiculo is null)
+        ChecklistVeiculo? checklistVeiculo = await repositorioChecklistVeiculo.Restaurar(new IdentidadeChecklistVeiculo(request.Identidade), cancellationToken).NoSync();
+        if (checklistVeiculo is null)
             return Resultado.Evento(new ChecklistVeiculoNaoEncontrado(request.Identidade));
 
         NomeEntidade nomeEntidade = new(request.NovoNome);
 
         // The rename is applied to the in-memory aggregate first. It is persisted only if the
         // checks below pass.
-        DomainEventCollection eventos = tipoChecklistVeiculo.AlterarNome(nomeEntidade);
+        DomainEventCollection eventos = checklistVeiculo.AlterarNome(nomeEntidade);
 
         // The unchanged-name check runs before the uniqueness check. Otherwise renaming to the
         // checklist's own current name would find that name already existing and be reported as a
@@ -56,7 +56,7 @@ internal sealed class CasoUsoAlterarNomeChecklistVeiculo : CommandHandler<Altera
         using (UnitOfWork unitOfWork = unitOfWorkFactory.Create(cancellationToken))
         {
             await unitOfWork.Begin().NoSync();
-            await repositorioChecklistVeiculo.Salvar(tipoChecklistVeiculo, unitOfWork.Context).NoSync();
+            await repositorioChecklistVeiculo.Salvar(checklistVeiculo, unitOfWork.Context).NoSync();
             unitOfWork.Commit();
         }
 

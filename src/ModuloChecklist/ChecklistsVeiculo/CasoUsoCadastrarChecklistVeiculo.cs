@@ -86,19 +86,19 @@ internal sealed class CasoUsoCadastrarChecklistVeiculo : CommandHandler<Cadastra
     /// </summary>
     private async Task<IEnumerable<EventMessage>> Handle(IdentidadeChecklistVeiculo identidade, Atributos atributos, CancellationToken cancellationToken)
     {
-        ChecklistVeiculo tipoChecklistVeiculo = new(identidade, atributos.Nome);
+        ChecklistVeiculo checklistVeiculo = new(identidade, atributos.Nome);
 
         using (UnitOfWork unitOfWork = unitOfWorkFactory.Create(cancellationToken))
         {
             await unitOfWork.Begin().NoSync();
-            await repositorioChecklistVeiculo.Adicionar(tipoChecklistVeiculo, unitOfWork.Context).NoSync();
+            await repositorioChecklistVeiculo.Adicionar(checklistVeiculo, unitOfWork.Context).NoSync();
             unitOfWork.Commit();
         }
         // The event is built from the aggregate's values, so it reflects whatever NomeEntidade
         // made of the input.
         return Resultado.Evento(
             new ChecklistVeiculoCadastrado(
-                tipoChecklistVeiculo.Identidade.Valor, tipoChecklistVeiculo.Nome.Valor));
+                checklistVeiculo.Identidade.Valor, checklistVeiculo.Nome.Valor));
     }
 
     /// <summary>

@@ -38,9 +38,9 @@ internal sealed class CasoUsoDescadastrarChecklistVeiculo : CommandHandler<Desca
         IdentidadeChecklistVeiculo identidade = new(request.Identidade);
         // The existence check comes first. An unknown identity yields
         // ChecklistVeiculoNaoEncontrado without any bus call.
-        ChecklistVeiculo? tipoChecklistVeiculo = await repositorioChecklistVeiculo.Restaurar(identidade, cancellationToken).NoSync();
+        ChecklistVeiculo? checklistVeiculo = await repositorioChecklistVeiculo.Restaurar(identidade, cancellationToken).NoSync();
 
-        if (tipoChecklistVeiculo is null) return Resultado.Evento(new ChecklistVeiculoNaoEncontrado(request.Identidade));
+        if (checklistVeiculo is null) return Resultado.Evento(new ChecklistVeiculoNaoEncontrado(request.Identidade));
 
         // Any positive Total blocks removal, whatever kinds of reference it counts.
         SomaReferenciasChecklistVeiculo referenciasChecklistVeiculo = await CalcularReferenciasChecklistVeiculo(identidade, cancellationToken).NoSync();
@@ -54,7 +54,7 @@ internal sealed class CasoUsoDescadastrarChecklistVeiculo : CommandHandler<Desca
         using (UnitOfWork unitOfWork = unitOfWorkFactory.Create(cancellationToken))
         {
             await unitOfWork.Begin().NoSync();
-            await repositorioChecklistVeiculo.Remover(tipoChecklistVeiculo, unitOfWork.Context).NoSync();
+            await repositorioChecklistVeiculo.Remover(checklistVeiculo, unitOfWork.Context).NoSync();
             unitOfWork.Commit();
         }
 

@@ -30,13 +30,13 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloChecklist.Iten
 
         public async Task<IEnumerable<EventMessage>> Handle(AlterarNomeItemChecklistImplemento request, CancellationToken cancellationToken)
         {
-            var implemento = await ((RepositorioLeituraItemChecklistImplemento) repositorioItemChecklistImplemento).Restaurar(new IdentidadeItemChecklistImplemento(request.Identidade), cancellationToken).NoSync();
-            if (implemento == null)
+            var itemChecklistImplemento = await ((RepositorioLeituraItemChecklistImplemento) repositorioItemChecklistImplemento).Restaurar(new IdentidadeItemChecklistImplemento(request.Identidade), cancellationToken).NoSync();
+            if (itemChecklistImplemento == null)
                 return Resultado.Evento(new ItemChecklistImplementoNaoEncontrado(request.Identidade));
             var nomeEntidade = new NomeEntidade(request.NovoNome);
             // The aggregate applies the new name itself and reports through events whether
             // anything changed.
-            var eventos = implemento.AlterarNome(nomeEntidade);
+            var eventos = itemChecklistImplemento.AlterarNome(nomeEntidade);
             // Renaming to the current name returns no events and saves nothing. It also skips the
             // uniqueness check, which would otherwise find the item's own name and reject it.
             if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>())
@@ -52,7 +52,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloChecklist.Iten
             using (var unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
-                await repositorioItemChecklistImplemento.Salvar(implemento, unitOfWork.Context).NoSync();
+                await repositorioItemChecklistImplemento.Salvar(itemChecklistImplemento, unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }
 

@@ -79,8 +79,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloChecklist.Iten
             
             // This checks that the parent implement checklist exists, so an item is never
             // registered under a checklist that isn't there.
-            var tipoItemChecklistImplementoFoiEncontrado = await ((RepositorioLeituraChecklistImplemento) repositorioChecklistImplemento).Existe(atributos.ChecklistImplemento, cancellationToken).NoSync();
-            if (!tipoItemChecklistImplementoFoiEncontrado)
+            var checklistImplementoFoiEncontrado = await ((RepositorioLeituraChecklistImplemento) repositorioChecklistImplemento).Existe(atributos.ChecklistImplemento, cancellationToken).NoSync();
+            if (!checklistImplementoFoiEncontrado)
                 return Resultado.Evento(new ChecklistImplementoNaoEncontrado(atributos.ChecklistImplemento.Valor));
 
             // Null signals success to both callers. An empty sequence would be taken as a failure

@@ -38,8 +38,8 @@ internal sealed class CasoUsoDescadastrarItemChecklistImplemento : CommandHandle
         IdentidadeItemChecklistImplemento identidade = new(request.Identidade);
         // The lookup happens before the reference count, so an unknown identity reports not found
         // even if references to it exist.
-        ItemChecklistImplemento? implemento = await repositorioItemChecklistImplemento.Restaurar(identidade, cancellationToken).NoSync();
-        if (implemento is null) return Resultado.Evento(new ItemChecklistImplementoNaoEncontrado(request.Identidade));
+        ItemChecklistImplemento? itemChecklistImplemento = await repositorioItemChecklistImplemento.Restaurar(identidade, cancellationToken).NoSync();
+        if (itemChecklistImplemento is null) return Resultado.Evento(new ItemChecklistImplementoNaoEncontrado(request.Identidade));
 
         // The reference total comes from another handler over the bus. Only a total above zero
         // blocks removal, and zero lets it go ahead.
@@ -54,7 +54,7 @@ internal sealed class CasoUsoDescadastrarItemChecklistImplemento : CommandHandle
         using (UnitOfWork unitOfWork = unitOfWorkFactory.Create(cancellationToken))
         {
             await unitOfWork.Begin().NoSync();
-            await repositorioItemChecklistImplemento.Remover(implemento, unitOfWork.Context).NoSync();
+            await repositorioItemChecklistImplemento.Remover(itemChecklistImplemento, unitOfWork.Context).NoSync();
             unitOfWork.Commit();
         }
 

@@ -33,16 +33,16 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloChecklist.Iten
         public async Task<IEnumerable<EventMessage>> Handle(AlterarNomeItemChecklistVeiculo request,
                                                             CancellationToken cancellationToken)
         {
-            var implemento =
+            var itemChecklistVeiculo =
                 await repositorioItemChecklistVeiculo.Restaurar(new IdentidadeItemChecklistVeiculo(request.Identidade),
                                                                 cancellationToken).NoSync();
-            if (implemento == null)
+            if (itemChecklistVeiculo == null)
                 return Resultado.Evento(new ItemChecklistVeiculoNaoEncontrado(request.Identidade));
 
             NomeEntidade nomeEntidade = new NomeEntidade(request.NovoNome);
             // If AlterarNome reports no change, the handler returns no events and skips the
             // uniqueness check and the save.
-            var eventos = implemento.AlterarNome(nomeEntidade);
+            var eventos = itemChecklistVeiculo.AlterarNome(nomeEntidade);
             if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>())
                 return Resultado.NenhumEvento;
 
@@ -56,7 +56,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloChecklist.Iten
             {
                 await unitOfWork.Begin().NoSync();
                 // Only the item is written inside the unit of work.
-                await repositorioItemChecklistVeiculo.Salvar(implemento, unitOfWork.Context).NoSync();
+                await repositorioItemChecklistVeiculo.Salvar(itemChecklistVeiculo, unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }
             return Resultado.Evento(new NomeItemChecklistVeiculoAlterado(request.Identidade, request.NovoNome));

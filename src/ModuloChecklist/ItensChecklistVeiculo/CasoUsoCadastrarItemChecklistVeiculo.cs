@@ -78,8 +78,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloChecklist.Iten
             if (nomeFoiEncontrado)
                 return Resultado.Evento(new NomeItemChecklistVeiculoJaExiste(atributos.Nome.Valor));
             
-            var tipoItemChecklistVeiculoFoiEncontrado = await ((RepositorioLeituraChecklistVeiculo) repositorioChecklistVeiculo).Existe(atributos.ChecklistVeiculo, cancellationToken).NoSync();
-            if (!tipoItemChecklistVeiculoFoiEncontrado)
+            var checklistVeiculoFoiEncontrado = await ((RepositorioLeituraChecklistVeiculo) repositorioChecklistVeiculo).Existe(atributos.ChecklistVeiculo, cancellationToken).NoSync();
+            if (!checklistVeiculoFoiEncontrado)
                 return Resultado.Evento(new ChecklistVeiculoNaoEncontrado(atributos.ChecklistVeiculo.Valor));
 
             // Null, not an empty sequence, signals success. Callers test for null.

@@ -35,8 +35,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloChecklist.Iten
 
             // Restaurar returns null for an unknown identity, which yields a not-found event
             // instead of an exception.
-            var implemento = await ((RepositorioLeituraItemChecklistVeiculo) repositorioItemChecklistVeiculo).Restaurar(identidade, cancellationToken).NoSync();
-            if (implemento == null)
+            var itemChecklistVeiculo = await ((RepositorioLeituraItemChecklistVeiculo) repositorioItemChecklistVeiculo).Restaurar(identidade, cancellationToken).NoSync();
+            if (itemChecklistVeiculo == null)
                 return Resultado.Evento(new ItemChecklistVeiculoNaoEncontrado(request.Identidade));
             // The reference count comes from another handler through the bus. Any total above zero
             // blocks removal, so an item still in use is never deleted.
@@ -48,7 +48,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloChecklist.Iten
             using (var unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
-                await repositorioItemChecklistVeiculo.Remover(implemento, unitOfWork.Context).NoSync();
+                await repositorioItemChecklistVeiculo.Remover(itemChecklistVeiculo, unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }
 
