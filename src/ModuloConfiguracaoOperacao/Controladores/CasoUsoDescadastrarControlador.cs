@@ -40,8 +40,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
         public async Task<IEnumerable<EventMessage>> Handle(DescadastrarControlador request, CancellationToken cancellationToken)
         {
             var identidade = new IdentidadeControlador(request.Identidade);
-            var sensorConfiguracaoOperacao = await repositorioControlador.Restaurar(identidade, cancellationToken).NoSync();
-            if (sensorConfiguracaoOperacao == null)
+            var controlador = await repositorioControlador.Restaurar(identidade, cancellationToken).NoSync();
+            if (controlador == null)
             {
                 return Resultado.Evento(new ControladorNaoEncontrado(request.Identidade));
             }
@@ -53,16 +53,16 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
                 await unitOfWork.Begin().NoSync();
                 // The removal and the synchronization records share one unit of work, so both are
                 // committed together or neither is.
-                await repositorioControlador.Remover(sensorConfiguracaoOperacao, unitOfWork.Context).NoSync();
+                await repositorioControlador.Remover(controlador, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }
             // The event carries values read from the loaded controller before removal, so it must
             // be built from that instance, not reloaded.
             return Resultado.Evento(new ControladorDescadastrado(request.Identidade,
-                                                                      sensorConfiguracaoOperacao.SecaoProdutoAplicacao.Valor,
-                                                                      sensorConfiguracaoOperacao.Nome.Valor,
-                                                                      sensorConfiguracaoOperacao.NumeroControlador.Valor));
+                                                                      controlador.SecaoProdutoAplicacao.Valor,
+                                                                      controlador.Nome.Valor,
+                                                                      controlador.NumeroControlador.Valor));
         }
     }
 }

@@ -84,7 +84,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
         {
             
             // The local name says sensor, but the object built is a Controlador.
-            var sensorConfiguracaoOperacao =
+            var controlador =
                       new Controlador(identidade, new IdentidadeSecaoProdutoAplicacao(request.IdentidadeSecaoProdutoAplicacao), atributos.Nome, atributos.NumeroControlador);
 
             var sincronizacao =
@@ -95,7 +95,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
             using (var unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
-                await repositorioControlador.Adicionar(sensorConfiguracaoOperacao, unitOfWork.Context).NoSync();
+                await repositorioControlador.Adicionar(controlador, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }
@@ -103,7 +103,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
             // The event values are read back from the aggregate. The number is the value held
             // inside NumeroControladorConfiguracao.
             return Resultado.Evento(
-                new ControladorCadastrado(sensorConfiguracaoOperacao.Identidade.Valor, sensorConfiguracaoOperacao.SecaoProdutoAplicacao.Valor, sensorConfiguracaoOperacao.Nome.Valor, sensorConfiguracaoOperacao.NumeroControlador.Valor));
+                new ControladorCadastrado(controlador.Identidade.Valor, controlador.SecaoProdutoAplicacao.Valor, controlador.Nome.Valor, controlador.NumeroControlador.Valor));
         }
 
         private readonly struct Atributos

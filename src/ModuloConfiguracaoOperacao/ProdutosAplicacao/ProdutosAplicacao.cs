@@ -90,7 +90,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
         private async Task<IEnumerable<EventMessage>> Handle(IdentidadeProdutoAplicacao identidade, CadastrarProdutoAplicacao request,
             Atributos atributos, CancellationToken cancellationToken)
         {
-            var configuracaoOperacao =
+            var produtoAplicacao =
                 new ProdutoAplicacaoConfiguracaoOperacao(identidade, new IdentidadeConfiguracaoOperacao(request.IdentidadeConfiguracao), atributos.Nome);
 
             // The synchronization is initialized before the unit of work opens. Only its Salvar
@@ -104,7 +104,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
             using (var unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
-                await repositorioProdutoAplicacao.Adicionar(configuracaoOperacao, unitOfWork.Context).NoSync();
+                await repositorioProdutoAplicacao.Adicionar(produtoAplicacao, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }
@@ -112,7 +112,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
             // The event is built from the aggregate's values, not from the request, so it shows
             // what was stored.
             return Resultado.Evento(
-                new ProdutoAplicacaoCadastrado(configuracaoOperacao.Identidade.Valor, configuracaoOperacao.ConfiguracaoOperacao.Valor, configuracaoOperacao.Nome.Valor));
+                new ProdutoAplicacaoCadastrado(produtoAplicacao.Identidade.Valor, produtoAplicacao.ConfiguracaoOperacao.Valor, produtoAplicacao.Nome.Valor));
         }
 
         /// <summary>
@@ -157,9 +157,9 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
             var identidade = new IdentidadeProdutoAplicacao(request.Identidade);
             // The record is restored before removal so that its name can go into the removal
             // event.
-            var configuracaoOperacao = await repositorioProdutoAplicacao.Restaurar(identidade, cancellationToken).NoSync();
+            var produtoAplicacao = await repositorioProdutoAplicacao.Restaurar(identidade, cancellationToken).NoSync();
 
-            if (configuracaoOperacao == null)
+            if (produtoAplicacao == null)
                 return Resultado.Evento(new ProdutoAplicacaoNaoEncontrado(request.Identidade));
 
             var sincronizacao =
@@ -168,14 +168,14 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
             using (var unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
-                await repositorioProdutoAplicacao.Remover(configuracaoOperacao, unitOfWork.Context).NoSync();
+                await repositorioProdutoAplicacao.Remover(produtoAplicacao, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }
             
             // The name comes from the restored record, since the request carries only the
             // identity.
-            return Resultado.Evento(new ProdutoAplicacaoDescadastrado(request.Identidade, configuracaoOperacao.Nome.Valor));
+            return Resultado.Evento(new ProdutoAplicacaoDescadastrado(request.Identidade, produtoAplicacao.Nome.Valor));
         }
     }
 

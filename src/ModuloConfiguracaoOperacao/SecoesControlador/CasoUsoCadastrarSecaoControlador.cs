@@ -80,7 +80,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
 		{
 			// The entity is built before the transaction opens, so any error raised by its
 			// constructor surfaces before a unit of work is created.
-			var configuracaoConfiguracaoOperacao = new SecaoControlador(
+			var secaoControlador = new SecaoControlador(
 				identidade, new IdentidadeControlador(request.IdentidadeControlador),
 				atributos.Nome,
 				atributos.DeslocamentoX, atributos.DeslocamentoY, atributos.Largura);
@@ -92,18 +92,18 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
 			using (var unitOfWork = unitOfWorkFactory.Create(cancellationToken))
 			{
 				await unitOfWork.Begin().NoSync();
-				await repositorioSecaoControlador.Adicionar(configuracaoConfiguracaoOperacao,
+				await repositorioSecaoControlador.Adicionar(secaoControlador,
 					unitOfWork.Context).NoSync();
 				await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 				unitOfWork.Commit();
 			}
 			// The event is filled from the constructed entity, so it carries the identity assigned
 			// by the repository and the Metre-wrapped width.
-			return Resultado.Evento(new SecaoControladorCadastrada(configuracaoConfiguracaoOperacao.Identidade.Valor,
-				configuracaoConfiguracaoOperacao.Controlador.Valor,
-				configuracaoConfiguracaoOperacao.Nome.Valor, configuracaoConfiguracaoOperacao.DeslocamentoX,
-				configuracaoConfiguracaoOperacao.DeslocamentoY,
-				configuracaoConfiguracaoOperacao.Largura.Value));
+			return Resultado.Evento(new SecaoControladorCadastrada(secaoControlador.Identidade.Valor,
+				secaoControlador.Controlador.Valor,
+				secaoControlador.Nome.Valor, secaoControlador.DeslocamentoX,
+				secaoControlador.DeslocamentoY,
+				secaoControlador.Largura.Value));
 		}
 		/// <summary>
 		/// Converts the raw request fields into domain values once; DeslocamentoX and DeslocamentoY

@@ -85,7 +85,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
         /// </summary>
         private async Task<IEnumerable<EventMessage>> Handle(IdentidadeSecaoProdutoAplicacao identidade, CadastrarSecaoProdutoAplicacao request, Atributos atributos, CancellationToken cancellationToken)
         {
-            SecaoProdutoAplicacao secaoConfiguracaoOperacao =
+            SecaoProdutoAplicacao secaoProdutoAplicacao =
                 new SecaoProdutoAplicacao(identidade, new IdentidadeProdutoAplicacao(request.IdentidadeProdutoAplicacao),
                                           atributos.Nome, atributos.DeslocamentoX, atributos.DeslocamentoY,
                                           atributos.Largura);
@@ -97,7 +97,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
             {
                 await unitOfWork.Begin().NoSync();
 
-                await repositorioSecaoProdutoAplicacao.Adicionar(secaoConfiguracaoOperacao,
+                await repositorioSecaoProdutoAplicacao.Adicionar(secaoProdutoAplicacao,
                                                                  unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 
@@ -106,12 +106,12 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
 
             // The event is built from the constructed aggregate, so it carries the newly allocated
             // identity, which the request does not hold.
-            return Resultado.Evento(new SecaoProdutoAplicacaoCadastrada(secaoConfiguracaoOperacao.Identidade.Valor,
-                                                                                 secaoConfiguracaoOperacao.ProdutoAplicacao.Valor,
-                                                                                 secaoConfiguracaoOperacao.Nome.Valor,
-                                                                                 secaoConfiguracaoOperacao.DeslocamentoX,
-                                                                                 secaoConfiguracaoOperacao.DeslocamentoY,
-                                                                                 secaoConfiguracaoOperacao.Largura.Value));
+            return Resultado.Evento(new SecaoProdutoAplicacaoCadastrada(secaoProdutoAplicacao.Identidade.Valor,
+                                                                                 secaoProdutoAplicacao.ProdutoAplicacao.Valor,
+                                                                                 secaoProdutoAplicacao.Nome.Valor,
+                                                                                 secaoProdutoAplicacao.DeslocamentoX,
+                                                                                 secaoProdutoAplicacao.DeslocamentoY,
+                                                                                 secaoProdutoAplicacao.Largura.Value));
         }
 
         /// <summary>

@@ -42,10 +42,10 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
 
             // The section is loaded, not just checked for existence, so that its data is still
             // available for the event after it is removed.
-            SecaoProdutoAplicacao secaoConfiguracaoOperacao = await repositorioSecaoProdutoAplicacao.Restaurar(identidade, cancellationToken).NoSync();
+            SecaoProdutoAplicacao secaoProdutoAplicacao = await repositorioSecaoProdutoAplicacao.Restaurar(identidade, cancellationToken).NoSync();
 
             // A missing section is reported as an event; nothing is removed or synchronised.
-            if (secaoConfiguracaoOperacao == null) return Resultado.Evento(new SecaoProdutoAplicacaoNaoEncontrada(request.Identidade));
+            if (secaoProdutoAplicacao == null) return Resultado.Evento(new SecaoProdutoAplicacaoNaoEncontrada(request.Identidade));
 
             SessaoSincronizacao sincronizacao = await sincronizador.Inicializar(comandosSincronizacao.CriarComandos(request), cancellationToken).NoSync();
 
@@ -55,7 +55,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
             {
                 await unitOfWork.Begin().NoSync();
 
-                await repositorioSecaoProdutoAplicacao.Remover(secaoConfiguracaoOperacao, unitOfWork.Context).NoSync();
+                await repositorioSecaoProdutoAplicacao.Remover(secaoProdutoAplicacao, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 
                 unitOfWork.Commit();
@@ -65,11 +65,11 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
             // the instance loaded before removal, because the stored record no longer exists after
             // the commit.
             return Resultado.Evento(new SecaoProdutoAplicacaoDescadastrada(request.Identidade,
-                                                                           secaoConfiguracaoOperacao.ProdutoAplicacao.Valor,
-                                                                           secaoConfiguracaoOperacao.Nome.Valor,
-                                                                           secaoConfiguracaoOperacao.DeslocamentoX,
-                                                                           secaoConfiguracaoOperacao.DeslocamentoY,
-                                                                           secaoConfiguracaoOperacao.Largura.Value));
+                                                                           secaoProdutoAplicacao.ProdutoAplicacao.Valor,
+                                                                           secaoProdutoAplicacao.Nome.Valor,
+                                                                           secaoProdutoAplicacao.DeslocamentoX,
+                                                                           secaoProdutoAplicacao.DeslocamentoY,
+                                                                           secaoProdutoAplicacao.Largura.Value));
         }
     }
 }

@@ -42,11 +42,11 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
 
             // A null result means no sensor exists for this configuration and sensor event pair,
             // reported as an event rather than an exception.
-            var produtoAplicacao = await repositorioSensorConfiguracaoOperacao.Restaurar(new IdentidadeSensorConfiguracaoOperacao(
+            var sensorConfiguracaoOperacao = await repositorioSensorConfiguracaoOperacao.Restaurar(new IdentidadeSensorConfiguracaoOperacao(
                 identidadeConfiguracaoOperacao,
                 identidadeEventoSensor), cancellationToken).NoSync();
 
-            if (produtoAplicacao == null)
+            if (sensorConfiguracaoOperacao == null)
             {
                 return Resultado.Evento(new SensorConfiguracaoOperacaoNaoEncontrado(request.IdentidadeConfiguracaoOperacao, request.IdentidadeEventoSensor));
             }
@@ -55,7 +55,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
 
             // The aggregate is changed in memory first, so the no-change check below can skip any
             // lookup or write.
-            var eventos = produtoAplicacao.AlterarNome(novoNome);
+            var eventos = sensorConfiguracaoOperacao.AlterarNome(novoNome);
 
             // Renaming to the current name returns no events and writes nothing, so repeating the
             // command has no effect.
@@ -75,7 +75,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
             using (var unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
-                await repositorioSensorConfiguracaoOperacao.Salvar(produtoAplicacao, unitOfWork.Context).NoSync();
+                await repositorioSensorConfiguracaoOperacao.Salvar(sensorConfiguracaoOperacao, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }

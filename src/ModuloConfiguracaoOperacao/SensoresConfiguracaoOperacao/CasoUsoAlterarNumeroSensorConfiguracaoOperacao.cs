@@ -41,12 +41,12 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
             var identidadeConfiguracaoOperacao = new IdentidadeConfiguracaoOperacao(request.IdentidadeConfiguracaoOperacao);
             var identidadeEventoSensor = new IdentidadeEventoSensor(request.IdentidadeEventoSensor);
 
-            var produtoAplicacao = await repositorioSensorConfiguracaoOperacao.Restaurar(new IdentidadeSensorConfiguracaoOperacao(
+            var sensorConfiguracaoOperacao = await repositorioSensorConfiguracaoOperacao.Restaurar(new IdentidadeSensorConfiguracaoOperacao(
                 identidadeConfiguracaoOperacao,
                 identidadeEventoSensor), cancellationToken).NoSync();
 
             // A missing sensor is reported as an event, and no synchronization is started.
-            if (produtoAplicacao == null)
+            if (sensorConfiguracaoOperacao == null)
             {
                 return Resultado.Evento(new SensorConfiguracaoOperacaoNaoEncontrado(request.IdentidadeConfiguracaoOperacao, request.IdentidadeEventoSensor));
             }
@@ -55,7 +55,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
 
             // Mutates the restored aggregate in memory; persistence happens only inside the unit
             // of work below.
-            var eventos = produtoAplicacao.AlterarNumeroSensor(numeroSensor);
+            var eventos = sensorConfiguracaoOperacao.AlterarNumeroSensor(numeroSensor);
 
             // An unchanged number returns no events and skips synchronization and saving.
             if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>()) return Resultado.NenhumEvento;
@@ -68,7 +68,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
             using (var unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
-                await repositorioSensorConfiguracaoOperacao.Salvar(produtoAplicacao, unitOfWork.Context).NoSync();
+                await repositorioSensorConfiguracaoOperacao.Salvar(sensorConfiguracaoOperacao, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }

@@ -86,7 +86,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
         /// </summary>
         private async Task<IEnumerable<EventMessage>> Handle(IdentidadeSensorControlador identidade, CadastrarSensorControlador request, Atributos atributos, CancellationToken cancellationToken)
         {
-            SensorControlador configuracaoConfiguracaoOperacao = new SensorControlador(identidade, atributos.Nome, atributos.NumeroSensor);
+            SensorControlador sensorControlador = new SensorControlador(identidade, atributos.Nome, atributos.NumeroSensor);
 
             // Commands are created from the request, not from the built sensor.
             var sincronizacao = await sincronizador.Inicializar(comandosSincronizacao.CriarComandos(request), cancellationToken).NoSync();
@@ -96,14 +96,14 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
                 // Adding the sensor and saving the synchronization commands share one transaction,
                 // so both are committed or neither is.
                 await unitOfWork.Begin().NoSync();
-                await repositorioSensorControlador.Adicionar(configuracaoConfiguracaoOperacao, unitOfWork.Context).NoSync();
+                await repositorioSensorControlador.Adicionar(sensorControlador, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }
 
             // The event is filled from the built sensor, so it carries the values as the value
             // types hold them.
-            return Resultado.Evento(new SensorControladorCadastrado(configuracaoConfiguracaoOperacao.Identidade.Controlador.Valor, configuracaoConfiguracaoOperacao.Identidade.EventoSensor.Valor, configuracaoConfiguracaoOperacao.Nome.Valor, configuracaoConfiguracaoOperacao.NumeroSensor.Valor));
+            return Resultado.Evento(new SensorControladorCadastrado(sensorControlador.Identidade.Controlador.Valor, sensorControlador.Identidade.EventoSensor.Valor, sensorControlador.Nome.Valor, sensorControlador.NumeroSensor.Valor));
         }
 
         /// <summary>

@@ -125,7 +125,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
             Atributos atributos,
             CancellationToken cancellationToken)
         {
-            var sensorConfiguracaoOperacao = new SensorProdutoAplicacao(
+            var sensorProdutoAplicacao = new SensorProdutoAplicacao(
                 identidade,
                 atributos.Nome,
                 atributos.NumeroSensor);
@@ -139,7 +139,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
 
                 // Adicionar is used instead of Salvar because the sensor is new. The sensor and
                 // its synchronization are committed together.
-                await repositorioSensorProdutoAplicacao.Adicionar(sensorConfiguracaoOperacao, unitOfWork.Context).NoSync();
+                await repositorioSensorProdutoAplicacao.Adicionar(sensorProdutoAplicacao, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 
                 unitOfWork.Commit();
@@ -148,10 +148,10 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
             // The event is filled from the created aggregate, so it carries the values as the
             // value objects hold them.
             return Resultado.Evento(new Eventos.SensorProdutoAplicacaoCadastrado(
-                sensorConfiguracaoOperacao.Identidade.ProdutoAplicacao.Valor,
-                sensorConfiguracaoOperacao.Identidade.EventoSensor.Valor,
-                sensorConfiguracaoOperacao.Nome.Valor,
-                sensorConfiguracaoOperacao.NumeroSensor.Valor));
+                sensorProdutoAplicacao.Identidade.ProdutoAplicacao.Valor,
+                sensorProdutoAplicacao.Identidade.EventoSensor.Valor,
+                sensorProdutoAplicacao.Nome.Valor,
+                sensorProdutoAplicacao.NumeroSensor.Valor));
         }
     }
 }

@@ -57,9 +57,9 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
 
             // The sensor is loaded before removal so that its name and number can still be
             // reported in the result event.
-            var sensorConfiguracaoOperacao = await repositorioSensorProdutoAplicacao.Restaurar(identidade, cancellationToken).NoSync();
+            var sensorProdutoAplicacao = await repositorioSensorProdutoAplicacao.Restaurar(identidade, cancellationToken).NoSync();
 
-            if (sensorConfiguracaoOperacao == null)
+            if (sensorProdutoAplicacao == null)
             {
                 return Resultado.Evento(new Mensagens.SensorProdutoAplicacaoNaoEncontrado(request.IdentidadeProdutoAplicacao, request.IdentidadeEventoSensor));
             }
@@ -72,7 +72,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
 
                 // The removal and its synchronization are committed in the same context, so
                 // neither is stored without the other.
-                await repositorioSensorProdutoAplicacao.Remover(sensorConfiguracaoOperacao, unitOfWork.Context).NoSync();
+                await repositorioSensorProdutoAplicacao.Remover(sensorProdutoAplicacao, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 
                 unitOfWork.Commit();
@@ -83,8 +83,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
             return Resultado.Evento(new Mensagens.SensorProdutoAplicacaoDescadastrado(
                 request.IdentidadeProdutoAplicacao,
                 request.IdentidadeEventoSensor,
-                sensorConfiguracaoOperacao.Nome.Valor,
-                sensorConfiguracaoOperacao.NumeroSensor.Valor));
+                sensorProdutoAplicacao.Nome.Valor,
+                sensorProdutoAplicacao.NumeroSensor.Valor));
         }
     }
 }

@@ -95,7 +95,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
         private async Task<System.Collections.Generic.IEnumerable<EventMessage>> Handle(IdentidadeSensorSecaoProdutoAplicacao identidade, CadastrarSensorSecaoProdutoAplicacao request, Atributos atributos, CancellationToken cancellationToken)
         {
             // Adicionar is used rather than Salvar, because this sensor is new.
-            var sensorConfiguracaoOperacao = new SensorSecaoProdutoAplicacao(identidade, atributos.Nome, atributos.NumeroSensor);
+            var sensorSecaoProdutoAplicacao = new SensorSecaoProdutoAplicacao(identidade, atributos.Nome, atributos.NumeroSensor);
             var sincronizacao = await sincronizador.Inicializar(comandosSincronizacao.CriarComandos(request), cancellationToken).NoSync();
 
             // The insert and the synchronization commands commit together. A failure in either
@@ -103,14 +103,14 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
             using (UnitOfWork unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
-                await repositorioSensorSecaoProdutoAplicacao.Adicionar(sensorConfiguracaoOperacao, unitOfWork.Context).NoSync();
+                await repositorioSensorSecaoProdutoAplicacao.Adicionar(sensorSecaoProdutoAplicacao, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }
 
             // The result event reads its values back from the stored aggregate's value objects,
             // not from the raw request fields.
-            return Resultado.Evento(new SensorSecaoProdutoAplicacaoCadastrado(sensorConfiguracaoOperacao.Identidade.SecaoProdutoAplicacao.Valor, sensorConfiguracaoOperacao.Identidade.EventoSensor.Valor, sensorConfiguracaoOperacao.Nome.Valor, sensorConfiguracaoOperacao.NumeroSensor.Valor));
+            return Resultado.Evento(new SensorSecaoProdutoAplicacaoCadastrado(sensorSecaoProdutoAplicacao.Identidade.SecaoProdutoAplicacao.Valor, sensorSecaoProdutoAplicacao.Identidade.EventoSensor.Valor, sensorSecaoProdutoAplicacao.Nome.Valor, sensorSecaoProdutoAplicacao.NumeroSensor.Valor));
         }
 
         /// <summary>

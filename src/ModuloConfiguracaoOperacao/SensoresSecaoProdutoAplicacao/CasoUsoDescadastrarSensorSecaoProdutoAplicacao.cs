@@ -44,11 +44,11 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
             var identidade = new IdentidadeSensorSecaoProdutoAplicacao(new IdentidadeSecaoProdutoAplicacao(request.IdentidadeSecaoProdutoAplicacao), new IdentidadeEventoSensor(request.IdentidadeEventoSensor));
             // The sensor is loaded in full instead of only checking that it exists. Its name and
             // number are still needed after removal, for the result event.
-            SensorSecaoProdutoAplicacao sensorConfiguracaoOperacao = await repositorioSensorSecaoProdutoAplicacao.Restaurar(identidade, cancellationToken).NoSync();
+            SensorSecaoProdutoAplicacao sensorSecaoProdutoAplicacao = await repositorioSensorSecaoProdutoAplicacao.Restaurar(identidade, cancellationToken).NoSync();
 
             // Removing a sensor that is absent yields a not-found event, with no write and no
             // synchronization.
-            if (sensorConfiguracaoOperacao == null)
+            if (sensorSecaoProdutoAplicacao == null)
             {
                 return Resultado.Evento(new SensorSecaoProdutoAplicacaoNaoEncontrado(request.IdentidadeSecaoProdutoAplicacao, request.IdentidadeEventoSensor));
             }
@@ -60,14 +60,14 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloConfiguracaoOp
             using (UnitOfWork unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
-                await repositorioSensorSecaoProdutoAplicacao.Remover(sensorConfiguracaoOperacao, unitOfWork.Context).NoSync();
+                await repositorioSensorSecaoProdutoAplicacao.Remover(sensorSecaoProdutoAplicacao, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }
 
             // The name and number come from the aggregate loaded before removal, because the
             // request carries only the identities.
-            return Resultado.Evento(new SensorSecaoProdutoAplicacaoDescadastrado(request.IdentidadeSecaoProdutoAplicacao, request.IdentidadeEventoSensor, sensorConfiguracaoOperacao.Nome.Valor, sensorConfiguracaoOperacao.NumeroSensor.Valor));
+            return Resultado.Evento(new SensorSecaoProdutoAplicacaoDescadastrado(request.IdentidadeSecaoProdutoAplicacao, request.IdentidadeEventoSensor, sensorSecaoProdutoAplicacao.Nome.Valor, sensorSecaoProdutoAplicacao.NumeroSensor.Valor));
         }
     }
 }
