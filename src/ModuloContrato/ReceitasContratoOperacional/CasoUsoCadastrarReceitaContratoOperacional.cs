@@ -79,8 +79,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloContrato.Recei
         /// </summary>
         private async Task<IEnumerable<EventMessage>> PreValidacao(Atributos atributos, ReceitaContratoOperacionalMensagens.CadastrarReceitaContratoOperacional request, CancellationToken cancellationToken)
         {
-            var produtoFoiEncontrado = await repositorioReceita.Existe(atributos.Receita, cancellationToken).NoSync();
-            if (!produtoFoiEncontrado)
+            var receitaFoiEncontrada = await repositorioReceita.Existe(atributos.Receita, cancellationToken).NoSync();
+            if (!receitaFoiEncontrada)
             {
                 return Resultado.Evento
                 (
@@ -91,8 +91,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloContrato.Recei
                 );
             }
 
-            var contratoOperacional0FoiEncontrada = await repositorioContratoOperacional.Existe(atributos.ContratoOperacional, cancellationToken).NoSync();
-            if(!contratoOperacional0FoiEncontrada)
+            var contratoOperacionalFoiEncontrado = await repositorioContratoOperacional.Existe(atributos.ContratoOperacional, cancellationToken).NoSync();
+            if(!contratoOperacionalFoiEncontrado)
             {
                 return Resultado.Evento
                 (
