@@ -38,26 +38,25 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEmpresa.Frente
 
         public async Task<IEnumerable<EventMessage>> Handle(AlterarPermissaoPlanejamentoFrenteTrabalho request, CancellationToken cancellationToken)
         {
-            // The variable holds a work front, despite its name.
-            var pessoa = await repositorioFrenteTrabalho.Restaurar(new IdentidadeFrenteTrabalho(request.Identidade), cancellationToken).NoSync();
-            if (pessoa == null) return Resultado.Evento(new FrenteTrabalhoNaoEncontrada(request.Identidade));
+            var frenteTrabalho = await repositorioFrenteTrabalho.Restaurar(new IdentidadeFrenteTrabalho(request.Identidade), cancellationToken).NoSync();
+            if (frenteTrabalho == null) return Resultado.Evento(new FrenteTrabalhoNaoEncontrada(request.Identidade));
             // The request value is converted by its name, not its number, so the request enum and
             // the domain enum must keep matching member names. A name with no match makes
             // Enum.Parse throw ArgumentException, and the match is case-sensitive.
-            var eventos = pessoa.AlterarPermissaoPlanejamento((PermissaoPlanejamento)Enum.Parse(typeof(PermissaoPlanejamento), request.NovaPermissaoPlanejamento.ToString(), false));
+            var eventos = frenteTrabalho.AlterarPermissaoPlanejamento((PermissaoPlanejamento)Enum.Parse(typeof(PermissaoPlanejamento), request.NovaPermissaoPlanejamento.ToString(), false));
             // An unchanged permission returns before synchronization or any transaction.
             if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>()) return Resultado.NenhumEvento;
             var sincronizacao = await sincronizador.Inicializar(comandosSincronizacao.CriarComandos(request), cancellationToken).NoSync();
             using (var unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
-                await repositorioFrenteTrabalho.Salvar(pessoa, unitOfWork.Context).NoSync();
+                await repositorioFrenteTrabalho.Salvar(frenteTrabalho, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }
             // The event takes the identity from the loaded aggregate and the permission in its
             // request type, not the parsed domain value.
-            return Resultado.Evento(new PermissaoPlanejamentoFrenteTrabalhoAlterada(pessoa.Identidade.Valor, request.NovaPermissaoPlanejamento));
+            return Resultado.Evento(new PermissaoPlanejamentoFrenteTrabalhoAlterada(frenteTrabalho.Identidade.Valor, request.NovaPermissaoPlanejamento));
         }
     }
 }

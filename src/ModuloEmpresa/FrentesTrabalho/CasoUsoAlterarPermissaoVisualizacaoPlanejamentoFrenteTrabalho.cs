@@ -38,13 +38,12 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEmpresa.Frente
 
         public async Task<IEnumerable<EventMessage>> Handle(AlterarPermissaoVisualizacaoPlanejamentoFrenteTrabalho request, CancellationToken cancellationToken)
         {
-            // The variable holds a work front, despite its name.
-            var pessoa = await repositorioFrenteTrabalho.Restaurar(new IdentidadeFrenteTrabalho(request.Identidade), cancellationToken).NoSync();
-            if (pessoa == null) return Resultado.Evento(new FrenteTrabalhoNaoEncontrada(request.Identidade));
+            var frenteTrabalho = await repositorioFrenteTrabalho.Restaurar(new IdentidadeFrenteTrabalho(request.Identidade), cancellationToken).NoSync();
+            if (frenteTrabalho == null) return Resultado.Evento(new FrenteTrabalhoNaoEncontrada(request.Identidade));
             // The conversion goes through the member name, so the request enum and
             // PermissaoVisualizacaoPlanejamento must keep identical, case-sensitive names.
             // Otherwise Enum.Parse throws ArgumentException before anything is saved.
-            var eventos = pessoa.AlterarPermissaoVisualizacaoPlanejamento((PermissaoVisualizacaoPlanejamento)Enum.Parse(typeof(PermissaoVisualizacaoPlanejamento), request.NovaPermissaoVisualizacaoPlanejamento.ToString(), false));
+            var eventos = frenteTrabalho.AlterarPermissaoVisualizacaoPlanejamento((PermissaoVisualizacaoPlanejamento)Enum.Parse(typeof(PermissaoVisualizacaoPlanejamento), request.NovaPermissaoVisualizacaoPlanejamento.ToString(), false));
             // A repeated request with the current permission stops here with no event, no
             // synchronization and no write.
             if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>()) return Resultado.NenhumEvento;
@@ -54,13 +53,13 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEmpresa.Frente
             using (var unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
-                await repositorioFrenteTrabalho.Salvar(pessoa, unitOfWork.Context).NoSync();
+                await repositorioFrenteTrabalho.Salvar(frenteTrabalho, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }
             // The event reports the identity from the aggregate and the permission exactly as the
             // request sent it.
-            return Resultado.Evento(new PermissaoVisualizacaoPlanejamentoFrenteTrabalhoAlterada(pessoa.Identidade.Valor, request.NovaPermissaoVisualizacaoPlanejamento));
+            return Resultado.Evento(new PermissaoVisualizacaoPlanejamentoFrenteTrabalhoAlterada(frenteTrabalho.Identidade.Valor, request.NovaPermissaoVisualizacaoPlanejamento));
         }
     }
 }
