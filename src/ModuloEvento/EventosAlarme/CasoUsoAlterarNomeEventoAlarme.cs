@@ -38,15 +38,15 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
         public async Task<IEnumerable<EventMessage>> Handle(AlterarNomeEventoAlarme request, CancellationToken cancellationToken)
         {
             // A null result means the identity is unknown.
-            var tipoEventoAlarme = await repositorioEventoAlarme.Restaurar(new IdentidadeEventoAlarme(request.Identidade), cancellationToken).NoSync();
+            var eventoAlarme = await repositorioEventoAlarme.Restaurar(new IdentidadeEventoAlarme(request.Identidade), cancellationToken).NoSync();
 
-            if (tipoEventoAlarme == null)
+            if (eventoAlarme == null)
                 return Resultado.Evento(new EventoAlarmeNaoEncontrado(request.Identidade));
 
             var nomeEntidade = new NomeEntidade(request.NovoNome);
             // The rename is applied in memory first only to learn whether it changes anything;
             // nothing is saved on early return.
-            var eventos = tipoEventoAlarme.AlterarNome(nomeEntidade);
+            var eventos = eventoAlarme.AlterarNome(nomeEntidade);
             // Renaming to the current name returns here, before the uniqueness check, which would
             // otherwise find the event's own name and report a duplicate.
             if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>())
@@ -62,7 +62,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
                 await unitOfWork.Begin().NoSync();
                 // Aggregate and synchronization record share one transaction, so both persist or
                 // neither does.
-                await repositorioEventoAlarme.Salvar(tipoEventoAlarme, unitOfWork.Context).NoSync();
+                await repositorioEventoAlarme.Salvar(eventoAlarme, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }

@@ -39,14 +39,14 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
 
         public async Task<IEnumerable<EventMessage>> Handle(AlterarUnidadeMedidaEventoAlarme request, CancellationToken cancellationToken)
         {
-            var tipoEventoAlarme = await repositorioEventoAlarme.Restaurar(new IdentidadeEventoAlarme(request.Identidade), cancellationToken).NoSync();
+            var eventoAlarme = await repositorioEventoAlarme.Restaurar(new IdentidadeEventoAlarme(request.Identidade), cancellationToken).NoSync();
 
-            if (tipoEventoAlarme == null)
+            if (eventoAlarme == null)
                 return Resultado.Evento(new EventoAlarmeNaoEncontrado(request.Identidade));
 
             // Maps the message enum to the domain enum by member name; a name missing from the
             // domain enum makes Enum.Parse throw rather than return an error result.
-            var eventos = tipoEventoAlarme.AlterarUnidadeMedida((UnidadeMedida)Enum.Parse(typeof(UnidadeMedida), request.NovoUnidadeMedida.ToString()));
+            var eventos = eventoAlarme.AlterarUnidadeMedida((UnidadeMedida)Enum.Parse(typeof(UnidadeMedida), request.NovoUnidadeMedida.ToString()));
             // An unchanged unit produces no events and no synchronization record.
             if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>())
                 return Resultado.NenhumEvento;
@@ -57,7 +57,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
             {
                 await unitOfWork.Begin().NoSync();
                 // The aggregate save and synchronization save commit together or not at all.
-                await repositorioEventoAlarme.Salvar(tipoEventoAlarme, unitOfWork.Context).NoSync();
+                await repositorioEventoAlarme.Salvar(eventoAlarme, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }

@@ -40,12 +40,12 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
 
         public async Task<IEnumerable<EventMessage>> Handle(AlterarValorPadraoEventoAlarme request, CancellationToken cancellationToken)
         {
-            EventoAlarme tipoEventoAlarme = await repositorioEventoAlarme.Restaurar(
+            EventoAlarme eventoAlarme = await repositorioEventoAlarme.Restaurar(
                 new IdentidadeEventoAlarme(request.Identidade),
                 cancellationToken
             ).NoSync();
 
-            if (tipoEventoAlarme == null)
+            if (eventoAlarme == null)
                 return Resultado.Evento(new EventoAlarmeNaoEncontrado(request.Identidade));
 
             // A null default is passed on as is, so a request without a value clears the default
@@ -56,7 +56,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
                 valorPadrao = new ValorPadrao(request.NovoValorPadrao.Value);
 
             DomainEventCollection eventos =
-                tipoEventoAlarme.AlterarValorPadrao(valorPadrao);
+                eventoAlarme.AlterarValorPadrao(valorPadrao);
 
             // Nothing is saved or queued for synchronization when the aggregate reports no change.
             if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>())
@@ -74,7 +74,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
                 // The aggregate and the synchronization commands are written in the same
                 // transaction, so neither is kept without the other.
                 await unitOfWork.Begin().NoSync();
-                await repositorioEventoAlarme.Salvar(tipoEventoAlarme, unitOfWork.Context).NoSync();
+                await repositorioEventoAlarme.Salvar(eventoAlarme, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }

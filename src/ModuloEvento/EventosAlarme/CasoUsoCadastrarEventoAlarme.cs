@@ -89,7 +89,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
 
         private async Task<IEnumerable<EventMessage>> Handle(IdentidadeEventoAlarme identidade, Atributos atributos, CadastrarEventoAlarme request, CancellationToken cancellationToken)
         {
-            var tipoEventoAlarme = new EventoAlarme(
+            var eventoAlarme = new EventoAlarme(
                 identidade,
                 new IdentidadeTipoEventoAlarme(request.IdentidadeTipo),
                 atributos.Nome,
@@ -99,7 +99,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
             // Default value is optional; the events returned by AlterarValorPadrao are not
             // inspected here.
             if(atributos.ValorPadrao != null)
-                tipoEventoAlarme.AlterarValorPadrao(atributos.ValorPadrao);
+                eventoAlarme.AlterarValorPadrao(atributos.ValorPadrao);
 
             
             // The synchronization commands take the final identity, whether generated or supplied.
@@ -116,7 +116,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
             {
                 await unitOfWork.Begin().NoSync();
                 // Adicionar is used rather than Salvar because the aggregate is new.
-                await repositorioEventoAlarme.Adicionar(tipoEventoAlarme, unitOfWork.Context).NoSync();
+                await repositorioEventoAlarme.Adicionar(eventoAlarme, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }
@@ -124,9 +124,9 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
 
             return Resultado.Evento(
                 new EventoAlarmeCadastrado(
-                    tipoEventoAlarme.Identidade.Valor,
-                    tipoEventoAlarme.TipoEventoAlarme.Valor,
-                    tipoEventoAlarme.Nome.Valor
+                    eventoAlarme.Identidade.Valor,
+                    eventoAlarme.TipoEventoAlarme.Valor,
+                    eventoAlarme.Nome.Valor
                 )
             );
         }

@@ -44,10 +44,10 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
         public async Task<IEnumerable<EventMessage>> Handle(DescadastrarEventoAlarme request, CancellationToken cancellationToken)
         {
             var identidade = new IdentidadeEventoAlarme(request.Identidade);
-            EventoAlarme tipoEventoAlarme = await repositorioEventoAlarme.Restaurar(identidade, cancellationToken).NoSync();
+            EventoAlarme eventoAlarme = await repositorioEventoAlarme.Restaurar(identidade, cancellationToken).NoSync();
 
             // An unknown identity returns a not-found event and nothing is saved or queued.
-            if (tipoEventoAlarme == null)
+            if (eventoAlarme == null)
                 return Resultado.Evento(new EventoAlarmeNaoEncontrado(request.Identidade));
 
             // Removal has no no-change check, so every found event is removed and synchronized.
@@ -61,7 +61,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
                 await unitOfWork.Begin().NoSync();
                 // Removal and the synchronization record share one transaction, so both are
                 // committed or neither is.
-                await repositorioEventoAlarme.Remover(tipoEventoAlarme, unitOfWork.Context).NoSync();
+                await repositorioEventoAlarme.Remover(eventoAlarme, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }

@@ -34,15 +34,15 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
         }
 
         public async Task<IEnumerable<EventMessage>> Handle(AlterarNomeEventoGasto request, CancellationToken cancellationToken) {
-            var tipoEventoGasto = await repositorioEventoGasto
+            var eventoGasto = await repositorioEventoGasto
                                                     .Restaurar( new IdentidadeEventoGasto(request.Identidade), cancellationToken )
                                                     .NoSync();
 
-            if (tipoEventoGasto == null)
+            if (eventoGasto == null)
                 return Resultado.Evento( new EventoGastoNaoEncontrado( request.Identidade ) );
 
             var nomeEntidade = new NomeEntidade( request.NovoNome );
-            var eventos = tipoEventoGasto.AlterarNome( nomeEntidade );
+            var eventos = eventoGasto.AlterarNome( nomeEntidade );
 
             // The no-change check comes before the duplicate-name query. Renaming to the current
             // name therefore returns no event instead of reporting a conflict with itself.
@@ -61,7 +61,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
 
             using (var unitOfWork = unitOfWorkFactory.Create( cancellationToken )) {
                 await unitOfWork.Begin().NoSync();
-                await repositorioEventoGasto.Salvar( tipoEventoGasto, unitOfWork.Context ).NoSync();
+                await repositorioEventoGasto.Salvar( eventoGasto, unitOfWork.Context ).NoSync();
                 await sincronizacao.Salvar( unitOfWork.Context ).NoSync();
                 unitOfWork.Commit();
             }

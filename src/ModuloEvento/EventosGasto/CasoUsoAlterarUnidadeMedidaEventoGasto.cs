@@ -36,16 +36,16 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
         }
 
         public async Task<IEnumerable<EventMessage>> Handle(AlterarUnidadeMedidaEventoGasto request, CancellationToken cancellationToken) {
-            var tipoEventoGasto = await repositorioEventoGasto
+            var eventoGasto = await repositorioEventoGasto
                                                     .Restaurar( new IdentidadeEventoGasto(request.Identidade), cancellationToken )
                                                     .NoSync();
 
-            if (tipoEventoGasto == null)
+            if (eventoGasto == null)
                 return Resultado.Evento( new EventoGastoNaoEncontrado( request.Identidade ) );
 
             // The application enum is converted to the domain enum by member name. Enum.Parse
             // throws if the domain enum has no member with that name.
-            var eventos = tipoEventoGasto.AlterarUnidadeMedida( (UnidadeMedida) Enum.Parse(typeof(UnidadeMedida), request.NovoUnidadeMedida.ToString()));
+            var eventos = eventoGasto.AlterarUnidadeMedida( (UnidadeMedida) Enum.Parse(typeof(UnidadeMedida), request.NovoUnidadeMedida.ToString()));
 
             if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>())
                 return Resultado.NenhumEvento;
@@ -55,7 +55,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
             // they commit together or not at all.
             using (var unitOfWork = unitOfWorkFactory.Create( cancellationToken )) {
                 await unitOfWork.Begin().NoSync();
-                await repositorioEventoGasto.Salvar( tipoEventoGasto, unitOfWork.Context ).NoSync();
+                await repositorioEventoGasto.Salvar( eventoGasto, unitOfWork.Context ).NoSync();
                 await sincronizacao.Salvar( unitOfWork.Context ).NoSync();
                 unitOfWork.Commit();
             }

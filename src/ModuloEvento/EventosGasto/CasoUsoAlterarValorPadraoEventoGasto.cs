@@ -41,9 +41,9 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
         {
             // Restaurar yields null when no expense event has this identity, which the next check
             // turns into a not-found result.
-            var tipoEventoGasto = await repositorioEventoGasto.Restaurar(new IdentidadeEventoGasto(request.Identidade), cancellationToken).NoSync();
+            var eventoGasto = await repositorioEventoGasto.Restaurar(new IdentidadeEventoGasto(request.Identidade), cancellationToken).NoSync();
 
-            if (tipoEventoGasto == null)
+            if (eventoGasto == null)
                 return Resultado.Evento(new EventoGastoNaoEncontrado(request.Identidade));
 
             // Stays null when the request carries no new value, so the aggregate is asked to
@@ -54,7 +54,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
 
             // The aggregate decides whether anything changed; comparing here keeps that rule in
             // one place.
-            var eventos = tipoEventoGasto.AlterarValorPadrao(valorPadrao);
+            var eventos = eventoGasto.AlterarValorPadrao(valorPadrao);
             // An unchanged value returns no events and writes nothing, so no synchronization
             // record is created for a no-op.
             if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>())
@@ -68,7 +68,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
                 // The aggregate and its synchronization record share one context, so either both
                 // are committed or neither is.
                 await unitOfWork.Begin().NoSync();
-                await repositorioEventoGasto.Salvar(tipoEventoGasto, unitOfWork.Context).NoSync();
+                await repositorioEventoGasto.Salvar(eventoGasto, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 // Without this call, disposing the unit of work leaves both saves uncommitted.
                 unitOfWork.Commit();

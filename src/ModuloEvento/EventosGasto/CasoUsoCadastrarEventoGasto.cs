@@ -97,11 +97,11 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
         /// </summary>
         private async Task<IEnumerable<EventMessage>> Handle(IdentidadeEventoGasto identidade, Atributos atributos, CadastrarEventoGasto request, CancellationToken cancellationToken)
         {
-            var tipoEventoGasto = new EventoGasto(identidade, new IdentidadeTipoEventoGasto(request.IdentidadeTipo), atributos.Nome, atributos.UnidadeMedida);
+            var eventoGasto = new EventoGasto(identidade, new IdentidadeTipoEventoGasto(request.IdentidadeTipo), atributos.Nome, atributos.UnidadeMedida);
             // The default value is optional; without it the new event keeps whatever the
             // constructor sets.
             if (atributos.ValorPadrao != null)
-                tipoEventoGasto.AlterarValorPadrao(atributos.ValorPadrao);
+                eventoGasto.AlterarValorPadrao(atributos.ValorPadrao);
 
             // The identity is passed separately because the generated one does not exist in the
             // request.
@@ -110,11 +110,11 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
             {
                 await unitOfWork.Begin().NoSync();
                 // Adicionar rather than Salvar, since the event is new.
-                await repositorioEventoGasto.Adicionar(tipoEventoGasto, unitOfWork.Context).NoSync();
+                await repositorioEventoGasto.Adicionar(eventoGasto, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }
-            return Resultado.Evento(new EventoGastoCadastrado(tipoEventoGasto.Identidade.Valor, tipoEventoGasto.TipoEventoGasto.Valor, tipoEventoGasto.Nome.Valor));
+            return Resultado.Evento(new EventoGastoCadastrado(eventoGasto.Identidade.Valor, eventoGasto.TipoEventoGasto.Valor, eventoGasto.Nome.Valor));
         }
 
         /// <summary>

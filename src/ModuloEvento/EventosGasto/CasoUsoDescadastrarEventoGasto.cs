@@ -43,9 +43,9 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
             var identidade = new IdentidadeEventoGasto(request.Identidade);
             // Restoring first gives a not-found result instead of a failed delete when the
             // identity is unknown.
-            var tipoEventoGasto = await repositorioEventoGasto.Restaurar(identidade, cancellationToken).NoSync();
+            var eventoGasto = await repositorioEventoGasto.Restaurar(identidade, cancellationToken).NoSync();
 
-            if (tipoEventoGasto == null)
+            if (eventoGasto == null)
                 return Resultado.Evento(new EventoGastoNaoEncontrado(request.Identidade));
 
             // Built outside the transaction; only the removal and the synchronization save are
@@ -56,7 +56,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
                 await unitOfWork.Begin().NoSync();
                 // Removal and synchronization record are committed together, so the other side is
                 // never told of a removal that did not happen, nor the reverse.
-                await repositorioEventoGasto.Remover(tipoEventoGasto, unitOfWork.Context).NoSync();
+                await repositorioEventoGasto.Remover(eventoGasto, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }

@@ -41,17 +41,17 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
             AlterarNomeEventoManutencao request,
             CancellationToken cancellationToken)
         {
-            EventoManutencao tipoEventoManutencao = await repositorioEventoManutencao.Restaurar(
+            EventoManutencao eventoManutencao = await repositorioEventoManutencao.Restaurar(
                 new IdentidadeEventoManutencao(request.Identidade),
                 cancellationToken).NoSync();
 
-            if (tipoEventoManutencao == null) return Resultado.Evento(new EventoManutencaoNaoEncontrado(request.Identidade));
+            if (eventoManutencao == null) return Resultado.Evento(new EventoManutencaoNaoEncontrado(request.Identidade));
 
             var nomeEntidade = new NomeEntidade(request.NovoNome);
 
             // The change is applied to the loaded aggregate before uniqueness is checked; if the
             // name is then rejected, the aggregate is simply not saved.
-            var eventos = tipoEventoManutencao.AlterarNome(
+            var eventos = eventoManutencao.AlterarNome(
                 nomeEntidade);
 
             // Renaming to the current name stops here, so the uniqueness lookup does not reject a
@@ -73,7 +73,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
             {
                 await unitOfWork.Begin().NoSync();
 
-                await repositorioEventoManutencao.Salvar(tipoEventoManutencao, unitOfWork.Context).NoSync();
+                await repositorioEventoManutencao.Salvar(eventoManutencao, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 
                 unitOfWork.Commit();

@@ -43,15 +43,15 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
             AlterarUnidadeMedidaEventoManutencao request,
             CancellationToken cancellationToken)
         {
-            EventoManutencao tipoEventoManutencao = await repositorioEventoManutencao.Restaurar(
+            EventoManutencao eventoManutencao = await repositorioEventoManutencao.Restaurar(
                 new IdentidadeEventoManutencao(request.Identidade),
                 cancellationToken).NoSync();
 
-            if (tipoEventoManutencao == null) return Resultado.Evento(new EventoManutencaoNaoEncontrado(request.Identidade));
+            if (eventoManutencao == null) return Resultado.Evento(new EventoManutencaoNaoEncontrado(request.Identidade));
 
             // The message enum is mapped to the domain enum by member name, case-sensitively; a
             // message member with no same-named domain member throws an ArgumentException.
-            var eventos = tipoEventoManutencao.AlterarUnidadeMedida(
+            var eventos = eventoManutencao.AlterarUnidadeMedida(
                 (Solribex.Capacidade.Dominio.Estrutura.Modelo.UnidadeMedida)Enum.Parse(typeof(Solribex.Capacidade.Dominio.Estrutura.Modelo.UnidadeMedida), request.NovoUnidadeMedida.ToString(), false));
 
             // An unchanged unit returns no events and writes nothing, so AlterarEventoManutencao
@@ -68,7 +68,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
             {
                 await unitOfWork.Begin().NoSync();
 
-                await repositorioEventoManutencao.Salvar(tipoEventoManutencao, unitOfWork.Context).NoSync();
+                await repositorioEventoManutencao.Salvar(eventoManutencao, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 
                 unitOfWork.Commit();

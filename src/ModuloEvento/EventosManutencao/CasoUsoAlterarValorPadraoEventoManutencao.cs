@@ -36,11 +36,11 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
         }
 
         public async Task<IEnumerable<EventMessage>> Handle(AlterarValorPadraoEventoManutencao request, CancellationToken cancellationToken) {
-            var tipoEventoManutencao = await repositorioEventoManutencao
+            var eventoManutencao = await repositorioEventoManutencao
                                                     .Restaurar( new IdentidadeEventoManutencao(request.Identidade), cancellationToken )
                                                     .NoSync();
 
-            if (tipoEventoManutencao == null)
+            if (eventoManutencao == null)
                 return Resultado.Evento( new EventoManutencaoNaoEncontrado( request.Identidade ) );
 
             // A request without a value clears the default: null is passed to the aggregate rather
@@ -49,7 +49,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
             if (request.NovoValorPadrao.HasValue)
                valorPadrao = new ValorPadrao( request.NovoValorPadrao.Value );
 
-            var eventos = tipoEventoManutencao.AlterarValorPadrao( valorPadrao );
+            var eventos = eventoManutencao.AlterarValorPadrao( valorPadrao );
 
             // When the aggregate reports no change, nothing is saved and no synchronization
             // commands are recorded, so repeating the same request leaves no trace.
@@ -62,7 +62,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
             var sincronizacao = await sincronizador.Inicializar( comandosSincronizacao.CriarComandos( request ), cancellationToken ).NoSync();
             using (var unitOfWork = unitOfWorkFactory.Create( cancellationToken )) {
                 await unitOfWork.Begin().NoSync();
-                await repositorioEventoManutencao.Salvar( tipoEventoManutencao, unitOfWork.Context ).NoSync();
+                await repositorioEventoManutencao.Salvar( eventoManutencao, unitOfWork.Context ).NoSync();
                 await sincronizacao.Salvar( unitOfWork.Context ).NoSync();
                 // If Commit is not reached because an earlier await throws, disposing the unit of
                 // work ends it without committing, and neither write is kept.
@@ -179,14 +179,14 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
                 ,  CadastrarEventoManutencao request
                 , CancellationToken cancellationToken) {
 
-            var tipoEventoManutencao = new EventoManutencao( identidade
+            var eventoManutencao = new EventoManutencao( identidade
                                                  , new IdentidadeTipoEventoManutencao( request.IdentidadeTipo )
                                                  , atributos.Nome
                                                  , atributos.UnidadeMedida );
 
             // Caso eventualmente tenha recebido um esse Valor precisar¡ preenchi-lo...
             if (atributos.ValorPadrao != null)
-                tipoEventoManutencao.AlterarValorPadrao( atributos.ValorPadrao );
+                eventoManutencao.AlterarValorPadrao( atributos.ValorPadrao );
 
             // The sync commands receive the final identity explicitly, because on the
             // generated-identity path the request itself does not carry one.
@@ -194,14 +194,14 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
 
             using (var unitOfWork = unitOfWorkFactory.Create( cancellationToken )) {
                 await unitOfWork.Begin().NoSync();
-                await repositorioEventoManutencao.Adicionar( tipoEventoManutencao, unitOfWork.Context ).NoSync();
+                await repositorioEventoManutencao.Adicionar( eventoManutencao, unitOfWork.Context ).NoSync();
                 await sincronizacao.Salvar( unitOfWork.Context ).NoSync();
                 unitOfWork.Commit();
             }
 
-            return Resultado.Evento( new Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEvento.EventosManutencao.Eventos.EventoManutencaoCadastrado( tipoEventoManutencao.Identidade.Valor
-                                                                        , tipoEventoManutencao.TipoEventoManutencao.Valor
-                                                                        , tipoEventoManutencao.Nome.Valor ) );
+            return Resultado.Evento( new Capacidade.Aplicacao.Escritorio.Mensagens.ModuloEvento.EventosManutencao.Eventos.EventoManutencaoCadastrado( eventoManutencao.Identidade.Valor
+                                                                        , eventoManutencao.TipoEventoManutencao.Valor
+                                                                        , eventoManutencao.Nome.Valor ) );
         }
     }
 
@@ -235,11 +235,11 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
         public async Task<IEnumerable<EventMessage>> Handle(DescadastrarEventoManutencao request, CancellationToken cancellationToken) {
             var identidade = new IdentidadeEventoManutencao( request.Identidade );
 
-            var tipoEventoManutencao = await repositorioEventoManutencao
+            var eventoManutencao = await repositorioEventoManutencao
                                                 .Restaurar( identidade, cancellationToken )
                                                 .NoSync();
 
-            if (tipoEventoManutencao == null)
+            if (eventoManutencao == null)
                 return Resultado.Evento( new EventoManutencaoNaoEncontrado( request.Identidade ) );
 
             var sincronizacao = await sincronizador.Inicializar( comandosSincronizacao.CriarComandos( request ), cancellationToken ).NoSync();
@@ -248,7 +248,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
                 await unitOfWork.Begin().NoSync();
                 // Removal and its sync record share one transaction, so a failure leaves both
                 // unchanged.
-                await repositorioEventoManutencao.Remover(tipoEventoManutencao, unitOfWork.Context).NoSync();
+                await repositorioEventoManutencao.Remover(eventoManutencao, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar( unitOfWork.Context ).NoSync();
                 unitOfWork.Commit();
             }

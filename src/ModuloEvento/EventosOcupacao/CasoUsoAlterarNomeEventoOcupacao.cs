@@ -33,9 +33,9 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
 
         public async Task<IEnumerable<EventMessage>> Handle(AlterarNomeEventoOcupacao request, CancellationToken cancellationToken)
         {
-            var tipoEventoOcupacao = await this.repositorioEventoOcupacao.Restaurar(new IdentidadeEventoOcupacao(request.Identidade), cancellationToken).NoSync();
+            var eventoOcupacao = await this.repositorioEventoOcupacao.Restaurar(new IdentidadeEventoOcupacao(request.Identidade), cancellationToken).NoSync();
 
-            if (tipoEventoOcupacao == null)
+            if (eventoOcupacao == null)
                 return Resultado.Evento(new EventoOcupacaoNaoEncontrado(request.Identidade));
             else
             {
@@ -43,7 +43,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
 
                 // The change is applied to the loaded aggregate before the uniqueness check, so an
                 // unchanged name returns no events instead of failing as a duplicate of itself.
-                var eventos = tipoEventoOcupacao.AlterarNome(novoNome);
+                var eventos = eventoOcupacao.AlterarNome(novoNome);
 
                 if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>())
                     return Resultado.NenhumEvento;
@@ -62,7 +62,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
 
                         // The renamed aggregate and its synchronization commands are committed in
                         // one transaction.
-                        await this.repositorioEventoOcupacao.Salvar(tipoEventoOcupacao, unitOfWork.Context).NoSync();
+                        await this.repositorioEventoOcupacao.Salvar(eventoOcupacao, unitOfWork.Context).NoSync();
                         await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 
                         unitOfWork.Commit();

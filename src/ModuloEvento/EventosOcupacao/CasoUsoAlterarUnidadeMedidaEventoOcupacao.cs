@@ -43,16 +43,16 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
             AlterarUnidadeMedidaEventoOcupacao request,
             CancellationToken cancellationToken)
         {
-            EventoOcupacao tipoEventoOcupacao = await repositorioEventoOcupacao.Restaurar(
+            EventoOcupacao eventoOcupacao = await repositorioEventoOcupacao.Restaurar(
                 new IdentidadeEventoOcupacao(request.Identidade),
                 cancellationToken).NoSync();
 
-            if (tipoEventoOcupacao == null) return Resultado.Evento(new EventoOcupacaoNaoEncontrado(request.Identidade));
+            if (eventoOcupacao == null) return Resultado.Evento(new EventoOcupacaoNaoEncontrado(request.Identidade));
 
             // The message enum is mapped to the domain enum by member name, not numeric value; a
             // message member with no same-named domain member makes Enum.Parse throw an
             // ArgumentException, and the match is case-sensitive.
-            var eventos = tipoEventoOcupacao.AlterarUnidadeMedida(
+            var eventos = eventoOcupacao.AlterarUnidadeMedida(
                 (Solribex.Capacidade.Dominio.Estrutura.Modelo.UnidadeMedida)Enum.Parse(typeof(Solribex.Capacidade.Dominio.Estrutura.Modelo.UnidadeMedida), request.NovoUnidadeMedida.ToString(), false));
 
             // An unchanged unit ends the command here with no events, so no synchronization
@@ -72,7 +72,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
             {
                 await unitOfWork.Begin().NoSync();
 
-                await repositorioEventoOcupacao.Salvar(tipoEventoOcupacao, unitOfWork.Context).NoSync();
+                await repositorioEventoOcupacao.Salvar(eventoOcupacao, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 
                 unitOfWork.Commit();

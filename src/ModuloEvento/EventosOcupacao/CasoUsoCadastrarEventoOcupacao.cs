@@ -103,7 +103,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
         /// </summary>
         private async Task<IEnumerable<EventMessage>> Handle(IdentidadeEventoOcupacao identidade, Atributos atributos, CadastrarEventoOcupacao request, CancellationToken cancellationToken)
         {
-            EventoOcupacao tipoEventoOcupacao = new EventoOcupacao(
+            EventoOcupacao eventoOcupacao = new EventoOcupacao(
                 identidade,
                 new IdentidadeTipoEventoOcupacao(request.IdentidadeTipo),
                 atributos.Nome,
@@ -121,7 +121,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
             {
                 await unitOfWork.Begin().NoSync();
 
-                await repositorioEventoOcupacao.Adicionar(tipoEventoOcupacao, unitOfWork.Context).NoSync();
+                await repositorioEventoOcupacao.Adicionar(eventoOcupacao, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 
                 unitOfWork.Commit();
@@ -130,7 +130,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
             // Identity, type and name are read back from the aggregate, while the unit comes from
             // the request in its message enum form.
             return Resultado.Evento(
-                new EventoOcupacaoCadastrado(tipoEventoOcupacao.Identidade.Valor, tipoEventoOcupacao.TipoEventoOcupacao.Valor, tipoEventoOcupacao.Nome.Valor, request.UnidadeMedida));
+                new EventoOcupacaoCadastrado(eventoOcupacao.Identidade.Valor, eventoOcupacao.TipoEventoOcupacao.Valor, eventoOcupacao.Nome.Valor, request.UnidadeMedida));
         }
 
         /// <summary>

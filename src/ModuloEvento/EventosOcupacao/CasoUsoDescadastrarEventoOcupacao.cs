@@ -48,13 +48,13 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
 
             // The aggregate is loaded even for removal, because the repository removes the loaded
             // instance and a missing identity must return a not-found event instead of failing.
-            EventoOcupacao tipoEventoOcupacao = await repositorioEventoOcupacao.Restaurar(
+            EventoOcupacao eventoOcupacao = await repositorioEventoOcupacao.Restaurar(
                 identidade,
                 cancellationToken).NoSync();
 
             // An unknown identity returns an event rather than throwing, so repeated removals of
             // the same type report not found.
-            if (tipoEventoOcupacao == null) return Resultado.Evento(new EventoOcupacaoNaoEncontrado(request.Identidade));
+            if (eventoOcupacao == null) return Resultado.Evento(new EventoOcupacaoNaoEncontrado(request.Identidade));
 
             // The session is prepared before the unit of work opens, so it is built outside the
             // transaction.
@@ -67,7 +67,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
             {
                 await unitOfWork.Begin().NoSync();
 
-                await repositorioEventoOcupacao.Remover(tipoEventoOcupacao, unitOfWork.Context).NoSync();
+                await repositorioEventoOcupacao.Remover(eventoOcupacao, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 
                 unitOfWork.Commit();

@@ -39,16 +39,16 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
         public async Task<IEnumerable<EventMessage>> Handle(AlterarNomeEventoSensor request,
                                                             CancellationToken cancellationToken)
         {
-            var tipoEventoSensor = await repositorioEventoSensor.Restaurar(new IdentidadeEventoSensor(request.Identidade),
+            var eventoSensor = await repositorioEventoSensor.Restaurar(new IdentidadeEventoSensor(request.Identidade),
                                                                                 cancellationToken).NoSync();
 
             // A missing sensor event yields a not-found event rather than an exception.
-            if (tipoEventoSensor == null)
+            if (eventoSensor == null)
                 return Resultado.Evento(new Eventos.EventoSensorNaoEncontrado(request.Identidade));
 
             var nomeEntidade = new NomeEntidade(request.NovoNome);
 
-            var eventos = tipoEventoSensor.AlterarNome(nomeEntidade);
+            var eventos = eventoSensor.AlterarNome(nomeEntidade);
 
             // A same-name rename returns no events before the uniqueness query, which would
             // otherwise match the record's own name.
@@ -72,7 +72,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
             using (var unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
-                await repositorioEventoSensor.Salvar(tipoEventoSensor, unitOfWork.Context).NoSync();
+                await repositorioEventoSensor.Salvar(eventoSensor, unitOfWork.Context).NoSync();
                 await sessao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }

@@ -36,16 +36,16 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
         {
             // The aggregate is loaded before any synchronization commands are built, so an unknown
             // identity never produces synchronization work.
-            var tipoEventoSensor = await this.repositorioEventoSensor.Restaurar(new IdentidadeEventoSensor(request.Identidade), cancellationToken).NoSync();
+            var eventoSensor = await this.repositorioEventoSensor.Restaurar(new IdentidadeEventoSensor(request.Identidade), cancellationToken).NoSync();
 
-            if (tipoEventoSensor == null)
+            if (eventoSensor == null)
                 return Resultado.Evento(new EventoSensorNaoEncontrado(request.Identidade));
             else
             {
                 // The message enum is mapped to the model enum by member name with a
                 // case-sensitive parse, so both enums must keep identical member names or this
                 // throws ArgumentException.
-                var eventos = tipoEventoSensor.AlterarUnidadeMedida((Estrutura.Modelo.UnidadeMedida)Enum.Parse(typeof(Estrutura.Modelo.UnidadeMedida), request.NovoUnidadeMedida.ToString(), false));
+                var eventos = eventoSensor.AlterarUnidadeMedida((Estrutura.Modelo.UnidadeMedida)Enum.Parse(typeof(Estrutura.Modelo.UnidadeMedida), request.NovoUnidadeMedida.ToString(), false));
 
                 // When the aggregate reports no change, nothing is saved and no synchronization is
                 // recorded.
@@ -62,7 +62,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
 
                         // The aggregate and its synchronization commands are written in the same
                         // unit of work, so either both are committed or neither is.
-                        await this.repositorioEventoSensor.Salvar(tipoEventoSensor, unitOfWork.Context).NoSync();
+                        await this.repositorioEventoSensor.Salvar(eventoSensor, unitOfWork.Context).NoSync();
                         await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 
                         unitOfWork.Commit();

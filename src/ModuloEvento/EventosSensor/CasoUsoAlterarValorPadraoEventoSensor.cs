@@ -33,9 +33,9 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
 
         public async Task<IEnumerable<EventMessage>> Handle(AlterarValorPadraoEventoSensor request, CancellationToken cancellationToken)
         {
-            var tipoEventoSensor = await this.repositorioEventoSensor.Restaurar(new IdentidadeEventoSensor(request.Identidade), cancellationToken).NoSync();
+            var eventoSensor = await this.repositorioEventoSensor.Restaurar(new IdentidadeEventoSensor(request.Identidade), cancellationToken).NoSync();
 
-            if (tipoEventoSensor == null)
+            if (eventoSensor == null)
                 return Resultado.Evento(new EventoSensorNaoEncontrado(request.Identidade));
             else
             {
@@ -45,7 +45,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
                 if (request.NovoValorPadrao.HasValue)
                     valorPadrao = new Estrutura.Modelo.ValorPadrao(request.NovoValorPadrao.Value);
 
-                var eventos = tipoEventoSensor.AlterarValorPadrao(valorPadrao);
+                var eventos = eventoSensor.AlterarValorPadrao(valorPadrao);
 
                 // An unchanged default value returns no events and skips persistence and
                 // synchronization entirely.
@@ -62,7 +62,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
 
                         // Saving the aggregate and the synchronization commands share one
                         // transaction; neither is committed without the other.
-                        await this.repositorioEventoSensor.Salvar(tipoEventoSensor, unitOfWork.Context).NoSync();
+                        await this.repositorioEventoSensor.Salvar(eventoSensor, unitOfWork.Context).NoSync();
                         await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 
                         unitOfWork.Commit();

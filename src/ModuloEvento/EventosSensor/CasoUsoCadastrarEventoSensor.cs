@@ -105,10 +105,10 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
 
         private async Task<IEnumerable<EventMessage>> Handle(IdentidadeEventoSensor identidade, Atributos atributos, CadastrarEventoSensor request, CancellationToken cancellationToken)
         {
-            var tipoEventoSensor = new EventoSensor(identidade, new IdentidadeTipoEventoSensor(request.IdentidadeTipo), atributos.Nome, atributos.UnidadeMedida);
+            var eventoSensor = new EventoSensor(identidade, new IdentidadeTipoEventoSensor(request.IdentidadeTipo), atributos.Nome, atributos.UnidadeMedida);
             // The default value is not a constructor argument, so it is applied after construction
             // and only when present.
-            if (atributos.ValorPadrao != null) tipoEventoSensor.AlterarValorPadrao(atributos.ValorPadrao);
+            if (atributos.ValorPadrao != null) eventoSensor.AlterarValorPadrao(atributos.ValorPadrao);
 
             // The new identity's value is passed in explicitly because the generated-identity
             // request does not carry one.
@@ -119,13 +119,13 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
                 {
                     // The new aggregate and its synchronization commands are added in one
                     // transaction.
-                    await this.repositorioEventoSensor.Adicionar(tipoEventoSensor, unitOfWork.Context).NoSync();
+                    await this.repositorioEventoSensor.Adicionar(eventoSensor, unitOfWork.Context).NoSync();
                     await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 }
                 unitOfWork.Commit();
             }
 
-            return Resultado.Evento(new EventoSensorCadastrado(tipoEventoSensor.Identidade.Valor, tipoEventoSensor.TipoEventoSensor.Valor, tipoEventoSensor.Nome.Valor));
+            return Resultado.Evento(new EventoSensorCadastrado(eventoSensor.Identidade.Valor, eventoSensor.TipoEventoSensor.Valor, eventoSensor.Nome.Valor));
         }
     }
 }

@@ -36,10 +36,10 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
         {
             var identidade = new IdentidadeEventoSensor(request.Identidade);
 
-            var tipoEventoSensor = await this.repositorioEventoSensor.Restaurar(identidade, cancellationToken).NoSync();
+            var eventoSensor = await this.repositorioEventoSensor.Restaurar(identidade, cancellationToken).NoSync();
             // Only an existing event is removed; a missing one returns EventoSensorNaoEncontrado
             // before any synchronization is prepared.
-            if (tipoEventoSensor == null)
+            if (eventoSensor == null)
                 return Resultado.Evento(new EventoSensorNaoEncontrado(request.Identidade));
 
             var sincronizacao = await this.sincronizador.Inicializar(this.comandosSincronizacao.CriarComandos(request), cancellationToken).NoSync();
@@ -49,7 +49,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.Eventos
 
                 // Removal and synchronization commands are committed together, so a failure in
                 // either leaves the event in place.
-                await this.repositorioEventoSensor.Remover(tipoEventoSensor, unitOfWork.Context).NoSync();
+                await this.repositorioEventoSensor.Remover(eventoSensor, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 
                 unitOfWork.Commit();

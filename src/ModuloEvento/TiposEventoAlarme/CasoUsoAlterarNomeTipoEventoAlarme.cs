@@ -41,17 +41,17 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
         {
             // A missing record yields a not-found event instead of an exception, so the caller
             // always gets a result message.
-            var categoriaEventoAlarme = await repositorioTipoEventoAlarme.Restaurar(new IdentidadeTipoEventoAlarme(request.Identidade),
+            var tipoEventoAlarme = await repositorioTipoEventoAlarme.Restaurar(new IdentidadeTipoEventoAlarme(request.Identidade),
                                                                                 cancellationToken).NoSync();
 
-            if (categoriaEventoAlarme == null)
+            if (tipoEventoAlarme == null)
                 return Resultado.Evento(new Eventos.TipoEventoAlarmeNaoEncontrado(request.Identidade));
 
             var nomeEntidade = new NomeEntidade(request.NovoNome);
 
             // The rename is applied to the in-memory aggregate first; nothing is persisted until
             // the unit of work commits.
-            var eventos = categoriaEventoAlarme.AlterarNome(nomeEntidade);
+            var eventos = tipoEventoAlarme.AlterarNome(nomeEntidade);
 
             // An unchanged name returns no events and skips the uniqueness query, which would
             // otherwise find the type's own current name.
@@ -75,7 +75,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
             using (var unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
-                await repositorioTipoEventoAlarme.Salvar(categoriaEventoAlarme, unitOfWork.Context).NoSync();
+                await repositorioTipoEventoAlarme.Salvar(tipoEventoAlarme, unitOfWork.Context).NoSync();
                 await sessao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }

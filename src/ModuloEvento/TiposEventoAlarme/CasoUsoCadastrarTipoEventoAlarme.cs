@@ -102,7 +102,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
                                                              CadastrarTipoEventoAlarme request,
                                                              CancellationToken cancellationToken)
         {
-            var empresa = new TipoEventoAlarme(identidade, atributos.Nome);
+            var tipoEventoAlarme = new TipoEventoAlarme(identidade, atributos.Nome);
 
             // The identity's value is passed along with the request so synchronization commands
             // use the same identity that is stored.
@@ -114,13 +114,13 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
             using (var unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
-                await repositorioTipoEventoAlarme.Adicionar(empresa, unitOfWork.Context).NoSync();
+                await repositorioTipoEventoAlarme.Adicionar(tipoEventoAlarme, unitOfWork.Context).NoSync();
                 await sessao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }
 
-            return Resultado.Evento(new Eventos.TipoEventoAlarmeCadastrado(empresa.Identidade.Valor,
-                                                                           empresa.Nome.Valor));
+            return Resultado.Evento(new Eventos.TipoEventoAlarmeCadastrado(tipoEventoAlarme.Identidade.Valor,
+                                                                           tipoEventoAlarme.Nome.Valor));
         }
 
         /// <summary>

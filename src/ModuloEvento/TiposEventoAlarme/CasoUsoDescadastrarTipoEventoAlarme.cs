@@ -41,9 +41,9 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
         {
             var identidade = new IdentidadeTipoEventoAlarme(request.Identidade);
 
-            var empresa = await repositorioTipoEventoAlarme.Restaurar(identidade, cancellationToken).NoSync();
+            var tipoEventoAlarme = await repositorioTipoEventoAlarme.Restaurar(identidade, cancellationToken).NoSync();
 
-            if (empresa == null)
+            if (tipoEventoAlarme == null)
                 return Resultado.Evento(new Eventos.TipoEventoAlarmeNaoEncontrado(request.Identidade));
 
             // The reference count is obtained through the bus from another query handler rather
@@ -65,7 +65,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
             using (var unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
-                await repositorioTipoEventoAlarme.Remover(empresa, unitOfWork.Context).NoSync();
+                await repositorioTipoEventoAlarme.Remover(tipoEventoAlarme, unitOfWork.Context).NoSync();
                 await sessao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }

@@ -33,15 +33,15 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
         /// </summary>
         public async Task<IEnumerable<EventMessage>> Handle(AlterarNomeTipoEventoGasto request, CancellationToken cancellationToken)
         {
-            var categoriaEventoGasto = await repositorioTipoEventoGasto.Restaurar(new IdentidadeTipoEventoGasto(request.Identidade), cancellationToken).NoSync();
-            if (categoriaEventoGasto is null)
+            var tipoEventoGasto = await repositorioTipoEventoGasto.Restaurar(new IdentidadeTipoEventoGasto(request.Identidade), cancellationToken).NoSync();
+            if (tipoEventoGasto is null)
                 return Resultado.Evento(new TipoEventoGastoNaoEncontrado(request.Identidade));
 
             var novoNome = new NomeEntidade(request.NovoNome);
 
             // The rename is applied to the aggregate first so that an unchanged name can be
             // detected before the uniqueness query runs.
-            var eventos = categoriaEventoGasto.AlterarNome(novoNome);
+            var eventos = tipoEventoGasto.AlterarNome(novoNome);
             // A rename to the current name would otherwise be reported as a duplicate by
             // NomeExiste, since the type itself holds that name.
             if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>())
@@ -59,7 +59,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
                 await unitOfWork.Begin().NoSync();
                 // The renamed aggregate and its synchronization record are written in one
                 // transaction; neither is kept without the other.
-                await repositorioTipoEventoGasto.Salvar(categoriaEventoGasto, unitOfWork.Context).NoSync();
+                await repositorioTipoEventoGasto.Salvar(tipoEventoGasto, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }

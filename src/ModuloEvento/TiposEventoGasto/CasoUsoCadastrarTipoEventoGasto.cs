@@ -84,21 +84,21 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
         /// </summary>
         private async Task<IEnumerable<EventMessage>> Handle(IdentidadeTipoEventoGasto identidade, Atributos atributos, CadastrarTipoEventoGasto request, CancellationToken cancellationToken)
         {
-            var empresa = new TipoEventoGasto(identidade, atributos.Nome);
+            var tipoEventoGasto = new TipoEventoGasto(identidade, atributos.Nome);
 
             var sincronizacao = await sincronizador.Inicializar(comandosSincronizacao.CriarComandos(request, identidade.Valor), cancellationToken).NoSync();
             using (var unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
                 // Insertion and its synchronization record commit together, or neither does.
-                await repositorioTipoEventoGasto.Adicionar(empresa, unitOfWork.Context).NoSync();
+                await repositorioTipoEventoGasto.Adicionar(tipoEventoGasto, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }
 
             // Reports the values held by the new aggregate, so the event reflects whatever
             // NomeEntidade stored.
-            return Resultado.Evento(new TipoEventoGastoCadastrado(empresa.Identidade.Valor, empresa.Nome.Valor));
+            return Resultado.Evento(new TipoEventoGastoCadastrado(tipoEventoGasto.Identidade.Valor, tipoEventoGasto.Nome.Valor));
         }
 
         /// <summary>

@@ -36,8 +36,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
         public async Task<IEnumerable<EventMessage>> Handle(DescadastrarTipoEventoGasto request, CancellationToken cancellationToken)
         {
             var identidade = new IdentidadeTipoEventoGasto(request.Identidade);
-            var empresa = await repositorioTipoEventoGasto.Restaurar(identidade, cancellationToken).NoSync();
-            if (empresa is null)
+            var tipoEventoGasto = await repositorioTipoEventoGasto.Restaurar(identidade, cancellationToken).NoSync();
+            if (tipoEventoGasto is null)
                 return Resultado.Evento(new TipoEventoGastoNaoEncontrado(request.Identidade));
 
             // Counted through the bus before the transaction opens, so a reference added between
@@ -55,7 +55,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
                 await unitOfWork.Begin().NoSync();
                 // Removal and its synchronization record commit together; a failure before Commit
                 // leaves neither behind.
-                await repositorioTipoEventoGasto.Remover(empresa, unitOfWork.Context).NoSync();
+                await repositorioTipoEventoGasto.Remover(tipoEventoGasto, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }

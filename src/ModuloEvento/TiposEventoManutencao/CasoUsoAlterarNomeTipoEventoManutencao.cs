@@ -35,8 +35,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
 
         public async Task<IEnumerable<EventMessage>> Handle(AlterarNomeTipoEventoManutencao request, System.Threading.CancellationToken cancellationToken)
         {
-            TipoEventoManutencao categoriaEventoManutencao = await repositorioTipoEventoManutencao.Restaurar(new IdentidadeTipoEventoManutencao(request.Identidade), cancellationToken).NoSync();
-            if (categoriaEventoManutencao == null)
+            TipoEventoManutencao tipoEventoManutencao = await repositorioTipoEventoManutencao.Restaurar(new IdentidadeTipoEventoManutencao(request.Identidade), cancellationToken).NoSync();
+            if (tipoEventoManutencao == null)
                 return Resultado.Evento(new TipoEventoManutencaoNaoEncontrado(request.Identidade));
 
             var nomeEntidade = new NomeEntidade(request.NovoNome);
@@ -44,7 +44,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
             // The aggregate decides whether the name actually changes. Doing this before the
             // uniqueness check stops renaming to the current name from being rejected as a
             // duplicate of itself.
-            DomainEventCollection eventos = categoriaEventoManutencao.AlterarNome(nomeEntidade);
+            DomainEventCollection eventos = tipoEventoManutencao.AlterarNome(nomeEntidade);
 
             if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>())
                 return Resultado.NenhumEvento;
@@ -60,7 +60,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
             {
                 await unitOfWork.Begin().NoSync();
 
-                await repositorioTipoEventoManutencao.Salvar(categoriaEventoManutencao, unitOfWork.Context).NoSync();
+                await repositorioTipoEventoManutencao.Salvar(tipoEventoManutencao, unitOfWork.Context).NoSync();
 
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 

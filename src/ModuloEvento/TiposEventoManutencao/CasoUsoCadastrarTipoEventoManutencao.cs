@@ -84,7 +84,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
 
         private async Task<IEnumerable<EventMessage>> Handle(IdentidadeTipoEventoManutencao identidade, Atributos atributos, CadastrarTipoEventoManutencao request, System.Threading.CancellationToken cancellationToken)
         {
-            var empresa = new TipoEventoManutencao(identidade, atributos.Nome);
+            var tipoEventoManutencao = new TipoEventoManutencao(identidade, atributos.Nome);
 
             // The synchronization commands are built from the request plus the final identity, so
             // both entry points send the same identity that is stored.
@@ -94,7 +94,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
             {
                 await unitOfWork.Begin().NoSync();
 
-                await repositorioTipoEventoManutencao.Adicionar(empresa, unitOfWork.Context).NoSync();
+                await repositorioTipoEventoManutencao.Adicionar(tipoEventoManutencao, unitOfWork.Context).NoSync();
 
                 // The type and the synchronization session are saved in one transaction. Without
                 // the Commit below, disposing the unit of work leaves neither one saved.
@@ -103,7 +103,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
                 unitOfWork.Commit();
             }
 
-            return Resultado.Evento(new TipoEventoManutencaoCadastrado(empresa.Identidade.Valor, empresa.Nome.Valor));
+            return Resultado.Evento(new TipoEventoManutencaoCadastrado(tipoEventoManutencao.Identidade.Valor, tipoEventoManutencao.Nome.Valor));
         }
 
         private readonly struct Atributos

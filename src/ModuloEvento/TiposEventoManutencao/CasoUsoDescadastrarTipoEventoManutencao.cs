@@ -36,8 +36,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
         public async Task<IEnumerable<EventMessage>> Handle(DescadastrarTipoEventoManutencao request, CancellationToken cancellationToken)
         {
             var identidade = new IdentidadeTipoEventoManutencao(request.Identidade);
-            var empresa = await repositorioTipoEventoManutencao.Restaurar(identidade, cancellationToken).NoSync();
-            if (empresa is null)
+            var tipoEventoManutencao = await repositorioTipoEventoManutencao.Restaurar(identidade, cancellationToken).NoSync();
+            if (tipoEventoManutencao is null)
                 return Resultado.Evento(new TipoEventoManutencaoNaoEncontrado(request.Identidade));
 
             // Counted through the bus before the transaction opens, so a reference added between
@@ -55,7 +55,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
                 await unitOfWork.Begin().NoSync();
                 // Removal and the synchronization record share one context, so either both are
                 // committed or neither is; a failure before Commit leaves no change behind.
-                await repositorioTipoEventoManutencao.Remover(empresa, unitOfWork.Context).NoSync();
+                await repositorioTipoEventoManutencao.Remover(tipoEventoManutencao, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }

@@ -34,9 +34,9 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
 
 		public async Task<IEnumerable<EventMessage>> Handle(AlterarClassificacaoTipoEventoOcupacao request, CancellationToken cancellationToken)
 		{
-			TipoEventoOcupacao tipoTipoEventoOcupacao = await repositorioTipoEventoOcupacao.Restaurar(new IdentidadeTipoEventoOcupacao(request.Identidade), cancellationToken).NoSync();
+			TipoEventoOcupacao tipoEventoOcupacao = await repositorioTipoEventoOcupacao.Restaurar(new IdentidadeTipoEventoOcupacao(request.Identidade), cancellationToken).NoSync();
 
-			if (tipoTipoEventoOcupacao == null)
+			if (tipoEventoOcupacao == null)
 				return Resultado.Evento(new TipoEventoOcupacaoNaoEncontrado(request.Identidade));
 
 			// The request value is converted through its name, so it must match a member name of
@@ -44,7 +44,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
 			// ArgumentException rather than return a result event.
 			ClassificacaoTipoEventoOcupacao statusAgregado = (ClassificacaoTipoEventoOcupacao) Enum.Parse(typeof(ClassificacaoTipoEventoOcupacao), request.NovaClassificacao.ToString());
 
-			DomainEventCollection eventos = tipoTipoEventoOcupacao.AlterarClassificacao(statusAgregado);
+			DomainEventCollection eventos = tipoEventoOcupacao.AlterarClassificacao(statusAgregado);
 
 			// Returning before the synchronization session is created means an unchanged
 			// classification triggers no synchronization.
@@ -58,7 +58,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
 				// The aggregate and the synchronization session are committed together in one
 				// transaction.
 				await unitOfWork.Begin().NoSync();
-				await repositorioTipoEventoOcupacao.Salvar(tipoTipoEventoOcupacao, unitOfWork.Context).NoSync();
+				await repositorioTipoEventoOcupacao.Salvar(tipoEventoOcupacao, unitOfWork.Context).NoSync();
 				await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 				unitOfWork.Commit();
 			}

@@ -33,14 +33,14 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
 
 		public async Task<IEnumerable<EventMessage>> Handle(AlterarNomeTipoEventoOcupacao request, CancellationToken cancellationToken)
 		{
-			TipoEventoOcupacao categoriaEventoOcupacao = await repositorioTipoEventoOcupacao.Restaurar(new IdentidadeTipoEventoOcupacao(request.Identidade), cancellationToken).NoSync();
+			TipoEventoOcupacao tipoEventoOcupacao = await repositorioTipoEventoOcupacao.Restaurar(new IdentidadeTipoEventoOcupacao(request.Identidade), cancellationToken).NoSync();
 
-			if (categoriaEventoOcupacao == null)
+			if (tipoEventoOcupacao == null)
 				return Resultado.Evento(new TipoEventoOcupacaoNaoEncontrado(request.Identidade));
 
 			NomeEntidade nomeEntidade = new NomeEntidade(request.NovoNome);
 
-			DomainEventCollection eventos = categoriaEventoOcupacao.AlterarNome(nomeEntidade);
+			DomainEventCollection eventos = tipoEventoOcupacao.AlterarNome(nomeEntidade);
 
 			// Placing this check before the duplicate lookup keeps renaming to the current name
 			// from being rejected as an existing name.
@@ -59,7 +59,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
 				// The saved aggregate and its synchronization record share one context and commit
 				// together.
 				await unitOfWork.Begin().NoSync();
-				await repositorioTipoEventoOcupacao.Salvar(categoriaEventoOcupacao, unitOfWork.Context).NoSync();
+				await repositorioTipoEventoOcupacao.Salvar(tipoEventoOcupacao, unitOfWork.Context).NoSync();
 				await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 				unitOfWork.Commit();
 			}

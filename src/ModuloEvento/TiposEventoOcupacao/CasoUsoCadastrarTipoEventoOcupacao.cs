@@ -91,7 +91,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
         /// </summary>
         private async Task<IEnumerable<EventMessage>> Handle(IdentidadeTipoEventoOcupacao identidade, Atributos atributos, CadastrarTipoEventoOcupacao request, System.Threading.CancellationToken cancellationToken)
         {
-            var empresa = new TipoEventoOcupacao(identidade, atributos.Nome, atributos.Classificacao);
+            var tipoEventoOcupacao = new TipoEventoOcupacao(identidade, atributos.Nome, atributos.Classificacao);
 
             SessaoSincronizacao sincronizacao = await sincronizador.Inicializar(comandosSincronizacao.CriarComandos(request, identidade.Valor), cancellationToken).NoSync();
 
@@ -99,7 +99,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
             {
                 await unitOfWork.Begin().NoSync();
 
-                await repositorioTipoEventoOcupacao.Adicionar(empresa, unitOfWork.Context).NoSync();
+                await repositorioTipoEventoOcupacao.Adicionar(tipoEventoOcupacao, unitOfWork.Context).NoSync();
 
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 
@@ -108,7 +108,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
                 unitOfWork.Commit();
             }
 
-            return Resultado.Evento(new TipoEventoOcupacaoCadastrado(empresa.Identidade.Valor, empresa.Nome.Valor, request.Classificacao));
+            return Resultado.Evento(new TipoEventoOcupacaoCadastrado(tipoEventoOcupacao.Identidade.Valor, tipoEventoOcupacao.Nome.Valor, request.Classificacao));
         }
 
         private readonly struct Atributos

@@ -38,8 +38,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
         {
             var identidade = new IdentidadeTipoEventoOcupacao(request.Identidade);
 
-            TipoEventoOcupacao empresa = await repositorioTipoEventoOcupacao.Restaurar(identidade, cancellationToken).NoSync();
-            if (empresa == null)
+            TipoEventoOcupacao tipoEventoOcupacao = await repositorioTipoEventoOcupacao.Restaurar(identidade, cancellationToken).NoSync();
+            if (tipoEventoOcupacao == null)
                 return Resultado.Evento(new TipoEventoOcupacaoNaoEncontrado(request.Identidade));
 
             // References are counted through the bus, so whichever handler answers
@@ -58,7 +58,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
             {
                 await unitOfWork.Begin().NoSync();
 
-                await repositorioTipoEventoOcupacao.Remover(empresa, unitOfWork.Context).NoSync();
+                await repositorioTipoEventoOcupacao.Remover(tipoEventoOcupacao, unitOfWork.Context).NoSync();
 
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 

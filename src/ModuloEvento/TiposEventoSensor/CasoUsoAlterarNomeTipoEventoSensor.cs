@@ -33,14 +33,14 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
 
 		public async Task<IEnumerable<EventMessage>> Handle(AlterarNomeTipoEventoSensor request, CancellationToken cancellationToken)
 		{
-			TipoEventoSensor categoriaEventoSensor = await repositorioTipoEventoSensor.Restaurar(new IdentidadeTipoEventoSensor(request.Identidade), cancellationToken).NoSync();
+			TipoEventoSensor tipoEventoSensor = await repositorioTipoEventoSensor.Restaurar(new IdentidadeTipoEventoSensor(request.Identidade), cancellationToken).NoSync();
 
-			if (categoriaEventoSensor == null)
+			if (tipoEventoSensor == null)
 				return Resultado.Evento(new TipoEventoSensorNaoEncontrado(request.Identidade));
 
 			NomeEntidade nomeEntidade = new NomeEntidade(request.NovoNome);
 
-			DomainEventCollection eventos = categoriaEventoSensor.AlterarNome(nomeEntidade);
+			DomainEventCollection eventos = tipoEventoSensor.AlterarNome(nomeEntidade);
 
 			// The rename is applied to the loaded aggregate before the duplicate check, so an
 			// unchanged name ends here with no events rather than being reported as a duplicate of
@@ -60,7 +60,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
 				// The aggregate and the synchronization session share one context, so both are
 				// committed together or not at all.
 				await unitOfWork.Begin().NoSync();
-				await repositorioTipoEventoSensor.Salvar(categoriaEventoSensor, unitOfWork.Context).NoSync();
+				await repositorioTipoEventoSensor.Salvar(tipoEventoSensor, unitOfWork.Context).NoSync();
 				await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 				unitOfWork.Commit();
 			}

@@ -85,7 +85,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
 
 		private async Task<IEnumerable<EventMessage>> Handle(IdentidadeTipoEventoSensor identidade, Atributos atributos, CadastrarTipoEventoSensor request, CancellationToken cancellationToken)
 		{
-			TipoEventoSensor empresa = new TipoEventoSensor(identidade, atributos.Nome);
+			TipoEventoSensor tipoEventoSensor = new TipoEventoSensor(identidade, atributos.Nome);
 
 			// The synchronization commands receive the identity separately because a plain
 			// registration request carries none of its own.
@@ -94,12 +94,12 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
 			using (UnitOfWork unitOfWork = unitOfWorkFactory.Create(cancellationToken))
 			{
 				await unitOfWork.Begin().NoSync();
-				await repositorioTipoEventoSensor.Adicionar(empresa, unitOfWork.Context).NoSync();
+				await repositorioTipoEventoSensor.Adicionar(tipoEventoSensor, unitOfWork.Context).NoSync();
 				await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 				unitOfWork.Commit();
 			}
 
-			return Resultado.Evento(new TipoEventoSensorCadastrado(empresa.Identidade.Valor, empresa.Nome.Valor));
+			return Resultado.Evento(new TipoEventoSensorCadastrado(tipoEventoSensor.Identidade.Valor, tipoEventoSensor.Nome.Valor));
 		}
 
 		/// <summary>

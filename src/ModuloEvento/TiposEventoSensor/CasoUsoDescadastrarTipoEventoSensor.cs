@@ -37,9 +37,9 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
 		{
 			IdentidadeTipoEventoSensor identidade = new IdentidadeTipoEventoSensor(request.Identidade);
 
-			TipoEventoSensor empresa = await repositorioTipoEventoSensor.Restaurar(identidade, cancellationToken).NoSync();
+			TipoEventoSensor tipoEventoSensor = await repositorioTipoEventoSensor.Restaurar(identidade, cancellationToken).NoSync();
 
-			if (empresa == null)
+			if (tipoEventoSensor == null)
 				return Resultado.Evento(new TipoEventoSensorNaoEncontrado(request.Identidade));
 
 			// Any positive total blocks removal; zero references is the only case that proceeds.
@@ -57,7 +57,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloEvento.TiposEv
 				// Removal and the synchronization record are saved in one transaction so neither
 				// is kept without the other.
 				await unitOfWork.Begin().NoSync();
-				await repositorioTipoEventoSensor.Remover(empresa, unitOfWork.Context).NoSync();
+				await repositorioTipoEventoSensor.Remover(tipoEventoSensor, unitOfWork.Context).NoSync();
 				await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 				unitOfWork.Commit();
 			}
