@@ -107,15 +107,15 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloLocal.Blocos
         private async Task<IEnumerable<EventMessage>> Handle(IdentidadeBloco identidade, Atributos atributos, CadastrarBloco request,
             CancellationToken cancellationToken)
         {
-            var objeto = new Bloco(identidade, atributos.Fazenda, atributos.Nome);
+            var bloco = new Bloco(identidade, atributos.Fazenda, atributos.Nome);
 
             // Area and outline are optional; when absent the block keeps whatever the constructor
             // gives, and the event below carries null for them.
             if (request.Area != null)
-                objeto.AlterarArea(new Hectare(request.Area.Value));
+                bloco.AlterarArea(new Hectare(request.Area.Value));
 
             if (request.Contorno != null)
-                objeto.AlterarContorno(new Capacidade.Dominio.Escritorio.Modelo.Geometria(request.Contorno.ToArray()));
+                bloco.AlterarContorno(new Capacidade.Dominio.Escritorio.Modelo.Geometria(request.Contorno.ToArray()));
 
             // The synchronization commands are prepared before the transaction and saved inside
             // it, so the block and its queued sync commands are committed together or not at all.
@@ -126,7 +126,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloLocal.Blocos
             {
                 await unitOfWork.Begin().NoSync();
 
-                await repositorioBloco.Adicionar(objeto, unitOfWork.Context).NoSync();
+                await repositorioBloco.Adicionar(bloco, unitOfWork.Context).NoSync();
 
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
@@ -134,8 +134,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloLocal.Blocos
 
             // The event is built from the stored object rather than the request, so it reflects
             // the values as the domain accepted them.
-            var evento = new BlocoCadastrado(objeto.Fazenda.Valor, objeto.Identidade.Valor, objeto.Nome.Valor,
-                objeto.Area?.Value, objeto.Contorno?.Valor.ToArray());
+            var evento = new BlocoCadastrado(bloco.Fazenda.Valor, bloco.Identidade.Valor, bloco.Nome.Valor,
+                bloco.Area?.Value, bloco.Contorno?.Valor.ToArray());
 
             return Resultado.Evento(evento);
         }
