@@ -92,11 +92,11 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloMissao.Receita
             CadastrarReceitaMissao request,
             CancellationToken cancellationToken)
         {
-            var produtoFoiEncontrado = await this.repositorioReceita.Existe(
+            var receitaFoiEncontrada = await this.repositorioReceita.Existe(
                 atributos.Receita,
                 cancellationToken).NoSync();
 
-            if (!produtoFoiEncontrado)
+            if (!receitaFoiEncontrada)
             {
                 return Resultado.Evento(
                     new ReceitaNaoEncontrada(
@@ -105,11 +105,11 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloMissao.Receita
 
             // The mission event type is written out with its full name because it is not brought
             // in by the using directives.
-            var contratoOperacional0FoiEncontrada = await this.repositorioMissao.Existe(
+            var missaoFoiEncontrada = await this.repositorioMissao.Existe(
                 atributos.Missao,
                 cancellationToken).NoSync();
 
-            if (!contratoOperacional0FoiEncontrada)
+            if (!missaoFoiEncontrada)
             {
                 return Resultado.Evento(
                     new Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloMissao.Missoes.Eventos.MissaoNaoEncontrada(
