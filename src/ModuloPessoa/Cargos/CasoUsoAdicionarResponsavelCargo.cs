@@ -41,8 +41,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPessoa.Cargos
         {
             // The role is restored in full because it is the record that changes and gets saved.
             // The person is only checked for existence and is never loaded or saved.
-            var empresa = await repositorioCargo.Restaurar(new IdentidadeCargo(request.IdentidadeCargo), cancellationToken).NoSync();
-            if (empresa == null) return Resultado.Evento(new CargoNaoEncontrado(request.IdentidadeCargo));
+            var cargo = await repositorioCargo.Restaurar(new IdentidadeCargo(request.IdentidadeCargo), cancellationToken).NoSync();
+            if (cargo == null) return Resultado.Evento(new CargoNaoEncontrado(request.IdentidadeCargo));
 
             var identidadePessoa = new IdentidadePessoa(request.IdentidadePessoa);
             var pessoaExiste = await repositorioPessoa.Existe(identidadePessoa, cancellationToken).NoSync();
@@ -50,7 +50,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPessoa.Cargos
 
             // The role aggregate decides whether the person is already responsible and reports
             // that as no change.
-            var eventos = empresa.AdicionarResponsavel(identidadePessoa);
+            var eventos = cargo.AdicionarResponsavel(identidadePessoa);
 
             // For a duplicate responsible person, nothing is saved and no sync record is written.
             if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>()) return Resultado.NenhumEvento;
@@ -62,7 +62,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPessoa.Cargos
                 // Only the role and the sync record are written, both in the same unit of work.
                 await unitOfWork.Begin().NoSync();
 
-                await repositorioCargo.Salvar(empresa, unitOfWork.Context).NoSync();
+                await repositorioCargo.Salvar(cargo, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 
                 unitOfWork.Commit();

@@ -35,11 +35,11 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPessoa.Cargos
         /// </summary>
         public async Task<IEnumerable<EventMessage>> Handle(AlterarNomeCargo request, CancellationToken cancellationToken)
         {
-            var empresa = await repositorioCargo.Restaurar(new IdentidadeCargo(request.Identidade), cancellationToken).NoSync();
-            if (empresa == null) return Resultado.Evento(new CargoNaoEncontrado(request.Identidade));
+            var cargo = await repositorioCargo.Restaurar(new IdentidadeCargo(request.Identidade), cancellationToken).NoSync();
+            if (cargo == null) return Resultado.Evento(new CargoNaoEncontrado(request.Identidade));
 
             var nomeEntidade = new NomeEntidade(request.NovoNome);
-            var eventos = empresa.AlterarNome(nomeEntidade);
+            var eventos = cargo.AlterarNome(nomeEntidade);
 
             // The no-change check runs before the uniqueness check. Otherwise renaming a role to
             // its current name would find that name in use and be reported as a conflict.
@@ -58,7 +58,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPessoa.Cargos
                 // neither stored.
                 await unitOfWork.Begin().NoSync();
 
-                await repositorioCargo.Salvar(empresa, unitOfWork.Context).NoSync();
+                await repositorioCargo.Salvar(cargo, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 
                 unitOfWork.Commit();

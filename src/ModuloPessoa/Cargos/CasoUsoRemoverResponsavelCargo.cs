@@ -43,11 +43,10 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPessoa.Cargos
 
         public async Task<IEnumerable<EventMessage>> Handle(RemoverResponsavelCargo request, CancellationToken cancellationToken)
         {
-            // Despite its name, this variable holds the restored cargo.
-            var empresa = await repositorioCargo.Restaurar(identidade: new IdentidadeCargo(request.IdentidadeCargo),
+            var cargo = await repositorioCargo.Restaurar(identidade: new IdentidadeCargo(request.IdentidadeCargo),
                                                          cancellationToken).NoSync();
 
-            if (empresa is null)
+            if (cargo is null)
                 return Resultado.Evento(new CargoNaoEncontrado(request.IdentidadeCargo));
 
             var identidadePessoa = new IdentidadePessoa(request.IdentidadePessoa);
@@ -60,7 +59,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPessoa.Cargos
 
             // The aggregate decides whether anything changed; the events it returns are only
             // inspected here, never returned.
-            var eventos = empresa.RemoverResponsavel(identidade: identidadePessoa);
+            var eventos = cargo.RemoverResponsavel(identidade: identidadePessoa);
             // When the person was not responsible, nothing is stored, no sync commands are built,
             // and no event is returned.
             if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>())
@@ -74,7 +73,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPessoa.Cargos
             {
                 await unitOfWork.Begin().NoSync();
 
-                await repositorioCargo.Salvar(empresa, unitOfWork.Context).NoSync();
+                await repositorioCargo.Salvar(cargo, unitOfWork.Context).NoSync();
 
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 

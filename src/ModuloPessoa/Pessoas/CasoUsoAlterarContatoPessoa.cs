@@ -51,8 +51,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPessoa.Pessoas
                 return Resultado.Evento(new NumeroDeTelefoneInvalido(request.TelefoneSecundario));
 
             var identidade = new IdentidadePessoa(request.Identidade);
-            Pessoa implemento = await repositorioPessoa.Restaurar(identidade, cancellationToken).NoSync();
-            if (implemento == null)
+            Pessoa pessoa = await repositorioPessoa.Restaurar(identidade, cancellationToken).NoSync();
+            if (pessoa == null)
                 return Resultado.Evento(new PessoaNaoEncontrada(request.Identidade));
 
             // Starts true and is ANDed with each change's outcome, so it stays true only if all
@@ -61,10 +61,10 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPessoa.Pessoas
             bool nenhumaAlteracaoFoiRealizada = true;
             // All four setters are always called, even after one reports no change, because the &&
             // is not short-circuiting here.
-            nenhumaAlteracaoFoiRealizada &= implemento.AlterarEndereco(endereco).ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>();
-            nenhumaAlteracaoFoiRealizada &= implemento.AlterarEmail(email).ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>();
-            nenhumaAlteracaoFoiRealizada &= implemento.AlterarTelefonePrincipal(telefonePrincipal).ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>();
-            nenhumaAlteracaoFoiRealizada &= implemento.AlterarTelefoneSecundario(telefoneSecundario).ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>();
+            nenhumaAlteracaoFoiRealizada &= pessoa.AlterarEndereco(endereco).ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>();
+            nenhumaAlteracaoFoiRealizada &= pessoa.AlterarEmail(email).ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>();
+            nenhumaAlteracaoFoiRealizada &= pessoa.AlterarTelefonePrincipal(telefonePrincipal).ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>();
+            nenhumaAlteracaoFoiRealizada &= pessoa.AlterarTelefoneSecundario(telefoneSecundario).ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>();
             // If nothing changed, no sync session is opened, nothing is saved and no event is
             // returned.
             if (nenhumaAlteracaoFoiRealizada)
@@ -76,16 +76,16 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPessoa.Pessoas
             using (UnitOfWork unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
-                await repositorioPessoa.Salvar(implemento, unitOfWork.Context).NoSync();
+                await repositorioPessoa.Salvar(pessoa, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }
             // The event is built from the saved person, not from the request, so it carries the
             // values as normalised by the domain objects.
             return Resultado.Evento(new ContatoPessoaAlterado(
-                implemento.Identidade.Valor,
-                implemento.Endereco?.Pais, implemento.Endereco?.Estado, implemento.Endereco?.Cidade,
-                implemento.Email?.Address, implemento.TelefonePrincipal?.ToString(), implemento.TelefoneSecundario?.ToString()));
+                pessoa.Identidade.Valor,
+                pessoa.Endereco?.Pais, pessoa.Endereco?.Estado, pessoa.Endereco?.Cidade,
+                pessoa.Email?.Address, pessoa.TelefonePrincipal?.ToString(), pessoa.TelefoneSecundario?.ToString()));
         }
     }
 }

@@ -42,11 +42,9 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPessoa.Pessoas
 
         public async Task<IEnumerable<EventMessage>> Handle(ReassociarCargoPessoa request, CancellationToken cancellationToken)
         {
-            // Despite its name, this variable holds the target role identity; it is used for both
-            // the existence check and the change.
-            var empresa = new IdentidadeCargo(request.IdentidadeCargo);
+            var identidadeCargo = new IdentidadeCargo(request.IdentidadeCargo);
 
-            var cargoExiste = await repositorioCargo.Existe(empresa, cancellationToken).NoSync();
+            var cargoExiste = await repositorioCargo.Existe(identidadeCargo, cancellationToken).NoSync();
 
             // The role is checked before the person is loaded, so a request with both a missing
             // role and a missing person reports the role.
@@ -58,7 +56,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPessoa.Pessoas
 
             // The entity decides whether the role differs; these domain events are inspected but
             // not returned to the caller.
-            DomainEventCollection eventos = pessoa.AlterarCargo(empresa);
+            DomainEventCollection eventos = pessoa.AlterarCargo(identidadeCargo);
 
             // Reassigning the current role yields no events, and no sync commands are created or
             // saved.
