@@ -69,18 +69,18 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPlanejamento.F
         /// </summary>
         private async Task<IEnumerable<EventMessage>> PreValidacao(Atributos atributos, CancellationToken cancellationToken)
         {
-            bool implementoFoiEncontrada = await repositorioFrenteTrabalho.Existe(atributos.FrenteTrabalho, cancellationToken).NoSync();
-            if (!implementoFoiEncontrada) return Resultado.Evento(new FrenteTrabalhoNaoEncontrada(atributos.FrenteTrabalho.Valor));
+            bool frenteTrabalhoFoiEncontrada = await repositorioFrenteTrabalho.Existe(atributos.FrenteTrabalho, cancellationToken).NoSync();
+            if (!frenteTrabalhoFoiEncontrada) return Resultado.Evento(new FrenteTrabalhoNaoEncontrada(atributos.FrenteTrabalho.Valor));
 
-            bool operacaoFoiEncontrada = await repositorioMicroPlanejamento.Existe(atributos.MicroPlanejamento, cancellationToken).NoSync();
-            if (!operacaoFoiEncontrada) return Resultado.Evento(new MicroPlanejamentoNaoEncontrado(atributos.MicroPlanejamento.Valor));
+            bool microPlanejamentoFoiEncontrado = await repositorioMicroPlanejamento.Existe(atributos.MicroPlanejamento, cancellationToken).NoSync();
+            if (!microPlanejamentoFoiEncontrado) return Resultado.Evento(new MicroPlanejamentoNaoEncontrado(atributos.MicroPlanejamento.Valor));
 
 
             return null;
         }
         private async Task<IEnumerable<EventMessage>> Handle(IdentidadeFrenteTrabalhoMicroPlanejamento identidade, CadastrarFrenteTrabalhoMicroPlanejamento request, CancellationToken cancellationToken)
         {
-            var operacaoFrenteTrabalho = new FrenteTrabalhoMicroPlanejamento(identidade);
+            var frenteTrabalhoMicroPlanejamento = new FrenteTrabalhoMicroPlanejamento(identidade);
 
             // The sync session is prepared before the unit of work opens, so a failure here leaves
             // nothing half-written.
@@ -91,15 +91,15 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPlanejamento.F
                 // The link and its sync commands are saved in the same unit of work, so either
                 // both are committed or neither is.
                 await unitOfWork.Begin().NoSync();
-                await repositorioFrenteTrabalhoMicroPlanejamento.Adicionar(operacaoFrenteTrabalho, unitOfWork.Context).NoSync();
+                await repositorioFrenteTrabalhoMicroPlanejamento.Adicionar(frenteTrabalhoMicroPlanejamento, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }
 
             return Resultado.Evento(
                 new FrenteTrabalhoMicroPlanejamentoCadastrado(
-                    operacaoFrenteTrabalho.Identidade.FrenteTrabalho.Valor,
-                    operacaoFrenteTrabalho.Identidade.MicroPlanejamento.Valor));
+                    frenteTrabalhoMicroPlanejamento.Identidade.FrenteTrabalho.Valor,
+                    frenteTrabalhoMicroPlanejamento.Identidade.MicroPlanejamento.Valor));
         }
 
         /// <summary>

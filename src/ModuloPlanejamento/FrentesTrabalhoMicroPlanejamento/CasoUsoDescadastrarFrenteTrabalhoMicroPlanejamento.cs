@@ -47,8 +47,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPlanejamento.F
 
             // A missing link is reported as an event rather than thrown, and then nothing is
             // written.
-            FrenteTrabalhoMicroPlanejamento implementoOperacao = await repositorioFrenteTrabalhoMicroPlanejamento.Restaurar(identidade, cancellationToken).NoSync();
-            if (implementoOperacao == null)
+            FrenteTrabalhoMicroPlanejamento frenteTrabalhoMicroPlanejamento = await repositorioFrenteTrabalhoMicroPlanejamento.Restaurar(identidade, cancellationToken).NoSync();
+            if (frenteTrabalhoMicroPlanejamento == null)
                 return Resultado.Evento(new FrenteTrabalhoMicroPlanejamentoNaoEncontrado(request.IdentidadeFrenteTrabalho, request.IdentidadeMicroPlanejamento));
 
             // Sync commands are built from the request and saved together with the removal in one
@@ -58,7 +58,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPlanejamento.F
             using (UnitOfWork unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
-                await repositorioFrenteTrabalhoMicroPlanejamento.Remover(implementoOperacao, unitOfWork.Context).NoSync();
+                await repositorioFrenteTrabalhoMicroPlanejamento.Remover(frenteTrabalhoMicroPlanejamento, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }

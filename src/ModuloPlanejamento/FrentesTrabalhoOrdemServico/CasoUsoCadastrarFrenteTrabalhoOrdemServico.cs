@@ -74,16 +74,16 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPlanejamento.F
         /// </summary>
         async Task<IEnumerable<EventMessage>> PreValidacao(Atributos atributos, CancellationToken cancellationToken)
         {
-            var implementoFoiEncontrada =
+            var frenteTrabalhoFoiEncontrada =
                 await repositorioFrenteTrabalho.Existe(atributos.FrenteTrabalho, cancellationToken).NoSync();
 
-            if (!implementoFoiEncontrada)
+            if (!frenteTrabalhoFoiEncontrada)
                 return Resultado.Evento(new FrenteTrabalhoNaoEncontrada(atributos.FrenteTrabalho.Valor));
 
-            var operacaoFoiEncontrada =
+            var ordemServicoFoiEncontrada =
                 await repositorioOrdemServico.Existe(atributos.OrdemServico, cancellationToken).NoSync();
 
-            if (!operacaoFoiEncontrada)
+            if (!ordemServicoFoiEncontrada)
                 return Resultado.Evento(new OrdemServicoNaoEncontrada(atributos.OrdemServico.Valor));
 
             // The caller treats only null as success, so returning an empty sequence would skip
@@ -96,7 +96,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPlanejamento.F
             Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPlanejamento.FrentesTrabalhoOrdemServico.CadastrarFrenteTrabalhoOrdemServico request, 
             CancellationToken cancellationToken)
         {
-            var operacaoFrenteTrabalho = new FrenteTrabalhoOrdemServico(identidade);
+            var frenteTrabalhoOrdemServico = new FrenteTrabalhoOrdemServico(identidade);
 
             // The sync session comes from the request and is created before the unit of work
             // begins; it is persisted inside it by Salvar.
@@ -109,7 +109,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPlanejamento.F
             {
                 await unitOfWork.Begin().NoSync();
 
-                await repositorioFrenteTrabalhoOrdemServico.Adicionar(operacaoFrenteTrabalho, unitOfWork.Context).NoSync();
+                await repositorioFrenteTrabalhoOrdemServico.Adicionar(frenteTrabalhoOrdemServico, unitOfWork.Context).NoSync();
 
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 
@@ -119,8 +119,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPlanejamento.F
 
             return Resultado.Evento(
                 new FrenteTrabalhoOrdemServicoCadastrado(
-                    operacaoFrenteTrabalho.Identidade.FrenteTrabalho.Valor,
-                    operacaoFrenteTrabalho.Identidade.OrdemServico.Valor));
+                    frenteTrabalhoOrdemServico.Identidade.FrenteTrabalho.Valor,
+                    frenteTrabalhoOrdemServico.Identidade.OrdemServico.Valor));
         }
 
         /// <summary>

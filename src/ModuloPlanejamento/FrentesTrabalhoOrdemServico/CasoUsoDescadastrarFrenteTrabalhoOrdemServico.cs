@@ -50,12 +50,12 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPlanejamento.F
                 new IdentidadeOrdemServico(
                     request.IdentidadeOrdemServico));
 
-            var implementoOperacao =
+            var frenteTrabalhoOrdemServico =
                 await repositorioFrenteTrabalhoOrdemServico.Restaurar(identidade, cancellationToken).NoSync();
 
             // When no link exists, the not-found event is returned with both numbers and nothing
             // is written or synchronised.
-            if (implementoOperacao == null)
+            if (frenteTrabalhoOrdemServico == null)
                 return Resultado.Evento(
                     new FrenteTrabalhoOrdemServicoNaoEncontrado(
                         request.IdentidadeFrenteTrabalho,
@@ -70,7 +70,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPlanejamento.F
             {
                 await unitOfWork.Begin().NoSync();
 
-                await repositorioFrenteTrabalhoOrdemServico.Remover(implementoOperacao, unitOfWork.Context).NoSync();
+                await repositorioFrenteTrabalhoOrdemServico.Remover(frenteTrabalhoOrdemServico, unitOfWork.Context).NoSync();
 
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 

@@ -76,16 +76,16 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPlanejamento.F
         /// </summary>
         async Task<IEnumerable<EventMessage>> PreValidacao(Atributos atributos, CancellationToken cancellationToken)
         {
-            var implementoFoiEncontrada =
+            var frenteTrabalhoFoiEncontrada =
                 await repositorioFrenteTrabalho.Existe(atributos.FrenteTrabalho, cancellationToken).NoSync();
 
-            if (!implementoFoiEncontrada)
+            if (!frenteTrabalhoFoiEncontrada)
                 return Resultado.Evento(new FrenteTrabalhoNaoEncontrada(atributos.FrenteTrabalho.Valor));
 
-            var operacaoFoiEncontrada =
+            var planejamentoFoiEncontrado =
                 await repositorioPlanejamento.Existe(atributos.Planejamento, cancellationToken).NoSync();
 
-            if (!operacaoFoiEncontrada)
+            if (!planejamentoFoiEncontrado)
                 return Resultado.Evento(new PlanejamentoNaoEncontrado(atributos.Planejamento.Valor));
 
             // Null, not an empty sequence, means "no errors"; the caller tests for null, so an
@@ -98,7 +98,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPlanejamento.F
             Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPlanejamento.FrentesTrabalhoPlanejamento.CadastrarFrenteTrabalhoPlanejamento request, 
             CancellationToken cancellationToken)
         {
-            var operacaoFrenteTrabalho = new FrenteTrabalhoPlanejamento(identidade);
+            var frenteTrabalhoPlanejamento = new FrenteTrabalhoPlanejamento(identidade);
 
             // The sync session is built from the request before the transaction opens; only its
             // Salvar call below runs inside the transaction.
@@ -112,7 +112,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPlanejamento.F
             {
                 await unitOfWork.Begin().NoSync();
 
-                await repositorioFrenteTrabalhoPlanejamento.Adicionar(operacaoFrenteTrabalho, unitOfWork.Context).NoSync();
+                await repositorioFrenteTrabalhoPlanejamento.Adicionar(frenteTrabalhoPlanejamento, unitOfWork.Context).NoSync();
 
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 
@@ -125,8 +125,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPlanejamento.F
             // as the request.
             return Resultado.Evento(
                 new FrenteTrabalhoPlanejamentoCadastrado(
-                    operacaoFrenteTrabalho.Identidade.FrenteTrabalho.Valor,
-                    operacaoFrenteTrabalho.Identidade.Planejamento.Valor));
+                    frenteTrabalhoPlanejamento.Identidade.FrenteTrabalho.Valor,
+                    frenteTrabalhoPlanejamento.Identidade.Planejamento.Valor));
         }
 
         /// <summary>

@@ -50,12 +50,12 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPlanejamento.F
                 new IdentidadePlanejamento(
                     request.IdentidadePlanejamento));
 
-            var implementoOperacao =
+            var frenteTrabalhoPlanejamento =
                 await repositorioFrenteTrabalhoPlanejamento.Restaurar(identidade, cancellationToken).NoSync();
 
             // A missing link ends the command with a not-found event that carries both request
             // numbers; no sync session is started and nothing is written.
-            if (implementoOperacao == null)
+            if (frenteTrabalhoPlanejamento == null)
                 return Resultado.Evento(
                     new FrenteTrabalhoPlanejamentoNaoEncontrado(
                         request.IdentidadeFrenteTrabalho,
@@ -70,7 +70,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPlanejamento.F
             {
                 await unitOfWork.Begin().NoSync();
 
-                await repositorioFrenteTrabalhoPlanejamento.Remover(implementoOperacao, unitOfWork.Context).NoSync();
+                await repositorioFrenteTrabalhoPlanejamento.Remover(frenteTrabalhoPlanejamento, unitOfWork.Context).NoSync();
 
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
 
