@@ -37,15 +37,15 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloProduto.Produt
 
         public async Task<IEnumerable<EventMessage>> Handle(AlterarUnidadeProduto request, CancellationToken cancellationToken)
         {
-            var tipoProduto = await repositorioProduto
+            var produto = await repositorioProduto
                 .Restaurar(new IdentidadeProduto(request.Identidade), cancellationToken).NoSync();
-            if (tipoProduto is null)
+            if (produto is null)
                 return Resultado.Evento(new ProdutoNaoEncontrado(request.Identidade));
 
             // Unlike renaming, there is no uniqueness check here; any unit accepted by
             // UnidadeProduto is stored.
-            var novoTipoProduto = new UnidadeProduto(request.NovaUnidade);
-            var eventos = tipoProduto.AlterarUnidade(novoTipoProduto);
+            var novaUnidade = new UnidadeProduto(request.NovaUnidade);
+            var eventos = produto.AlterarUnidade(novaUnidade);
             // Setting the current unit again returns no events and skips both the synchronisation
             // session and the save.
             if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>())
@@ -60,7 +60,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloProduto.Produt
             using (var unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
-                await repositorioProduto.Salvar(tipoProduto, unitOfWork.Context).NoSync();
+                await repositorioProduto.Salvar(produto, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }

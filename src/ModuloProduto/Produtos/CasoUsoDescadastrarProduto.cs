@@ -42,8 +42,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloProduto.Produt
         {
             var identidade = new IdentidadeProduto(request.Identidade);
 
-            var tipoProduto = await repositorioProduto.Restaurar(identidade, cancellationToken).NoSync();
-            if (tipoProduto is null)
+            var produto = await repositorioProduto.Restaurar(identidade, cancellationToken).NoSync();
+            if (produto is null)
                 return Resultado.Evento(new ProdutoNaoEncontrado(request.Identidade));
 
             // Usage is counted through the bus by another handler, so this class does not need to
@@ -63,7 +63,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloProduto.Produt
             using (var unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
-                await repositorioProduto.Remover(tipoProduto, unitOfWork.Context).NoSync();
+                await repositorioProduto.Remover(produto, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }
