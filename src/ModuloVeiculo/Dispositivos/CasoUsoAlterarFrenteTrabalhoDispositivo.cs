@@ -43,8 +43,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloVeiculo.Dispos
 
         public async Task<IEnumerable<EventMessage>> Handle(AlterarFrenteTrabalhoDispositivo request, CancellationToken cancellationToken)
         {
-            Dispositivo veiculo = await repositorioDispositivo.Restaurar(new IdentidadeDispositivo(request.Identidade), cancellationToken).NoSync();
-            if (veiculo == null) return Resultado.Evento(new DispositivoNaoEncontrado(request.Identidade));
+            Dispositivo dispositivo = await repositorioDispositivo.Restaurar(new IdentidadeDispositivo(request.Identidade), cancellationToken).NoSync();
+            if (dispositivo == null) return Resultado.Evento(new DispositivoNaoEncontrado(request.Identidade));
 
             // A null NovaFrenteTrabalho becomes a null identity, which means removing the current
             // work front. Only a non-null value is checked for existence.
@@ -55,7 +55,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloVeiculo.Dispos
                 if (!frenteTrabalhoExiste) return Resultado.Evento(new FrenteTrabalhoNaoEncontrada(frenteTrabalho.Valor));
             }
 
-            DomainEventCollection eventos = veiculo.AlterarFrenteTrabalho(frenteTrabalho);
+            DomainEventCollection eventos = dispositivo.AlterarFrenteTrabalho(frenteTrabalho);
             // When the device already has this work front, or has none and none is asked for, the
             // handler returns without saving or synchronizing.
             if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>()) return Resultado.NenhumEvento;
@@ -67,7 +67,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloVeiculo.Dispos
             using (UnitOfWork unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
-                await repositorioDispositivo.Salvar(veiculo, unitOfWork.Context).NoSync();
+                await repositorioDispositivo.Salvar(dispositivo, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }

@@ -48,9 +48,9 @@ internal sealed class CasoUsoAdicionarResponsavelFrota : CommandHandler<Adiciona
     {
         // A missing fleet ends the command with FrotaNaoEncontrada before the person is looked up,
         // so only the first missing identity is reported.
-        Frota? empresa = await this.repositorioFrota.Restaurar(new IdentidadeFrota(request.IdentidadeFrota), cancellationToken).NoSync();
+        Frota? frota = await this.repositorioFrota.Restaurar(new IdentidadeFrota(request.IdentidadeFrota), cancellationToken).NoSync();
 
-        if (empresa == null)
+        if (frota == null)
             return Resultado.Evento(new FrotaNaoEncontrada(request.IdentidadeFrota));
 
         var identidadePessoa = new IdentidadePessoa(request.IdentidadePessoa);
@@ -61,7 +61,7 @@ internal sealed class CasoUsoAdicionarResponsavelFrota : CommandHandler<Adiciona
 
         // The aggregate signals a repeated responsible with NenhumaAlteracaoFoiRealizada instead
         // of failing, and the handler then returns no event.
-        DomainEventCollection eventos = empresa.AdicionarResponsavel(identidadePessoa);
+        DomainEventCollection eventos = frota.AdicionarResponsavel(identidadePessoa);
 
         if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>())
             return Resultado.NenhumEvento;
@@ -75,7 +75,7 @@ internal sealed class CasoUsoAdicionarResponsavelFrota : CommandHandler<Adiciona
         using (UnitOfWork unitOfWork = this.unitOfWorkFactory.Create(cancellationToken))
         {
             await unitOfWork.Begin().NoSync();
-            await this.repositorioFrota.Salvar(empresa, unitOfWork.Context).NoSync();
+            await this.repositorioFrota.Salvar(frota, unitOfWork.Context).NoSync();
             await sincronizacao.Salvar(unitOfWork.Context).NoSync();
             unitOfWork.Commit();
         }

@@ -133,12 +133,12 @@ internal sealed class CasoUsoCadastrarFrota :
         public readonly NomeEntidade Nome;
         public readonly IdentidadeChecklistVeiculo? ChecklistVeiculo;
 
-        public Atributos(string nome, int? tipoChecklistVeiculo)
+        public Atributos(string nome, int? checklistVeiculo)
         {
             this.Nome = new NomeEntidade(nome);
             // An absent checklist number leaves ChecklistVeiculo null, so the fleet is registered
             // without a checklist; the checklist's existence is not checked here.
-            this.ChecklistVeiculo = tipoChecklistVeiculo.HasValue ? new IdentidadeChecklistVeiculo(tipoChecklistVeiculo.Value) : null;
+            this.ChecklistVeiculo = checklistVeiculo.HasValue ? new IdentidadeChecklistVeiculo(checklistVeiculo.Value) : null;
         }
     }
 }

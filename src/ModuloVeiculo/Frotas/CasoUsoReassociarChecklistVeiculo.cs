@@ -59,11 +59,11 @@ internal sealed class CasoUsoReassociarChecklistVeiculo : CommandHandler<Reassoc
         if (request.NovoChecklistVeiculo.HasValue)
         {
             identidadeChecklistVeiculo = new IdentidadeChecklistVeiculo(request.NovoChecklistVeiculo.Value);
-            bool tipoChecklistVeiculoFoiEncontrado = await this.repositorioChecklistVeiculo.Existe(identidadeChecklistVeiculo, cancellationToken).NoSync();
+            bool checklistVeiculoFoiEncontrado = await this.repositorioChecklistVeiculo.Existe(identidadeChecklistVeiculo, cancellationToken).NoSync();
 
             // An unknown checklist ends the command with ChecklistVeiculoNaoEncontrado before the
             // fleet is touched.
-            if (!tipoChecklistVeiculoFoiEncontrado)
+            if (!checklistVeiculoFoiEncontrado)
                 return Resultado.Evento(new ChecklistVeiculoNaoEncontrado(request.NovoChecklistVeiculo.Value));
         }
 

@@ -45,10 +45,10 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloVeiculo.Frotas
 
         public async Task<IEnumerable<EventMessage>> Handle(RemoverResponsavelFrota request, CancellationToken cancellationToken)
         {
-            Frota empresa = await repositorioFrota.Restaurar(new IdentidadeFrota(request.IdentidadeFrota), cancellationToken).NoSync();
+            Frota frota = await repositorioFrota.Restaurar(new IdentidadeFrota(request.IdentidadeFrota), cancellationToken).NoSync();
             // A missing fleet ends the handler with an event rather than an exception, so the
             // caller sees the failure in the returned events.
-            if (empresa == null) return Resultado.Evento(new FrotaNaoEncontrada(request.IdentidadeFrota));
+            if (frota == null) return Resultado.Evento(new FrotaNaoEncontrada(request.IdentidadeFrota));
 
             IdentidadePessoa identidadePessoa = new IdentidadePessoa(request.IdentidadePessoa);
             bool pessoaExiste = await repositorioPessoa.Existe(identidadePessoa, cancellationToken).NoSync();
@@ -56,7 +56,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloVeiculo.Frotas
             // with this name.
             if (!pessoaExiste) return Resultado.Evento(new Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoas.Eventos.PessoaNaoEncontrada(request.IdentidadePessoa));
 
-            DomainEventCollection eventos = empresa.RemoverResponsavel(identidadePessoa);
+            DomainEventCollection eventos = frota.RemoverResponsavel(identidadePessoa);
             // When the aggregate reports no change, nothing is saved and no synchronization
             // session is started, so repeating the command is harmless.
             if (eventos.ContainsAnyOfType<NenhumaAlteracaoFoiRealizada>()) return Resultado.NenhumEvento;
@@ -70,7 +70,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloVeiculo.Frotas
             using (UnitOfWork unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
-                await repositorioFrota.Salvar(empresa, unitOfWork.Context).NoSync();
+                await repositorioFrota.Salvar(frota, unitOfWork.Context).NoSync();
                 await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }

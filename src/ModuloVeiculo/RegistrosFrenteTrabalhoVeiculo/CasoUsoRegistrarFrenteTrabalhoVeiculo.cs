@@ -50,8 +50,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloVeiculo.Regist
             // returns no result event to report them.
             if (!frenteTrabalhoFoiEncontrada) return;
 
-            var pessoaFoiEncontrada = await repositorioVeiculo.Existe(identidadeVeiculo, cancellationToken).NoSync();
-            if (!pessoaFoiEncontrada) return;
+            var veiculoFoiEncontrado = await repositorioVeiculo.Existe(identidadeVeiculo, cancellationToken).NoSync();
+            if (!veiculoFoiEncontrado) return;
 
             // The record's identity combines the current UTC time, the work front and the vehicle,
             // so repeated changes to the same work front give separate entries at different times.
