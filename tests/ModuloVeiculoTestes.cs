@@ -226,7 +226,7 @@ namespace Tests
             {
                 s.Enviar(new CadastrarVeiculo("V1", -1, 2));
                 var antes = DateTime.UtcNow;
-                Assert.Equal((int?)2, s.Evento<FrenteTrabalhoVeiculoAlterada>(new AlterarFrenteTrabalhoVeiculo(1, 2)).IdentidadeFrenteTrabalho);
+                Assert.Equal(2, s.Evento<FrenteTrabalhoVeiculoAlterada>(new AlterarFrenteTrabalhoVeiculo(1, 2)).IdentidadeFrenteTrabalho);
                 var r = Assert.Single(s.Armazem.Todos(typeof(RegistroFrenteTrabalhoVeiculo)).Cast<RegistroFrenteTrabalhoVeiculo>()).Identidade;
                 Assert.Equal((2, 1), (r.FrenteTrabalho.Valor, r.Veiculo.Valor));
                 Assert.InRange(r.Data, antes, DateTime.UtcNow);

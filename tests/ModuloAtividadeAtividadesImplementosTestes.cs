@@ -34,7 +34,7 @@ using NivelAcesso = Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPes
 
 namespace Tests
 {
-    public class ModuloAtividade1Testes
+    public class ModuloAtividadeAtividadesImplementosTestes
     {
 
         static T Um<T>(Sistema s, System.Func<T, bool> f) => s.Todos<T>().Single(f);

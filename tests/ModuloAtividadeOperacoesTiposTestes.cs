@@ -34,7 +34,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class ModuloAtividade2Testes
+    public class ModuloAtividadeOperacoesTiposTestes
     {
         private static T Ler<T>(Sistema s, object id) where T : class => (T)s.Armazem.Ler(typeof(T), id);
 
