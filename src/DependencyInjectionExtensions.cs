@@ -3,8 +3,8 @@ using System.Collections.Generic;
 namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso
 {
     /// <summary>
-    /// Enumerates a sequence while skipping any element whose retrieval throws, so one failing
-    /// element does not abort the whole enumeration.
+    /// Enumerates a sequence and ends it quietly where retrieving the next element throws, so a
+    /// failing element does not abort the caller; the elements before it are kept.
     /// </summary>
     internal static class DependencyInjectionExtensions
     {
@@ -16,8 +16,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso
                 {
                     try
                     {
-                        // If MoveNext throws, the element is dropped and the loop tries the next
-                        // one; an enumerator that keeps throwing never ends the loop.
+                        // An enumerator that has thrown may not have moved on, so it is not asked
+                        // again; the enumeration ends there.
                         if (!enumerator.MoveNext())
                         {
                             break;
@@ -25,7 +25,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso
                     }
                     catch
                     {
-                        continue;
+                        break;
                     }
 
                     yield return enumerator.Current;

@@ -25,8 +25,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloVersionamento.
         public EstruturaDeDados(Bus bus, IEnumerable<RepositorioInicializavel> repositorios)
         {
             this.bus = bus;
-            // Repositories whose resolution throws are skipped, and the rest are materialized once
-            // into an array so every call uses the same set.
+            // Resolution ends quietly at a repository whose resolution throws, and those before it
+            // are materialized once into an array so every call uses the same set.
             this.repositorios = repositorios.IgnoreErrors().ToArray();
         }
 
