@@ -191,6 +191,7 @@ namespace Tests
                 Assert.Equal(1, s.Evento<NaoPermitidoDescadastrarAtividadeComSubordinados>(new DescadastrarAtividade(1)).Identidade);
                 var d = s.Evento<FrotaAtividadeDescadastrado>(new DescadastrarFrotaAtividade(1, 1));
                 Assert.Equal((1, 1), (d.Frota, d.Atividade));
+                Assert.Equal((1, 1), s.Armazem.SaidaSincronizacao.Last() is DescadastrarFrotaAtividade u ? (u.Frota, u.Atividade) : default);
                 Assert.Equal(2, Assert.Single(s.Todos<FrotaAtiv>()).Identidade.Frota.Valor);
                 var n = s.Evento<FrotaAtividadeNaoEncontrado>(new DescadastrarFrotaAtividade(1, 1));
                 Assert.Equal((1, 1), (n.Frota, n.Atividade));

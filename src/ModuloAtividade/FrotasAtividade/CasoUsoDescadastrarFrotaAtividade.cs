@@ -20,15 +20,21 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Frot
     {
         private readonly Bus bus;
         private readonly RepositorioFrotaAtividade repositorioFrotaAtividade;
+        private readonly Sincronizador sincronizador;
+        private readonly ProvedorComandosSincronizacaoFrotaAtividade comandosSincronizacao;
         private readonly UnitOfWorkFactory unitOfWorkFactory;
 
         public CasoUsoDescadastrarFrotaAtividade(
             Bus bus, 
             RepositorioFrotaAtividade repositorioFrotaAtividade, 
+            Sincronizador sincronizador,
+            ProvedorComandosSincronizacaoFrotaAtividade comandosSincronizacao,
             UnitOfWorkFactory unitOfWorkFactory)
         {
             this.bus = bus;
             this.repositorioFrotaAtividade = repositorioFrotaAtividade;
+            this.sincronizador = sincronizador;
+            this.comandosSincronizacao = comandosSincronizacao;
             this.unitOfWorkFactory = unitOfWorkFactory;
         }
 
@@ -43,12 +49,14 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloAtividade.Frot
             if (frotaAtividade == null)
                 return Resultado.Evento(new FrotaAtividadeNaoEncontrado(request.Frota, request.Atividade));
 
+            var sincronizacao = await sincronizador.Inicializar(comandosSincronizacao.CriarComandos(request), cancellationToken).NoSync();
+
             using (var unitOfWork = unitOfWorkFactory.Create(cancellationToken))
             {
                 await unitOfWork.Begin().NoSync();
                 await repositorioFrotaAtividade.Remover(frotaAtividade, unitOfWork.Context).NoSync();
-                // Only the link removal is committed; no sync commands are written for this
-                // change.
+                // The link removal and its sync commands are committed together.
+                await sincronizacao.Salvar(unitOfWork.Context).NoSync();
                 unitOfWork.Commit();
             }
             
