@@ -157,7 +157,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Cadastros_recusam_nome_repetido_e_identidades_desconhecidas()
+        public void Cadastros_recusam_nome_ou_identidade_repetidos_e_identidades_desconhecidas()
         {
             using (var s = Base(0))
             {
@@ -168,6 +168,7 @@ namespace Tests
                 s.Enviar(new CadastrarContratoEstrategico(1, 1, "CE", null, null, A));
                 s.Enviar(new CadastrarTipoAtividade("T2"));
                 s.Evento<NomeContratoEstrategicoJaExiste>(new CadastrarContratoEstrategico(1, 2, "CE", null, null, A));
+                Assert.Equal("ContratoEstrategicoJaExiste{\"IdentidadePlanejamento\":1,\"IdentidadeTipoAtividade\":1}", J(s, new CadastrarContratoEstrategico(1, 1, null, null, null, A)));
                 s.Enviar(new CadastrarContratoEstrategico(1, 2, "CE2", null, null, A));
                 Assert.Equal("CE", s.Evento<NomeContratoEstrategicoJaExiste>(new AlterarNomeContratoEstrategico(1, 2, "CE")).Nome);
 
@@ -177,11 +178,13 @@ namespace Tests
                 Assert.Equal("AtividadeNaoEncontrada{\"Identidade\":9}", J(s, new CadastrarContratoTatico(1, 9, "X", null, null, A)));
                 s.Enviar(new CadastrarContratoTatico(1, 1, "CT", null, null, A));
                 s.Evento<NomeContratoTaticoJaExiste>(new CadastrarContratoTatico(1, 1, "CT", null, null, A));
+                Assert.Equal("ContratoTaticoJaExiste{\"IdentidadeMicroPlanejamento\":1,\"IdentidadeAtividade\":1}", J(s, new CadastrarContratoTatico(1, 1, null, null, null, A)));
 
                 Assert.Equal("OperacaoNaoEncontrada{\"Identidade\":9}", J(s, new CadastrarContratoOperacional(1, 9, "X", null, null, A, null)));
                 Assert.Equal("OrdemServicoNaoEncontrada{\"Identidade\":9}", J(s, new CadastrarContratoOperacional(9, 1, "X", null, null, A, null)));
                 s.Enviar(new CadastrarContratoOperacional(1, 1, "CO", null, null, A, null));
                 s.Evento<NomeContratoOperacionalJaExiste>(new CadastrarContratoOperacional(1, 1, "CO", null, null, A, null));
+                Assert.Equal("ContratoOperacionalJaExiste{\"IdentidadeOrdemServico\":1,\"IdentidadeOperacao\":1}", J(s, new CadastrarContratoOperacional(1, 1, null, null, null, A, null)));
 
                 Assert.Equal("ReceitaNaoEncontrada{\"Identidade\":9}", J(s, new CadastrarReceitaContratoOperacional(9, 1, 1, null, null, null)));
                 s.Evento<ContratoOperacionalNaoEncontrado>(new CadastrarReceitaContratoOperacional(1, 9, 1, null, null, null));

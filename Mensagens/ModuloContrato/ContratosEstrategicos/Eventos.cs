@@ -21,6 +21,22 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloContrato.Cont
     }
 
     /// <summary>
+    /// Tells that a strategic contract with the identity given is already registered.
+    /// </summary>
+    public sealed class ContratoEstrategicoJaExiste : EventMessage
+    {
+        public ContratoEstrategicoJaExiste(int identidadePlanejamento, int identidadeTipoAtividade)
+        {
+            IdentidadePlanejamento = identidadePlanejamento;
+            IdentidadeTipoAtividade = identidadeTipoAtividade;
+        }
+
+        public int IdentidadePlanejamento { get; }
+
+        public int IdentidadeTipoAtividade { get; }
+    }
+
+    /// <summary>
     /// Tells that a strategic contract was registered, with the values it holds.
     /// </summary>
     public sealed class ContratoEstrategicoCadastrado : EventMessage

@@ -21,6 +21,22 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloContrato.Cont
     }
 
     /// <summary>
+    /// Tells that an operational contract with the identity given is already registered.
+    /// </summary>
+    public sealed class ContratoOperacionalJaExiste : EventMessage
+    {
+        public ContratoOperacionalJaExiste(int identidadeOrdemServico, int identidadeOperacao)
+        {
+            IdentidadeOrdemServico = identidadeOrdemServico;
+            IdentidadeOperacao = identidadeOperacao;
+        }
+
+        public int IdentidadeOrdemServico { get; }
+
+        public int IdentidadeOperacao { get; }
+    }
+
+    /// <summary>
     /// Tells that a operational contract was registered, with the values it holds.
     /// </summary>
     public sealed class ContratoOperacionalCadastrado : EventMessage

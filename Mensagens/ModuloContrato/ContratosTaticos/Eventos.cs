@@ -21,6 +21,22 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloContrato.Cont
     }
 
     /// <summary>
+    /// Tells that a tactical contract with the identity given is already registered.
+    /// </summary>
+    public sealed class ContratoTaticoJaExiste : EventMessage
+    {
+        public ContratoTaticoJaExiste(int identidadeMicroPlanejamento, int identidadeAtividade)
+        {
+            IdentidadeMicroPlanejamento = identidadeMicroPlanejamento;
+            IdentidadeAtividade = identidadeAtividade;
+        }
+
+        public int IdentidadeMicroPlanejamento { get; }
+
+        public int IdentidadeAtividade { get; }
+    }
+
+    /// <summary>
     /// Tells that a tactical contract was registered, with the values it holds.
     /// </summary>
     public sealed class ContratoTaticoCadastrado : EventMessage

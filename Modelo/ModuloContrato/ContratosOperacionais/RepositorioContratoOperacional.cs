@@ -10,6 +10,8 @@ namespace Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloContrato.AgregadoC
     /// <summary>The stored operational contracts.</summary>
     public interface RepositorioContratoOperacional : RepositorioInicializavel
     {
+        Task<bool> Existe(IdentidadeContratoOperacional identidade, CancellationToken cancellationToken);
+
         Task<bool> NomeExiste(NomeEntidade nome, CancellationToken cancellationToken);
 
         /// <summary>The contract, or null when there is none with that identity.</summary>

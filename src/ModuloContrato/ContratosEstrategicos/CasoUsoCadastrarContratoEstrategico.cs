@@ -74,9 +74,9 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloContrato.Contr
         }
 
         /// <summary>
-        /// The checks run in a fixed order: name uniqueness, then activity type, then plan. When
-        /// several checks would fail, only the first one is reported. A null name skips the
-        /// uniqueness check.
+        /// The checks run in a fixed order: name uniqueness, then activity type, then plan, then
+        /// that no contract has that plan and activity type yet. When several checks would fail,
+        /// only the first one is reported. A null name skips the uniqueness check.
         /// </summary>
         private async Task<IEnumerable<EventMessage>?> PreValidacao(Atributos atributos, CancellationToken cancellationToken)
         {
@@ -95,12 +95,16 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloContrato.Contr
             if (!planejamentoFoiEncontrada)
                 return Resultado.Evento(new PlanejamentoNaoEncontrado(atributos.Planejamento.Valor));
 
+            bool contratoEstrategicoFoiEncontrado = await repositorioContratoEstrategico.Existe(new IdentidadeContratoEstrategico(atributos.Planejamento, atributos.TipoAtividade), cancellationToken).NoSync();
+            if (contratoEstrategicoFoiEncontrado)
+                return Resultado.Evento(new ContratoEstrategicoJaExiste(atributos.Planejamento.Valor, atributos.TipoAtividade.Valor));
+
             return null;
         }
 
         /// <summary>
-        /// The contract's identity is the pair of plan and activity type. This handler does not
-        /// check whether that pair is already registered, so Adicionar receives it as given.
+        /// The contract's identity is the pair of plan and activity type, which the pre-validation
+        /// has found free.
         /// </summary>
         private async Task<IEnumerable<EventMessage>> Handle(IdentidadeContratoEstrategico identidade, Atributos atributos, CadastrarContratoEstrategico request, CancellationToken cancellationToken)
         {

@@ -98,6 +98,11 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloContrato.Contr
 			bool ordemServicoFoiEncontrada = ordemServico != null;
 			if (!ordemServicoFoiEncontrada) return Resultado.Evento(new OrdemServicoNaoEncontrada(atributos.OrdemServico.Valor));
 
+			// The contract's identity is the service order and operation pair, so a second
+			// contract for the same pair is rejected here instead of being added.
+			bool contratoOperacionalFoiEncontrado = await repositorioContratoOperacional.Existe(new IdentidadeContratoOperacional(atributos.OrdemServico, atributos.Operacao), cancellationToken).NoSync();
+			if (contratoOperacionalFoiEncontrado) return Resultado.Evento(new ContratoOperacionalJaExiste(atributos.OrdemServico.Valor, atributos.Operacao.Valor));
+
 			return null;
 		}
 

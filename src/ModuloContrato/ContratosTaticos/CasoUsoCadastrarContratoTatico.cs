@@ -124,6 +124,11 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloContrato.Contr
             bool microPlanejamentoFoiEncontrada = microPlanejamento != null;
             if (!microPlanejamentoFoiEncontrada) return Resultado.Evento(new MicroPlanejamentoNaoEncontrado(atributos.MicroPlanejamento.Valor));
 
+            // The contract's identity is the micro-plan and activity pair, so a second contract for
+            // the same pair is rejected here instead of being added.
+            bool contratoTaticoFoiEncontrado = await repositorioContratoTatico.Existe(new IdentidadeContratoTatico(atributos.MicroPlanejamento, atributos.Atividade), cancellationToken).NoSync();
+            if (contratoTaticoFoiEncontrado) return Resultado.Evento(new ContratoTaticoJaExiste(atributos.MicroPlanejamento.Valor, atributos.Atividade.Valor));
+
             // Null here signals success to the caller.
             return default;
         }
@@ -136,8 +141,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloContrato.Contr
             CancellationToken cancellationToken
         )
         {
-            // No existing contract with the same identity is looked up here; what happens on a
-            // duplicate identity is left to Adicionar.
+            // The pre-validation has found no contract with this identity.
             var contratoTatico = new ContratoTatico(identidade,
                                                     atributos.Nome,
                                                     atributos.DataInicio,
