@@ -98,8 +98,8 @@ namespace Tests
                 s.Evento<NivelAcessoPessoaAlterado>(new AlterarNivelAcessoPessoa(1, NivelAcesso.Administrador));
                 s.Evento<EmpresaPessoaReassociada>(new ReassociarEmpresaPessoa(1, 2));
                 s.Evento<CargoPessoaReassociado>(new ReassociarCargoPessoa(1, 2));
-                s.Evento<NomePessoaAlterado>(new RedefinirLoginPessoa(1, "analima"));
-                s.Evento<NomePessoaAlterado>(new RedefinirSenhaPessoa(1, "s9"));
+                Assert.Equal((1, "analima"), s.Evento<LoginPessoaRedefinido>(new RedefinirLoginPessoa(1, "analima")) is var l ? (l.Identidade, l.Login) : default);
+                Assert.Equal(1, s.Evento<SenhaPessoaRedefinida>(new RedefinirSenhaPessoa(1, "s9")).Identidade);
                 var p = Pe(s, 1);
                 Assert.Equal(("Ana Lima", "Uberaba", "ana@x.com", "es-ES", "Administrador", 2, 2, "analima", "s9"),
                     (p.Nome.Valor, p.Endereco.Cidade, p.Email.Address, p.Idioma.Nome, p.NivelAcesso.ToString(), p.Empresa.Valor, p.Cargo.Valor, p.Credencial.Login.Valor, p.Credencial.Senha.Valor));

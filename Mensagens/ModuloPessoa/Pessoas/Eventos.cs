@@ -83,6 +83,22 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
     }
 
     /// <summary>
+    /// A person's login was reset.
+    /// </summary>
+    public sealed class LoginPessoaRedefinido : EventMessage
+    {
+        public LoginPessoaRedefinido(int identidade, string login)
+        {
+            Identidade = identidade;
+            Login = login;
+        }
+
+        public int Identidade { get; }
+
+        public string Login { get; }
+    }
+
+    /// <summary>
     /// Another person already signs in with this login.
     /// </summary>
     public sealed class LoginUsuarioJaExiste : EventMessage
@@ -226,6 +242,19 @@ namespace Solribex.Capacidade.Aplicacao.Escritorio.Mensagens.ModuloPessoa.Pessoa
     public sealed class PessoaNaoEncontrada : EventMessage
     {
         public PessoaNaoEncontrada(int identidade)
+        {
+            Identidade = identidade;
+        }
+
+        public int Identidade { get; }
+    }
+
+    /// <summary>
+    /// A person's password was reset.
+    /// </summary>
+    public sealed class SenhaPessoaRedefinida : EventMessage
+    {
+        public SenhaPessoaRedefinida(int identidade)
         {
             Identidade = identidade;
         }

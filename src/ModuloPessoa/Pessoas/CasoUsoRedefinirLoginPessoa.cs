@@ -62,7 +62,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloPessoa.Pessoas
                 unitOfWork.Commit();
             }
 
-            return Resultado.Evento(new NomePessoaAlterado(request.Identidade, pessoa.Nome.Valor));
+            return Resultado.Evento(new LoginPessoaRedefinido(request.Identidade, request.Login));
         }
     }
 }
