@@ -9,5 +9,7 @@ namespace Solribex.Capacidade.Dominio.Escritorio.Modelo.ModuloVersionamento.Agre
         Task<Versao> Restaurar(CancellationToken cancellationToken);
 
         Task Adicionar(Versao versao, WorkContext context);
+
+        Task Salvar(Versao versao, WorkContext context);
     }
 }

@@ -58,6 +58,10 @@ namespace Solribex.Capacidade.Dominio.Escritorio.CasosDeUso.ModuloVersionamento.
             // ends of the range.
             await estruturaDeDados.MigrarDados(versaoAntiga, versao.Valor, cancellationToken).NoSync();
 
+            // The new version is stored only once migration has run, so a failed migration is
+            // tried again on the next start.
+            await repositorioVersao.Salvar(versao, cancellationToken.ToWorkContext()).NoSync();
+
             return Resultado.Evento(new Eventos.DadosAtualizados(versao.Valor.ToString()));
         }
     }

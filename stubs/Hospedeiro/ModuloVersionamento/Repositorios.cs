@@ -34,5 +34,10 @@ namespace Hospedeiro.ModuloVersionamento
             context.Enlist(() => armazem.Gravar(typeof(Versao), Chave, versao));
             return Task.CompletedTask;
         }
+
+        public Task Salvar(Versao versao, WorkContext context)
+        {
+            return Adicionar(versao, context);
+        }
     }
 }
